@@ -1,0 +1,14 @@
+namespace ZENLARIX.Forms
+{
+    #region ---Event Declaration
+
+    /// <summary>
+    /// Handler shape for events that carry a PropertySpecEventArgs.
+    /// </summary>
+    public delegate void PropertySpecEventHandler(object sender, PropertySpecEventArgs e);
+
+
+    #endregion
+
+
+}
