@@ -5,7 +5,7 @@ using System.Windows.Forms;
 using ZENLARIX;
 using ZENLARIX.Geometry;
 using ZENLARIX.LandXml;
-using ZENLARIX.UnitConfig;
+using static ZENLARIX.UnitConfig;
 
 namespace Editor
 {

@@ -1,4 +1,4 @@
-using ZENLARIX.Units;
+using static ZENLARIX.Units;
 
 namespace ZENLARIX
 {

@@ -2,7 +2,7 @@ using System;
 using System.IO;
 using ZENLARIX;
 using ZENLARIX.LandXml;
-using ZENLARIX.Units;
+using static ZENLARIX.Units;
 
 namespace Formats {
 	/// <summary>

@@ -2,7 +2,7 @@ using ZENLARIX;
 using ZENLARIX.IO;
 using ZENLARIX.LandXml;
 using ZENLARIX.LandXml.CrossSect;
-using ZENLARIX.Units;
+using static ZENLARIX.Units;
 using ZENLARIX.Win32;
 using System;
 using System.Windows.Forms;

@@ -4,7 +4,7 @@ namespace Viewer
   using ZENLARIX.LandXml;
   using ZENLARIX.Geometry;
   using Viewer.DrawControl;
-  using ZENLARIX.Units;
+  using static ZENLARIX.Units;
   using ZENLARIX.Hexagon;
   using ZENLARIX.Controls;
 

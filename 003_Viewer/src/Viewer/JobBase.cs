@@ -7,7 +7,7 @@ using System.Xml;
 using ZENLARIX;
 using ZENLARIX.LandXml;
 using ZENLARIX.Geometry;
-using ZENLARIX.Units;
+using static ZENLARIX.Units;
 using ZENLARIX.Forms;
 using ZENLARIX.Diagnostic;
 using ZENLARIX.Hexagon;

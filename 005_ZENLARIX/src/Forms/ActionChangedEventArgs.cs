@@ -1,10 +1,6 @@
 using System;
 
 namespace ZENLARIX.Forms {
-    public enum CanvasMouseAction {
-		Pointer, Zoom, Pan, ZoomIn, ZoomOut
-	}
-
     /// <summary>
     /// Carries the canvas action before and after a change, so handlers can react to the
     /// transition.

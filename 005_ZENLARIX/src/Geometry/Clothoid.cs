@@ -213,6 +213,15 @@ namespace ZENLARIX.Geometry
         }
 
         /// <summary>
+        /// Point at distance along the spiral, moved by offset square to the direction there
+        /// (positive to the right of the direction of travel).
+        /// </summary>
+        public Point3D ComputePointAlong(double distance, double offset)
+        {
+            return ComputePointAlong(distance).ComputePoint(CalcDirectionAtDist(distance) + PI / 2, offset);
+        }
+
+        /// <summary>
         /// 求起点沿线方向距离为distance的点.
         /// </summary>
         /// <param name="distance"></param>

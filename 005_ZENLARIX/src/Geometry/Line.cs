@@ -80,9 +80,9 @@ namespace ZENLARIX.Geometry
         {
             double radAzimuth = m_PointStart.AzimutTo(m_PointEnd);
             Point3D pointOrigin = m_PointStart.ComputePoint(radAzimuth, distance);
-            // The offset is measured at a right angle to the azimuth, with the side chosen by its
-            // sign, and the signed value is passed on unchanged.
-            return pointOrigin.ComputePoint(radAzimuth + ((offset > 0) ? (System.Math.PI / 2) : -(System.Math.PI / 2)), offset);
+            // The offset is measured at a right angle to the azimuth: positive to the right of the
+            // direction of travel, negative to the left.
+            return pointOrigin.ComputePoint(radAzimuth + (System.Math.PI / 2), offset);
         }
 
         /// <summary>

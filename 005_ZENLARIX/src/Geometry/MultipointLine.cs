@@ -132,6 +132,11 @@ namespace ZENLARIX.Geometry {
 			}
 		}
 
+		/// <remarks>Point at the distance along polyline, moved by offset square to the direction there.</remarks>
+		public Point3D ComputePointAlong(double distance, double offset) {
+			return ComputePointAlong(distance).ComputePoint(CalcDirectionAtDist(distance) + Math.PI / 2, offset);
+		}
+
 		/// <summary>Gets direction at the distance.</summary>
 		public double CalcDirectionAtDist(double distance) {
 			double length;

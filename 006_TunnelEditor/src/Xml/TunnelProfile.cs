@@ -4,7 +4,7 @@ using System.Xml.Serialization;
 
 using ZENLARIX.Geometry;
 using ZENLARIX.Exceptions;
-using ZENLARIX.Units;
+using static ZENLARIX.Units;
 
 using System.ComponentModel;
 using ZENLARIX.Maths;

@@ -1,6 +1,6 @@
 using System;
 using System.Xml.Serialization;
-using ZENLARIX.Units;
+using static ZENLARIX.Units;
 using TunnelEditor.Xml;
 
 namespace TunnelEditor.Xml

@@ -1,7 +1,7 @@
 using System;
 using System.Xml.Serialization;
 using ZENLARIX.Geometry;
-using ZENLARIX.Units;
+using static ZENLARIX.Units;
 using System.Xml;
 using System.ComponentModel.Design;
 using System.Xml.Schema;

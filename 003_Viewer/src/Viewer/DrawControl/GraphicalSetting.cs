@@ -2,7 +2,7 @@ using System;
 using ZENLARIX;
 using ZENLARIX.IO;
 using ZENLARIX.LandXml;
-using ZENLARIX.Units;
+using static ZENLARIX.Units;
 
 namespace Viewer.DrawControl
 {
