@@ -1,6 +1,4 @@
 using ZENLARIX.Geometry;
-using ZENLARIX.Parsing;
-using ZENLARIX.Mathematics.Univariate;
 
 namespace ZENLARIX.LandXml
 {

@@ -2,20 +2,24 @@ using System;
 using System.Linq;
 
 using TunnelEditor;
-using TunnelEditor.Layers;
 
 using ZENLARIX;
-using ZENLARIX.DsInfo;
 using ZENLARIX.Hexagon;
 using ZENLARIX.Geometry;
 
-using LGO.Utils;
 
 namespace ZENLARIX.LandXml
 {
 	[Serializable]
 	public sealed class EndVertexLinker : VertexLinker
 	{
+		/// <summary>
+		/// The layer index is set by XmlCrossSectsHelper.AutoConnect before linking.
+		/// </summary>
+		public EndVertexLinker() : this(0)
+		{
+		}
+
 		public EndVertexLinker(int layerIdx) : base(layerIdx)
 		{
 		}

@@ -914,6 +914,10 @@ namespace ZENLARIX.LandXml
                            (int)properties.TransformX.Invoke(end.X), (int)properties.TransformY.Invoke(end.Y));
             }
         }
+
+        public override IGeometry GetGeometry() {
+            return Geometry;
+        }
     }
     //***** </Definition>
 }

@@ -5,6 +5,13 @@ namespace ZENLARIX.LandXml
 	///
 	public sealed class NameVertexLinker : VertexLinker
 	{
+		/// <summary>
+		/// The layer index is set by XmlCrossSectsHelper.AutoConnect before linking.
+		/// </summary>
+		public NameVertexLinker() : this(0)
+		{
+		}
+
 		public NameVertexLinker(int layerIdx) : base(layerIdx)
 		{
 			// Matching by name does not depend on adjacency, so links are made across missing

@@ -4,14 +4,11 @@ using System.Collections.Generic;
 using System.Linq;
 
 using TunnelEditor;
-using TunnelEditor.Layers;
 
 using ZENLARIX;
-using ZENLARIX.DsInfo;
 using ZENLARIX.Hexagon;
 using ZENLARIX.Geometry;
 
-using LGO.Utils;
 
 namespace ZENLARIX.LandXml
 {
@@ -23,6 +20,13 @@ namespace ZENLARIX.LandXml
 		{
 			get { return _Tolerance; }
 			set { _Tolerance = value; }
+		}
+
+		/// <summary>
+		/// The layer index is set by XmlCrossSectsHelper.AutoConnect before linking.
+		/// </summary>
+		public OffsetVertexLinker() : this(0)
+		{
 		}
 
 		public OffsetVertexLinker(int layerIdx) : base(layerIdx)

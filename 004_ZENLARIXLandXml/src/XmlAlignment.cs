@@ -152,7 +152,7 @@ namespace ZENLARIX.LandXml
             if (oNode.HasAttributes)
             {
                 // length
-                strValue = oNode.GetAttribute(XmlElement.LengthAttr);
+                strValue = oNode.GetAttribute(XmlSegment.LengthAttr);
                 if (strValue != null)
                     _Length = XmlConvert.ToDouble(strValue);
             }
@@ -261,7 +261,7 @@ namespace ZENLARIX.LandXml
             }
 
             // read lnangle and or GEODUCT :CODELC
-            if (LGOColor != Attribut.AttributColor.eLNANGLENone)
+            if (LGOColor != -1)
             {
                 // The LNANGLE colour read from the attributes is pushed down to every CoordGeom
                 // and its segments so that they draw with the alignment's colour.
@@ -460,14 +460,14 @@ namespace ZENLARIX.LandXml
             writer.WriteStartElement(XmlAlignment.AlignmentTag);
 
             if (!String.IsNullOrEmpty(m_Name))
-                writer.WriteAttributeString(XmlElement.NameAttr, m_Name);
+                writer.WriteAttributeString(XmlGeometry.NameAttr, m_Name);
 
             // NaN marks an attribute that is not set, so it is left out of the output.
             if (!Double.IsNaN(m_StaStart))
-                writer.WriteAttributeString(XmlElement.StaStartAttr, XmlElement.ToString(m_StaStart));
+                writer.WriteAttributeString(XmlSegment.StaStartAttr, XmlElement.ToString(m_StaStart));
 
             if (!Double.IsNaN(_Length))
-                writer.WriteAttributeString(XmlElement.LengthAttr, XmlElement.ToString(_Length));
+                writer.WriteAttributeString(XmlSegment.LengthAttr, XmlElement.ToString(_Length));
 
             // The Hexagon names are kept in step with m_Name at each write.
             if ( _HexAlignment != null )

@@ -149,6 +149,23 @@ namespace ZENLARIX.LandXml
   } //Draw
 
   //////////////////////////////////////////////////////////////////////
+  public override ZENLARIX.Geometry.IGeometry GetGeometry()
+  {
+   // Every alignment's polyline is added as one segment of the combined polyline, built once and
+   // cached.
+   if (m_Geometry == null)
+   {
+    ZENLARIX.Geometry.Polyline polyline = new ZENLARIX.Geometry.Polyline();
+    foreach (XmlAlignment alignment in m_AlignmentCollection)
+    {
+     polyline.Add((ZENLARIX.Geometry.ISegment)alignment.GetGeometry());
+    }
+    m_Geometry = polyline;
+   }
+   return m_Geometry;
+  } //GetGeometry
+
+  //////////////////////////////////////////////////////////////////////
   public XmlAlignment GetAlignment(string name)
   {
    // Returns the first alignment with an exactly matching name (case-sensitive), or null.

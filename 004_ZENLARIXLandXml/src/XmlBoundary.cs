@@ -153,20 +153,20 @@ namespace ZENLARIX.LandXml
                     case "PntList2D":
                         while (oNode.Read() == true && oNode.NodeType != XmlNodeType.Text) ;
 
-                        XmlUtils.GetPointCollection2D(Geometry.List, oNode.Value);
+                        XmlUtils.GetPointCollection2D((Point3DCollection)Geometry.List, oNode.Value);
                         oNode.Read();    //to "/PntList2D"
                         break;
                     case "PntList3D":
                         while (oNode.Read() == true && oNode.NodeType != XmlNodeType.Text) ;
 
-                        XmlUtils.GetPointCollection3D(Geometry.List, oNode.Value);
+                        XmlUtils.GetPointCollection3D((Point3DCollection)Geometry.List, oNode.Value);
                         oNode.Read();    //to "/PntList3D"
                         break;
                 }
 
                 // Recomputed after each child node, so the bounds always cover the points read so
                 // far.
-                m_BoundRect = Geometry.List.BoundRect;
+                m_BoundRect = ((Point3DCollection)Geometry.List).BoundRect;
             }
         }
 

@@ -7,7 +7,6 @@ using ZENLARIX;
 using ZENLARIX.Geometry;
 using ZENLARIX.Hexagon;
 
-using LGO.Utils;
 
 namespace ZENLARIX.LandXml
 {
@@ -139,9 +138,9 @@ namespace ZENLARIX.LandXml
 			int y = (int)prop.TransformY(Geometry.Y);
 
 			// With no symbol chosen a plain cross still marks the point, so points stay visible.
-			if (prop.XmlCgPoint.Symbol != DrawPropertyPoint.IconType.None)
+			if (prop.XmlCgPoint.Symbol != MakeIcons.Icons.None)
 			{
-				MakeIcons.DrawIcon(prop.XmlCgPoint.Symbol, g, x, y, prop.Pen);
+				MakeIcons.DrawIcon(prop.XmlCgPoint.Symbol, g, x, y, prop.Pen, null);
 			}
 			else
 			{

@@ -214,7 +214,7 @@ namespace ZENLARIX.LandXml
      segment = srcSeg.GetGeometry() as ZENLARIX.Geometry.ISegment;
      if (segment != null)
      {
-      segment.ProjectPoint(ref  pnt, out  fraction, out distClosest, pnt_query);
+      segment.ProjectPoint(out  pnt, out  fraction, out distClosest, pnt_query);
       if (distClosest < offsetClosest)
       {
        offsetClosest = distClosest;

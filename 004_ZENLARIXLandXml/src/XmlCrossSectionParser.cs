@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 
-using ZENLARIX.Mathematics.Univariate;
 using ZENLARIX.Collections;
 using ZENLARIX.Geometry;
 
@@ -18,6 +17,13 @@ namespace ZENLARIX.LandXml
     public sealed class ProximityVertexLinker : VertexLinker
     {
         double _Offset;
+
+        /// <summary>
+        /// The layer index is set by XmlCrossSectsHelper.AutoConnect before linking.
+        /// </summary>
+        public ProximityVertexLinker() : this(0)
+        {
+        }
 
         public ProximityVertexLinker(int layerIdx) : base(layerIdx)
         {
@@ -232,6 +238,13 @@ namespace ZENLARIX.LandXml
     /// </summary>
     public sealed class ContinueUnconnectedLinker : VertexLinker
     {
+        /// <summary>
+        /// The layer index is set by XmlCrossSectsHelper.AutoConnect before linking.
+        /// </summary>
+        public ContinueUnconnectedLinker() : this(0)
+        {
+        }
+
         public ContinueUnconnectedLinker(int layerIdx) : base(layerIdx)
         {
         }

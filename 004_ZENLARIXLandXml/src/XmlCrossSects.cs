@@ -343,7 +343,7 @@ namespace ZENLARIX.LandXml
 				ReadLog.Instance.Add( 
 					new ReadLogItem(
 					   string.Format("There are duplicated vertex names in station {0}", sta),
-					   ReportItem.MessageType.Warning));
+					   ReportItem.MessageType.Warnig));
 		}
 
 		public override void Write(XmlWriter writer, XmlGeometry.WriteMethod method)
@@ -453,6 +453,38 @@ namespace ZENLARIX.LandXml
 				}
 			}
 			writer.WriteEndElement();
+		}
+
+		/// <summary>
+		/// Draws each station's layers as a line through their vertices in plan; the vertex points
+		/// are placed by XmlAlignment.ComputeCrossSection.
+		/// </summary>
+		public override void Draw(Graphics g, XmlDrawProperties properties)
+		{
+			foreach (CrChainage chainage in m_ChainageCollection)
+			{
+				foreach (CrLayer layer in chainage.CrLayerCollection)
+				{
+					List<Point> pts = new List<Point>(layer.CrVertexCollection.Count);
+					foreach (CrVertex vertex in layer.CrVertexCollection)
+					{
+						if (vertex.Point == null)
+							continue;
+						pts.Add(new Point((int)properties.TransformX(vertex.Point.X), (int)properties.TransformY(vertex.Point.Y)));
+					}
+					if (pts.Count > 1)
+						g.DrawLines(properties.Pen, pts.ToArray());
+				}
+			}
+		}
+
+		/// <summary>
+		/// The cross sections have no single geometry of their own; GenerateCrossSections gives
+		/// their lines and points.
+		/// </summary>
+		public override IGeometry GetGeometry()
+		{
+			return m_Geometry;
 		}
 
 		#region Hexagon extensions

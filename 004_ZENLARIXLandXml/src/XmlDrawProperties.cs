@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Drawing;
 using ZENLARIX.LandXml;
 using ZENLARIX.Geometry;
-using MakeIcons;
+using static ZENLARIX.LandXml.MakeIcons;
 
 namespace ZENLARIX.LandXml
 {

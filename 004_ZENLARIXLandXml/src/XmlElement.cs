@@ -23,7 +23,13 @@ namespace ZENLARIX.LandXml
 			/// Specifies using instance members as element attributes and
 			/// sub-elements.
 			///
-			SaveXml
+			SaveXml,
+
+			///
+			/// Specifies plain LandXML 1.0 output, restricted to the layers chosen
+			/// for export.
+			///
+			LANDXML_1_0
 		}
 
 		///

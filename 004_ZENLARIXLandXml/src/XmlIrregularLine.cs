@@ -4,7 +4,6 @@ using System.Text;
 using System.Collections.Generic;
 
 using ZENLARIX.Geometry;
-using LGO.Settings;
 
 namespace ZENLARIX.LandXml
 {

@@ -139,7 +139,7 @@ namespace ZENLARIX.LandXml {
 			if (_Selected != null) {
 				sd.Color C = prop.Pen.Color;
 				// Wiping slope.
-				prop.Pen.Color = prop.GetPen(LGOColor.Wiping).Color;
+				prop.Pen.Color = prop.GetPen(-2).Color;
 				Draw(g, prop, _Selected);
 				prop.Pen.Color = C;
 			}
@@ -199,12 +199,12 @@ namespace ZENLARIX.LandXml {
 		public static void Draw(sd.Graphics g, XmlDrawProperties prop, ISegment segment) {
 			if (segment == null) return;
 			switch (segment.GeometryType) {
-				case ZENLARIX.Geometry.Geometry.GeometryType.Line:
+				case ZENLARIX.Geometry.GeometryType.Line:
 					XmlLine l = new XmlLine();
 					l.Geometry = (Line)segment;
 					l.Draw(g, prop);
 					break;
-				case ZENLARIX.Geometry.Geometry.GeometryType.Parabola:
+				case ZENLARIX.Geometry.GeometryType.Parabola:
 					Parabola p = (Parabola)segment;
 					// This gives pixels per drawing unit along Y, used to choose how many chords
 					// to draw.
@@ -234,7 +234,7 @@ namespace ZENLARIX.LandXml {
 					pts[divs].Y = (int)prop.TransformY(p.PointEnd.Y);
 					g.DrawCurve(prop.Pen ,pts);
 					break;
-				case ZENLARIX.Geometry.Geometry.GeometryType.CircularArc:
+				case ZENLARIX.Geometry.GeometryType.CircularArc:
 					XmlCurve c = new XmlCurve();
 					c.Geometry = (CircularArc)segment;
 					c.Draw(g, prop);

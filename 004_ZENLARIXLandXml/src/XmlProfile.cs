@@ -91,5 +91,17 @@ namespace ZENLARIX.LandXml
 				galignment.Draw(g, properties);
 			}
 		}
+
+		public override IGeometry GetGeometry()
+		{
+			// Rebuilt on every call from the current alignments, as XmlProfAlign does with its PVIs.
+			Polyline polyline = new Polyline();
+			foreach (XmlProfAlign gAlignment in ProfAlignCollection)
+			{
+				polyline.Add((ISegment)gAlignment.GetGeometry());
+			}
+			m_Geometry = polyline;
+			return m_Geometry;
+		}
 	}
 }

@@ -186,6 +186,14 @@ namespace ZENLARIX.LandXml
 		}
 
 		/// <summary>
+		/// The surface is represented by the TIN of its definition.
+		/// </summary>
+		public override IGeometry GetGeometry()
+		{
+			return m_Definition.GetGeometry();
+		}
+
+		/// <summary>
 		/// Opens the Surface element and leaves it open; the caller must write the end tag.
 		/// </summary>
 		private void WriteAlignmentTag(XmlWriter writer)

@@ -98,5 +98,13 @@ namespace ZENLARIX.LandXml
 				surface.Draw(g, properties);
 			}
 		}
+
+		/// <summary>
+		/// A group of surfaces has no single geometry of its own; each surface gives its TIN.
+		/// </summary>
+		public override IGeometry GetGeometry()
+		{
+			return m_Geometry;
+		}
 	}
 }

@@ -97,7 +97,7 @@ namespace ZENLARIX.LandXml
 
             // The unit is set before import, so the imported profile values are read as
             // millimetres.
-            _TunnelModel.LinearUnit = Units.LinearUnit.Millimetres;
+            _TunnelModel.LinearUnit = Units.LinearUnit.Millimeter;
 			// Only the subtree of the current element is passed to the model.
 			_TunnelModel.ImportFromLandxml(oNode.ReadSubtree());
 		}
@@ -129,6 +129,15 @@ namespace ZENLARIX.LandXml
 		public override void Draw(Graphics g, XmlDrawProperties properties)
 		{
 			throw new InvalidOperationException("todo:");
+		}
+
+		///
+		///The tunnel profiles have no plan geometry of their own; GenerateCrossSections
+		///gives their lines along the alignment.
+		///
+		public override IGeometry GetGeometry()
+		{
+			return m_Geometry;
 		}
 
 		///

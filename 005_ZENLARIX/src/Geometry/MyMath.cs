@@ -38,7 +38,7 @@ namespace ZENLARIX.Geometry
         /// Determines if os between two values.
         /// </summary>
         /// <returns></returns>
-        public static int BetWeen<T>(T value, T low, T hight) where T : IComparable
+        public static int BetWeen<T>(this T value, T low, T hight) where T : IComparable
         {
             // Returns -1 below low, 1 above high, 0 inside; both bounds count as inside.
             if (value.CompareTo(low) < 0) return -1;
@@ -63,7 +63,7 @@ namespace ZENLARIX.Geometry
                 return false;
             return true;
         }
-        public static bool Equal(double value1, double value2, int significatDigits)
+        public static bool Equal(this double value1, double value2, int significatDigits)
         {
             // The difference is rounded to the given decimals and then compared with 10^-digits.
             // Example with 3 digits: 0.0004 rounds to 0 and counts as equal, while 0.0006 rounds
