@@ -208,7 +208,7 @@ namespace Viewer
             bag.HeSerializer = Program.App.HeSerializer;
             // The output is built by replaying the modifications over the file at Filename. That
             // file must still exist and hold the content that was parsed.
-            return bag.Apply(new XmlTextReader(_Filename), writer, XmlElement.WriteMethod.Save);
+            return bag.Apply(new XmlTextReader(_Filename), writer, XmlElement.WriteMethod.SaveXml);
         }
 
         /// <summary>Writes modified job to file from <see cref="IJob.Filename"/> into other format of LandXml.</summary>
@@ -224,7 +224,7 @@ namespace Viewer
             }
             bag.HexagonExt = this.HexagonExt;
             bag.HeSerializer = Program.App.HeSerializer;
-            return bag.Apply(new XmlTextReader(_Filename), writer, XmlElement.WriteMethod.Export);
+            return bag.Apply(new XmlTextReader(_Filename), writer, XmlElement.WriteMethod.ExportXml);
         }
 		
         /// <summary>Return <see cref="RectangleD"/> with values minX, maxX, minY, maxY in real 

@@ -137,7 +137,7 @@ namespace Viewer
         /// <returns></returns>
         protected override Boolean OnSaving(ModificationsBag modifications)
         {
-            return this.UpdateLayers<RailLayer>(modifications, XmlElement.WriteMethod.AllData);
+            return this.UpdateLayers<RailLayer>(modifications, XmlElement.WriteMethod.SaveXml);
         }
 
         /// <summary>
@@ -165,7 +165,7 @@ namespace Viewer
                 return false;
             }
             
-            return this.UpdateLayers<RailLayer>(modifications, XmlElement.WriteMethod.OnlyEnabled);
+            return this.UpdateLayers<RailLayer>(modifications, XmlElement.WriteMethod.ExportXml);
         }
 
         /// <summary>

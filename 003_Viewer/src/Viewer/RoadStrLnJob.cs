@@ -94,7 +94,7 @@ namespace Viewer
         /// <returns></returns>
         protected override Boolean OnSaving(ModificationsBag modifications)
         {
-            return this.UpdateLayers<RoadLayer>(modifications, XmlElement.WriteMethod.AllData);
+            return this.UpdateLayers<RoadLayer>(modifications, XmlElement.WriteMethod.SaveXml);
         }
 
         /// <summary>
@@ -104,7 +104,7 @@ namespace Viewer
         /// <returns></returns>
         protected override Boolean OnExporting(ModificationsBag modifications)
         {
-            return this.UpdateLayers<RoadLayer>(modifications, XmlElement.WriteMethod.OnlyEnabled);
+            return this.UpdateLayers<RoadLayer>(modifications, XmlElement.WriteMethod.ExportXml);
         }
 
         /// <summary>
@@ -294,7 +294,7 @@ namespace Viewer
 
             // A save writes every road layer, including disabled and empty ones. An export writes
             // only enabled layers that have geometry and whose feature text is not empty.
-            if (method == XmlElement.WriteMethod.AllData)
+            if (method == XmlElement.WriteMethod.SaveXml)
             {
                 for (int i = 0; i < this.LayerCollection.Count; i++)
                 {
@@ -353,7 +353,7 @@ namespace Viewer
 
             // The filter matches the one UpdateLayers uses for the feature block, except that
             // there is no check for empty text here.
-            if (method == XmlElement.WriteMethod.AllData)
+            if (method == XmlElement.WriteMethod.SaveXml)
             {
                 for (int i = 0; i < this.LayerCollection.Count; i++)
                 {
