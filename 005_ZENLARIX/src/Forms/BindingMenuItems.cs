@@ -12,5 +12,6 @@ namespace ZENLARIX.Forms {
         Insert = 2,
         Delete = 4,
         Copy = 8,
+        Refresh = 16,
     }
 }

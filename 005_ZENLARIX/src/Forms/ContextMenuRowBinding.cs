@@ -137,6 +137,13 @@ namespace ZENLARIX.Forms
                     tsmi.Enabled = t != null;
                     this.Items.Add(tsmi);
                 }
+
+                if ((_availableItems & BindingMenuItems.Refresh) == BindingMenuItems.Refresh)
+                {
+                    tsmi = new ToolStripMenuItem(this._itemsNames[BindingMenuItems.Refresh]);
+                    tsmi.Tag = BindingMenuItems.Refresh;
+                    this.Items.Add(tsmi);
+                }
             }
 
             /// <summary>
@@ -212,6 +219,10 @@ namespace ZENLARIX.Forms
                             if (!e2.Cancel)
                                 this._RowManager.Copy(e2.Index, e2.Item);
                         }
+                        break;
+                    case BindingMenuItems.Refresh:
+                        // Bound controls re-read every row.
+                        bs.ResetBindings(false);
                         break;
                     default:
                         break;

@@ -1,0 +1,40 @@
+using System;
+using Xunit;
+using ZENLARIX;
+
+namespace Viewer.Tests.Base
+{
+    public class UnitsTests
+    {
+        [Fact]
+        public void LinearFactorsConvertFeetAndMeters()
+        {
+            Assert.Equal(0.3048, Units.GetFactor(Units.LinearUnit.Foot, Units.LinearUnit.Meter), 9);
+            Assert.Equal(1 / 0.3048006096012192, Units.GetFactor(Units.LinearUnit.Meter, Units.LinearUnit.USSurveyFoot), 6);
+            Assert.Equal(1000, Units.GetFactor(Units.LinearUnit.Kilometer, Units.LinearUnit.Meter), 9);
+        }
+
+        [Fact]
+        public void DistanceFormatsInTheChosenUnit()
+        {
+            var feet = new UnitDistance(Units.LinearUnit.Foot) { DecimalPlaces = UnitDistance.DefaultDecimalPlaces };
+            Assert.Equal("10.000", feet.ToString(3.048));
+            Assert.Equal("10.000" + Units.GetString(Units.LinearUnit.Foot), feet.ToStringWithAbbreviation(3.048));
+        }
+
+        [Fact]
+        public void AnglesFormatAndParseBackInEachUnit()
+        {
+            double angle = Units.DegToRad(12.5);
+            var dms = new UnitAngle(Units.AngularUnit.DegreeMinSec);
+            string text = dms.ToString(angle);
+            Assert.Equal("12°30’00.00”", text);
+            Assert.Equal(angle, UnitAngle.FromString(text), 9);
+
+            Assert.Equal("100.0000", new UnitAngle(Units.AngularUnit.Gon).ToString(Math.PI / 2));
+            Assert.Equal(Math.PI / 2, UnitAngle.FromString("100g"), 9);
+            Assert.Equal(angle, UnitAngle.FromString("12.5°"), 9);
+            Assert.True(double.IsNaN(UnitAngle.FromString("12.5")));
+        }
+    }
+}
