@@ -63,7 +63,7 @@ namespace TunnelEditor
                     if ((index = index + 1) < args.GetLength(0))
                     {
                         fileName = args[index];
-                        RMTest.Test(fileName);
+                        D2F.Tests.Test(fileName);
                         return;
                     }
                 }

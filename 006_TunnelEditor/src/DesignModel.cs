@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Xml.Serialization;
 using TunnelEditor.Xml;
-using TunnelEditor.Xml.Types;
+using static TunnelEditor.Xml.Types;
 using System.Xml;
 using XmlTextReader = ZENLARIX.Xml.LandXmlTextReader;
 
@@ -19,7 +19,7 @@ namespace TunnelEditor
     public class DesignModel : ICloneable
     {
         #region Private Fields
-        private ZENLARIX.Units.LinearUnit _linearUnit = ZENLARIX.Units.LinearUnit.None;
+        private ZENLARIX.Units.LinearUnit _linearUnit = ZENLARIX.Units.LinearUnit.Unknown;
         private bool _isModified = false;
 
         /// <summary>List of theoretical profiles.</summary>
@@ -92,10 +92,10 @@ namespace TunnelEditor
                 other.LinearUnit, other.TheoreticalProfilesCollection.Count, other.LayerCollection.Count, other.RotationTableCollection.Count);
 
             // A model with no unit takes the incoming unit, and no conversion follows.
-            if (LinearUnit == ZENLARIX.Units.LinearUnit.None) { LinearUnit = other.LinearUnit; }
+            if (LinearUnit == ZENLARIX.Units.LinearUnit.Unknown) { LinearUnit = other.LinearUnit; }
             // Conversion runs only when both units are known and differ. It rescales the incoming
             // model in place, so the caller's object holds converted values afterwards.
-            if (other.LinearUnit != LinearUnit && LinearUnit != ZENLARIX.Units.LinearUnit.None)
+            if (other.LinearUnit != LinearUnit && LinearUnit != ZENLARIX.Units.LinearUnit.Unknown)
             {
                 double factor = ZENLARIX.Units.GetFactor(other.LinearUnit, LinearUnit);
                 Convert(other, factor);
@@ -558,7 +558,7 @@ namespace TunnelEditor
             TheoreticalProfilesCollection.Clear();
             // The unit goes back to None, so the next AddModel adopts the incoming unit instead of
             // converting.
-            _linearUnit = ZENLARIX.Units.LinearUnit.None;
+            _linearUnit = ZENLARIX.Units.LinearUnit.Unknown;
             _isModified = false;
         }
 
@@ -826,9 +826,9 @@ namespace TunnelEditor
                             }
 
                             var c = new TunnelEditor.Xml.Curve();
-                            // "no" maps to counter-clockwise, and every other value, including an
+                            // "ccw" maps to counter-clockwise, and every other value, including an
                             // absent one, maps to clockwise.
-                            c.Rotation = curve.rot == clockwise.no ? Clockwises.CounterClockwise : Clockwises.Clockwise;
+                            c.Rotation = curve.rot == clockwise.ccw ? Clockwises.CounterClockwse : Clockwises.Clockwise;
                             // Items and ItemsElementName are parallel arrays. The element name at
                             // the same index tells which role the point plays. Entries that are
                             // not points are ignored.
@@ -1070,7 +1070,7 @@ namespace TunnelEditor
                                 PointType ptCenter = new PointType() { Text = new string[] { xmlSegmentCurve.Center } };
                                 ZENLARIX.Hexagon.Curve curve = new ZENLARIX.Hexagon.Curve()
                                 {
-                                    rot = xmlSegmentCurve.Rotation == Clockwises.CounterClockwise ? clockwise.no : clockwise.yes,
+                                    rot = xmlSegmentCurve.Rotation == Clockwises.CounterClockwse ? clockwise.ccw : clockwise.cw,
                                     crvType = curveType.arc,
                                     crvTypeSpecified = true,
                                     radius = xmlSegmentCurve.Radius,
@@ -1107,7 +1107,7 @@ namespace TunnelEditor
         {
             foreach (var tp in model.TheoreticalProfilesCollection)
             {
-                foreach (var sg in tp.SegmentCollection)
+                foreach (MutatableSegment sg in tp.SegmentCollection)
                 {
                     // This scales X and Y of the start and center points and the radius. A factor
                     // of 0.5 turns a radius of 4 into 2.

@@ -4,8 +4,8 @@ using System.Drawing;
 using System.Xml.Serialization;
 using ZENLARIX.Forms;
 using TunnelEditor.Xml;
-using TunnelEditor.Xml.Types;
-using TunnelEditor.Xml.Types.Features;
+using static TunnelEditor.Xml.Types;
+using static TunnelEditor.Xml.Types.Features;
 
 namespace TunnelEditor
 {

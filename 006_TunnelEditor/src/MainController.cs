@@ -228,16 +228,13 @@ namespace TunnelEditor
 				{
 					case LinearUnit.Millimeter:
 					case LinearUnit.Centimeter:
-					case LinearUnit.Decimeter:
 					case LinearUnit.Meter:
 						Model.LinearUnit = TunnelModel.LinearUnits.Meter;
 						break;
-					case LinearUnit.Schweizer_Fuss:
 					case LinearUnit.Foot:
-					case LinearUnit.Secondary_Foot:
 						Model.LinearUnit = TunnelModel.LinearUnits.Foot;
 						break;
-					case LinearUnit.US_Fuss:
+					case LinearUnit.USSurveyFoot:
 						Model.LinearUnit = TunnelModel.LinearUnits.USFoot;
 						break;
 				}
@@ -464,7 +461,7 @@ namespace TunnelEditor
 			// US_Fuss is checked before the range test of 100 and up so it is not shown as foot.
 			if(v > 0 && v < 100)
 				Model.LinearUnit = TunnelModel.LinearUnits.Meter;
-			else if (unit == LinearUnit.US_Fuss)
+			else if (unit == LinearUnit.USSurveyFoot)
 			   Model.LinearUnit = TunnelModel.LinearUnits.USFoot;
 			else if(v >= 100)
 				Model.LinearUnit = TunnelModel.LinearUnits.Foot;

@@ -5,7 +5,7 @@ using ZENLARIX.Geometry;
 using ZENLARIX.Forms;
 
 using TunnelEditor.Xml;
-using TunnelEditor.Xml.Types;
+using static TunnelEditor.Xml.Types;
 
 namespace TunnelEditor
 {

@@ -8,7 +8,7 @@ using ZENLARIX.Geometry;
 using ZENLARIX.Forms;
 
 using TunnelEditor.Xml;
-using TunnelEditor.Xml.Types;
+using static TunnelEditor.Xml.Types;
 
 namespace TunnelEditor
 {
@@ -192,7 +192,7 @@ namespace TunnelEditor
             transform.Translate((float)_hzOffset, (float)_vtOffset);
             // Rotation is stored in radians; the negative sign turns a positive value clockwise on
             // screen.
-            transform.Rotate(-(float)Units.RadToDeg(_rotation));
+            transform.Rotate(-(float)ZENLARIX.Units.RadToDeg(_rotation));
 
             gfxPath.Transform(transform);
 

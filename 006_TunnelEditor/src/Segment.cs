@@ -7,7 +7,7 @@ using ZENLARIX.Geometry;
 using ZENLARIX.Forms;
 
 using TunnelEditor.Xml;
-using TunnelEditor.Xml.Types;
+using static TunnelEditor.Xml.Types;
 
 namespace TunnelEditor
 {
@@ -164,7 +164,7 @@ namespace TunnelEditor
 
         public override XmlSegment ToXmlSegment()
         {
-            XmlSegment xmlSeg = new Line();
+            XmlSegment xmlSeg = new Xml.Line();
             xmlSeg.StartPoint = this.StartPoint;
             xmlSeg.EndPoint = this.EndPoint;
 
@@ -485,7 +485,7 @@ namespace TunnelEditor
         public override XmlSegment ToXmlSegment()
         {
             // Writes an empty Line carrying no points.
-            return new Line();
+            return new Xml.Line();
         }
     }
 }

@@ -6,7 +6,6 @@ namespace TunnelEditor
     using System.Collections.Generic;
 
     using ZENLARIX.Geometry;
-    using TunnelEditor.Misc;
 
     using Serializable = System.SerializableAttribute;
 

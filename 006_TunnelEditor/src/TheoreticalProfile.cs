@@ -7,7 +7,7 @@ using ZENLARIX.Forms;
 using ZENLARIX.Geometry;
 
 using TunnelEditor.Xml;
-using TunnelEditor.Xml.Types;
+using static TunnelEditor.Xml.Types;
 
 using D2F;
 using TunnelEditor.Model;

@@ -109,7 +109,7 @@ namespace TunnelEditor
         {
             // With no unit in the design, distances are shown unconverted (factor 1). A unit with
             // no case below keeps the previous factor.
-            if (DesignModel.LinearUnit != ZENLARIX.Units.LinearUnit.Undefined)
+            if (DesignModel.LinearUnit != ZENLARIX.Units.LinearUnit.Unknown)
             {
                 switch (_linearUnit)
                 {
@@ -119,7 +119,7 @@ namespace TunnelEditor
                         break;
                     case LinearUnits.USFoot:
                         _linearUnitFactor = ZENLARIX.Units.GetFactor(DesignModel.LinearUnit,
-                            ZENLARIX.Units.LinearUnit.USFoot);
+                            ZENLARIX.Units.LinearUnit.USSurveyFoot);
                         break;
                     case LinearUnits.Meter:
                         _linearUnitFactor = ZENLARIX.Units.GetFactor(DesignModel.LinearUnit,
@@ -389,7 +389,7 @@ namespace TunnelEditor
         /// to determinate the using LinearUnit.
         public static ZENLARIX.Units.LinearUnit GetLinearUnitFromLandXml(string fileName)
         {
-            ZENLARIX.Units.LinearUnit linearUnit = ZENLARIX.Units.LinearUnit.Undefined;
+            ZENLARIX.Units.LinearUnit linearUnit = ZENLARIX.Units.LinearUnit.Unknown;
             ZENLARIX.Xml.LandXmlTextReader reader = null;
 
             try

@@ -54,10 +54,10 @@ namespace TunnelEditor.GUI
             var ctrl = control as ZENLARIX.Forms.ContextMenuRowBinding;
             if (ctrl != null)
             {
-                ctrl.SetItemText(ZENLARIX.Forms.BindingMenuItems.InsertRow, D2F.Tunnel.ContextMenuAdd);
-                ctrl.SetItemText(ZENLARIX.Forms.BindingMenuItems.CopyCurrentRow, D2F.Tunnel.ContextMenuCopy);
-                ctrl.SetItemText(ZENLARIX.Forms.BindingMenuItems.RemoveCurrentRow, D2F.Tunnel.ContextMenuDelete);
-                ctrl.SetItemText(ZENLARIX.Forms.BindingMenuItems.InsertRowBefore, D2F.Tunnel.ContextMenuInsert);
+                ctrl.SetItemText(ZENLARIX.Forms.BindingMenuItems.Add, D2F.Tunnel.ContextMenuAdd);
+                ctrl.SetItemText(ZENLARIX.Forms.BindingMenuItems.Copy, D2F.Tunnel.ContextMenuCopy);
+                ctrl.SetItemText(ZENLARIX.Forms.BindingMenuItems.Delete, D2F.Tunnel.ContextMenuDelete);
+                ctrl.SetItemText(ZENLARIX.Forms.BindingMenuItems.Insert, D2F.Tunnel.ContextMenuInsert);
                 // Re-initialize to achive changes.
                 ctrl.Initialize();
             }

@@ -5,7 +5,6 @@ using System.Drawing;
 using System.Text;
 using System.Windows.Forms;
 using ZENLARIX.Forms;
-using ZENLARIX.Data;
 using ZENLARIX.Collections;
 using TunnelEditor.GUI;
 using TunnelEditor.GUI.Resources;
@@ -28,7 +27,7 @@ namespace TunnelEditor.GUI
     {
       InitializeComponent();
 
-      Icon = Icons.Rotations16;
+      Icon = GUI.Resources.Icons.Rotations16;
 
       SetupTable();
 

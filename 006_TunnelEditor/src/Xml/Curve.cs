@@ -3,7 +3,6 @@ using System.Xml.Schema;
 using System.Xml.Serialization;
 using TunnelEditor.Xml;
 using ZENLARIX.Geometry;
-using ZENLARIX.Exceptions;
 
 namespace TunnelEditor.Xml
 {

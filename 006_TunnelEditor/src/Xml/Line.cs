@@ -4,7 +4,6 @@ using System.Xml.Serialization;
 
 using TunnelEditor.Xml;
 using ZENLARIX.Geometry;
-using ZENLARIX.Exceptions;
 
 namespace TunnelEditor.Xml
 {

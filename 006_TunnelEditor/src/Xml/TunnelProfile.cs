@@ -3,11 +3,9 @@ using System.Collections.Generic;
 using System.Xml.Serialization;
 
 using ZENLARIX.Geometry;
-using ZENLARIX.Exceptions;
 using static ZENLARIX.Units;
 
 using System.ComponentModel;
-using ZENLARIX.Maths;
 
 namespace TunnelEditor.Xml
 {

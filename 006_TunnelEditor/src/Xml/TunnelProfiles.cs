@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 
-using TunnelEditor.Xml.Types;
+using static TunnelEditor.Xml.Types;
 
 namespace TunnelEditor.Xml
 {

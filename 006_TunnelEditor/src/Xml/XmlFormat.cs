@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Xml.Serialization;
 
 using TunnelEditor.Xml;
-using TunnelEditor.Xml.Types;
+using static TunnelEditor.Xml.Types;
 
 namespace TunnelEditor.Xml
 {
