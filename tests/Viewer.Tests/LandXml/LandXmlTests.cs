@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Xml;
@@ -234,6 +235,41 @@ namespace Viewer.Tests.LandXml
                 surf.SetAttributeValue("name", "Pavement");
             XDocument actual = XDocument.Load(saved);
             Assert.True(XNode.DeepEquals(expected.Root, actual.Root), actual.ToString());
+        }
+        [Fact]
+        public void TunnelProfilesReadGiveCrossSectionsAndAreWrittenBackShifted()
+        {
+            string box = "<TunnelCoordGeom name=\"Box\"><Line><Start>0 -4</Start><End>5 -4</End></Line><Line><Start>5 -4</Start><End>5 4</End></Line>" +
+                "<Line><Start>5 4</Start><End>0 4</End></Line></TunnelCoordGeom>";
+            string tunnel = "<TunnelProfiles name=\"T\" profileType=\"vertical\">" +
+                "<TunnelProfile sta=\"10\"><TunnelProfSurf name=\"Lining\" state=\"proposed\">" + box + "</TunnelProfSurf></TunnelProfile>" +
+                "<TunnelProfile sta=\"30\"><TunnelProfSurf name=\"Lining\" state=\"proposed\">" + box + "</TunnelProfSurf></TunnelProfile></TunnelProfiles>";
+            string path = Write("tunnel.xml", CrossXml("").Replace("<CrossSects></CrossSects>", tunnel + "<Feature code=\"Keep\" />"));
+            XmlAlignment alg = ReadAlignment(path);
+            Assert.Single(alg.FeatureCollection);
+
+            // As TunnelJob: one layer of lines per tunnel layer.
+            var lines = alg.GenerateCrossSections("Lining").Cast<XmlGeometry>().OfType<XmlSegment>().ToList();
+            Assert.Equal(4, lines.Count);
+            Line at30 = ((XmlLine)lines.Single(l => l.StaStart == 30)).Geometry;
+            Assert.Equal(-4.0, at30.PointStart.X, 6);
+            Assert.Equal(4.0, at30.PointEnd.X, 6);
+            Assert.Equal(30.0, at30.PointEnd.Y, 6);
+
+            // As AlignmentStaStartCmd: shift the profiles and replace the element on save.
+            foreach (TunnelEditor.Profile profile in alg.TunnelProfiles.TunnelModel.FindLayer("Lining").ProfileCollection)
+                profile.Chainage += 5;
+            var bag = new ModificationsBag();
+            bag.ReplaceElement(alg.TunnelProfiles);
+            string saved = Path.Combine(_Dir, "saved.xml");
+            using (var writer = new StreamWriter(saved))
+                Assert.True(bag.Apply(new XmlTextReader(path), writer, ZENLARIX.LandXml.XmlElement.WriteMethod.SaveXml));
+
+            XmlAlignment again = ReadAlignment(saved);
+            TunnelEditor.Layer layer = again.TunnelProfiles.TunnelModel.FindLayer("Lining");
+            Assert.Equal(new[] { 15.0, 35.0 }, layer.ProfileCollection.Select(p => p.Chainage));
+            Assert.Equal(new RectangleF(-4, 0, 8, 5), layer.ProfileCollection[1].GetTheoreticalProfile().BoundingBox());
+            Assert.Single(again.FeatureCollection);
         }
     }
 }
