@@ -18,7 +18,7 @@ using System; using System.IO; using System.Xml; using D2F; using ZENLARIX; usin
 		/// Convierte un documento LandXml a Zenvitra.
 		/// </summary>
 		public override void Export(XmlGeometryCollection geometryCollection, Units.LinearUnit units) {
-			_ConversionFactor = Units.GetFactor(units, Units.LinearUnit.m);
+			_ConversionFactor = Units.GetFactor(units, Units.LinearUnit.Meter);
 			base.Export(geometryCollection, units);
 		}
 		/// <summary>
@@ -179,15 +179,15 @@ using System; using System.IO; using System.Xml; using D2F; using ZENLARIX; usin
 			foreach (XmlProfAlign.Segment seg in profAlign) {
 				lastSegment = null;
 				switch (seg.SegmentType) {
-					case XmlProfAlign.Segment.Kind.CircularArc:
+					case XmlProfAlign.Segment.Kind.Circular:
 						double chainage = Convert(seg.Chainage), parameter = seg.Parameter;
 						lastSegment = new VtSegment(chainage, Convert(seg.Height), seg.Slope, parameter, Convert(seg.Length));
 						break;
-					case XmlProfAlign.Segment.Kind.Line:
+					case XmlProfAlign.Segment.Kind.Straight:
 						lastSegment = new VtSegment(Convert(seg.Chainage), Convert(seg.Height), seg.Slope, Convert(seg.Length));
 						break;
-					case XmlProfAlign.Segment.Kind.ParabolicArc:
-						throw new NoConvertibleGeometryException() { Data = { { NoConvertibleGeometryException.DataKey.DesignElement, NoConvertibleGeometryException.ElementDataValue.Profile } }, Geometry = XmlProfAlign.Segment.Kind.ParabolicArc.ToString() };
+					case XmlProfAlign.Segment.Kind.Parabolic:
+						throw new NoConvertibleGeometryException() { Data = { { NoConvertibleGeometryException.DataKey.DesignElement, NoConvertibleGeometryException.ElementDataValue.Profile } }, Geometry = XmlProfAlign.Segment.Kind.Parabolic.ToString() };
 					default:
 						break;
 				}

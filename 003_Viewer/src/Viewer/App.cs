@@ -1,9 +1,7 @@
 using ZENLARIX;
 using ZENLARIX.IO;
 using ZENLARIX.LandXml;
-using ZENLARIX.LandXml.CrossSect;
 using static ZENLARIX.Units;
-using ZENLARIX.Win32;
 using System;
 using System.Windows.Forms;
 using ZENLARIX.Hexagon;

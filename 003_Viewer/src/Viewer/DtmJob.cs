@@ -1,10 +1,7 @@
 using System;
 using ZENLARIX.LandXml;
-using ZENLARIX.LandXml.DTM;
-using Schema = ZENLARIX.LandXml.Schema;
 using System.Diagnostics;
 using System.Windows.Forms;
-using Viewer.IO;
 using ZENLARIX;
 
 namespace Viewer

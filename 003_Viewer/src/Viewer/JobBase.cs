@@ -6,6 +6,7 @@ using System.IO;
 using System.Xml;
 using ZENLARIX;
 using ZENLARIX.LandXml;
+using XmlElement = ZENLARIX.LandXml.XmlElement;
 using ZENLARIX.Geometry;
 using static ZENLARIX.Units;
 using ZENLARIX.Forms;
@@ -341,7 +342,7 @@ namespace Viewer
                 XmlAlignments alignments = geom as XmlAlignments;
                 if (alignments != null)
                 {
-                    foreach (var alignment in alignments.AlignmentCollection)
+                    foreach (XmlAlignment alignment in alignments.AlignmentCollection)
                     {
                         if (alignment.CrossSects != null)
                         {
@@ -369,7 +370,7 @@ namespace Viewer
         {
             _ReportCollection.Clear();
             // The default unit is metric until the parser sets another.
-            _Units = LinearUnit.METRICIntl;
+            _Units = LinearUnit.Meter;
             _GeometryCollection.Clear();
             _ModifiedCollection.Clear();
             _LayerCollection.Clear();
@@ -526,7 +527,7 @@ namespace Viewer
                     Modifications.ReplaceElementHeader(curve);
                 }
             }
-            else if (Math.Abs(curve.Geometry.AngleCentral - Constants.TwoPI) < 1e-08)
+            else if (Math.Abs(curve.Geometry.AngleCentral - PI2) < 1e-08)
             {
                 Modifications.ReplaceElementHeader(curve);
             }

@@ -10,7 +10,6 @@ namespace Viewer
     using System.Xml.Serialization;
 
     using D2F;
-    using D2F_ConnectionEditor;
     using ZENLARIX.Diagnostic;
     using ZENLARIX.Forms;
     using ZENLARIX.Hexagon;

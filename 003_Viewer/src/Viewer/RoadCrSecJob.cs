@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using ZENLARIX;
 using ZENLARIX.Geometry;
 using ZENLARIX.LandXml;
-using ZENLARIX.LandXml.PointCodeSet;
 using ZENLARIX.Forms;
 
 namespace Viewer {
@@ -193,7 +192,7 @@ namespace Viewer {
 				alg.CrossSects.Helper.AutoConnect(layerName);
 			}
 			if (layerWithUnnamedVertex.Count > 0)
-				report.AddInfo(D2F.Viewer.MsgVertexAutomaticNaming, ReportItem.MessageType.Undefined);
+				report.AddInfo(D2F.Viewer.MsgVertexAutomaticNaming, ReportItem.MessageType.Info);
 
 			alg.CrossSects.Helper.AutoConnectRules.Clear();
 			alg.CrossSects.Helper.AutoConnectRules.Add(new NameVertexLinker());

@@ -349,7 +349,7 @@ namespace Viewer
 
             if (null != xmlAlignment)
             {
-                xmlSegment = xmlAlignment.FindNearest(ref dist, worldX, worldY);
+                xmlSegment = xmlAlignment.FindNearest(out dist, worldX, worldY);
                 if (xmlSegment != null)
                 {
                     this.Select(_PropExtractor.TopExtract(xmlSegment), xmlAlignment.Name);

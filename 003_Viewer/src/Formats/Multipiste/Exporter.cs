@@ -335,7 +335,7 @@ namespace Formats.Multipiste
 
         switch (segment.SegmentType)
         {
-          case XmlProfAlign.Segment.Kind.Tangent:
+          case XmlProfAlign.Segment.Kind.Straight:
             str = string.Format(
               NumberFormatInfo.InvariantInfo,
               VtLineFormat,
@@ -345,7 +345,7 @@ namespace Formats.Multipiste
               segment.Slope * 100);
             break;
 
-          case XmlProfAlign.Segment.Kind.Parabola:
+          case XmlProfAlign.Segment.Kind.Parabolic:
             double chainage = Convert(segment.Chainage);
             double height = Convert(segment.Height);
             // Parameter is written unconverted. SJ/ZJ give the parabola vertex: for a parameter of
@@ -365,11 +365,11 @@ namespace Formats.Multipiste
               height - parameter * 0.5 * segment.Slope * segment.Slope);
             break;
 
-          case XmlProfAlign.Segment.Kind.Circle:
+          case XmlProfAlign.Segment.Kind.Circular:
             // Circular vertical curves have no mapping to the output format and abort the export.
-            throw new NoConvertibleGeometryException() { Geometry = XmlProfAlign.Segment.Kind.Circle.ToString() };
+            throw new NoConvertibleGeometryException() { Geometry = XmlProfAlign.Segment.Kind.Circular.ToString() };
 
-          case XmlProfAlign.Segment.Kind.None:
+          case XmlProfAlign.Segment.Kind.Unknown:
           default:
             break;
         }

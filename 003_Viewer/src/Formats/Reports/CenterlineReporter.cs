@@ -5,7 +5,6 @@ using System.Text;
 using System.IO;
 using ZENLARIX;
 using ZENLARIX.Geometry;
-using ZENLARIX.LandXml.PointCodeSet;
 using LandXml = ZENLARIX.LandXml;
 
 namespace Formats.Reports {
@@ -14,7 +13,7 @@ namespace Formats.Reports {
 	/// Writes one text line per station of the named alignment, with the columns and formats chosen
 	/// in Columns.
 	/// </summary>
-	public class CenterlineReporter : LandXml.LandXmlExporter {
+	public class CenterlineReporter : LandXmlExporter {
 
 		#region  Member Variables 
 
@@ -60,6 +59,7 @@ namespace Formats.Reports {
 		}
 
 		public bool IncludeLengthTotal {
+			get { return _IncludeLengthTotal; }
 			set { _IncludeLengthTotal = value; }
 		}
 
@@ -79,7 +79,7 @@ namespace Formats.Reports {
 		public override void Export(LandXml.XmlGeometryCollection geometryCollection, Units.LinearUnit units) {
 			// The factor is stored but is applied only by Convert, and the written values do not
 			// go through it.
-			_ConversionFactor = Units.GetFactor(units, Units.LinearUnit.Meters);
+			_ConversionFactor = Units.GetFactor(units, Units.LinearUnit.Meter);
 			base.Export(geometryCollection, units);
 		}
 

@@ -1,6 +1,5 @@
 using Formats;
 using ZENLARIX.Geometry;
-using ZENLARIX.General;
 using ZENLARIX.LandXml;
 using System;
 using System.Globalization;
@@ -107,7 +106,7 @@ namespace Formats.Reports
 
           // Chainage comes back measured from the segment start; StaStart is added after the side
           // sign so the station is absolute.
-          segment.ProjectPoint( ref ptOnSegment, ref chainage, ref distance, point );
+          segment.ProjectPoint( out ptOnSegment, out chainage, out distance, point );
           // The offset is negative for points on one side of the line, and positive on the other
           // side or when the direction is undefined.
           distance *= ( PointPosition( segment, ptOnSegment, chainage, point ) < 0 ? -1 : 1 );
@@ -135,7 +134,7 @@ namespace Formats.Reports
           if ( !GetPoint( ref ptName, ref point, line ) )
             continue;
 
-          segment.ProjectPoint( ref ptOnSegment, ref chainage, ref distance, point );
+          segment.ProjectPoint( out ptOnSegment, out chainage, out distance, point );
           distance *= ( PointPosition( segment, ptOnSegment, chainage, point ) < 0 ? -1 : 1 );
           chainage += _Alignment.StaStart;
           string txt =

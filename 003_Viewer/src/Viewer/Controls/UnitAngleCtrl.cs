@@ -25,7 +25,7 @@ namespace Viewer.Controls
     private const double AngleMinRad = -2.0 * Math.PI;
     private const double AngleMaxRad = 2.0 * Math.PI;
 
-    UnitAngle _Unit = new UnitAngle(Units.AngularUnit.Sexagesimal);
+    UnitAngle _Unit = new UnitAngle(Units.AngularUnit.Rad);
 
     #endregion
   #region Constructors
@@ -110,7 +110,7 @@ namespace Viewer.Controls
 
     private void UpdateValueForSelectedUnit()
     {
-      if(_Unit.AngularUnit == Units.AngularUnit.DMS) {
+      if(_Unit.AngularUnit == Units.AngularUnit.DegreeMinSec) {
         int deg;
         int min;
         float seg;
@@ -134,16 +134,16 @@ namespace Viewer.Controls
       uxDegree.ValueMax = _Unit.ConvertStdTo(AngleMaxRad);
 
       switch(_Unit.AngularUnit) {
-        case Units.AngularUnit.DMS:
+        case Units.AngularUnit.DegreeMinSec:
           UpdateControlForDMS(true);
           break;
-        case Units.AngularUnit.Decimal:
+        case Units.AngularUnit.DegreeDecimal:
           UpdateControlForDMS(false);
           break;
         case Units.AngularUnit.Gon:
           UpdateControlForDMS(false);
           break;
-        case Units.AngularUnit.Sexagesimal:
+        case Units.AngularUnit.Rad:
           UpdateControlForDMS(false);
           break;
         case Units.AngularUnit.Mil:
@@ -197,7 +197,7 @@ namespace Viewer.Controls
     {
       //atualiza a Angle baseada nos campos caso tenham sido alterados
       //manualmente
-      if(_Unit.AngularUnit == Units.AngularUnit.DMS) {
+      if(_Unit.AngularUnit == Units.AngularUnit.DegreeMinSec) {
         // The three DMS boxes are recombined into decimal degrees before conversion to radians.
         double item = Units.DMS2Deg((int)uxDegree.Value, (int)uxMin.Value, uxSeg.Value);
         _ValueStd = _Unit.ConvertToStd(item);
@@ -227,20 +227,20 @@ namespace Viewer.Controls
 
       // Units cycle DMS, Decimal, Gon, Mil, Sexagesimal, then back to DMS.
       switch(_Unit.AngularUnit) {
-        case Units.AngularUnit.DMS:
-          Unit = new UnitAngle(Units.AngularUnit.Decimal);
+        case Units.AngularUnit.DegreeMinSec:
+          Unit = new UnitAngle(Units.AngularUnit.DegreeDecimal);
           break;
-        case Units.AngularUnit.Decimal:
+        case Units.AngularUnit.DegreeDecimal:
           Unit = new UnitAngle(Units.AngularUnit.Gon);
           break;
         case Units.AngularUnit.Gon:
           Unit = new UnitAngle(Units.AngularUnit.Mil);
           break;
         case Units.AngularUnit.Mil:
-          Unit = new UnitAngle(Units.AngularUnit.Sexagesimal);
+          Unit = new UnitAngle(Units.AngularUnit.Rad);
           break;
-        case Units.AngularUnit.Sexagesimal:
-          Unit = new UnitAngle(Units.AngularUnit.DMS);
+        case Units.AngularUnit.Rad:
+          Unit = new UnitAngle(Units.AngularUnit.DegreeMinSec);
           break;
         default:
           break;

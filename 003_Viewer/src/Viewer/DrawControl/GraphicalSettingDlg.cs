@@ -121,9 +121,9 @@ namespace Viewer.DrawControl
             // text ("Name", used as DisplayMember). SelectedValue therefore reads and writes the
             // enum directly.
             List<NamedObject<LinearUnit>> linearUnits = new List<NamedObject<LinearUnit>>(4);
-            linearUnits.Add(new NamedObject<LinearUnit>(LinearUnit.UnitMetric, string.Format("{0} [{1}]", Viewer.FrmGraSettingUnitMeters, Units.GetString(LinearUnit.UnitMetric))));
-            linearUnits.Add(new NamedObject<LinearUnit>(LinearUnit.UnitUSFoot, string.Format("{0} [{1}]", Viewer.FrmGraSettingUnitUSFeet, Units.GetString(LinearUnit.UnitUSFoot))));
-            linearUnits.Add(new NamedObject<LinearUnit>(LinearUnit.UnitInternationalFoot, string.Format("{0} [{1}]", Viewer.FrmGraSettingUnitFeet, Units.GetString(LinearUnit.UnitInternationalFoot))));
+            linearUnits.Add(new NamedObject<LinearUnit>(LinearUnit.Meter, string.Format("{0} [{1}]", Viewer.FrmGraSettingUnitMeters, Units.GetString(LinearUnit.Meter))));
+            linearUnits.Add(new NamedObject<LinearUnit>(LinearUnit.USSurveyFoot, string.Format("{0} [{1}]", Viewer.FrmGraSettingUnitUSFeet, Units.GetString(LinearUnit.USSurveyFoot))));
+            linearUnits.Add(new NamedObject<LinearUnit>(LinearUnit.Foot, string.Format("{0} [{1}]", Viewer.FrmGraSettingUnitFeet, Units.GetString(LinearUnit.Foot))));
             uxUnitLinear.DataSource = linearUnits;
             uxUnitLinear.ValueMember = "Object";
             uxUnitLinear.DisplayMember = "Name";
@@ -132,10 +132,10 @@ namespace Viewer.DrawControl
 
             lblUnitAngle.Text = Viewer.FrmGraSettingUnitAngular;
             List<NamedObject<AngularUnit>> angularUnits= new List<NamedObject<AngularUnit>>(4);
-            angularUnits.Add(new NamedObject<AngularUnit>(AngularUnit.UnitGon, Viewer.FrmGraSettingUnitGon));
-            angularUnits.Add(new NamedObject<AngularUnit>(AngularUnit.UnitDegMinSec, Viewer.FrmGraSettingUnitDMS));
-            angularUnits.Add(new NamedObject<AngularUnit>(AngularUnit.UnitDegree, Viewer.FrmGraSettingUnitDeg));
-            angularUnits.Add(new NamedObject<AngularUnit>(AngularUnit.UnitRadian, Viewer.FrmGraSettingUnitRad));
+            angularUnits.Add(new NamedObject<AngularUnit>(AngularUnit.Gon, Viewer.FrmGraSettingUnitGon));
+            angularUnits.Add(new NamedObject<AngularUnit>(AngularUnit.DegreeMinSec, Viewer.FrmGraSettingUnitDMS));
+            angularUnits.Add(new NamedObject<AngularUnit>(AngularUnit.DegreeDecimal, Viewer.FrmGraSettingUnitDeg));
+            angularUnits.Add(new NamedObject<AngularUnit>(AngularUnit.Rad, Viewer.FrmGraSettingUnitRad));
             uxUnitAngle.DataSource = angularUnits;
             uxUnitAngle.ValueMember = "Object";
             uxUnitAngle.DisplayMember = "Name";
@@ -146,9 +146,9 @@ namespace Viewer.DrawControl
             // The slope list holds Enum so that GradeFormat values can be bound. btnOK_Click casts
             // SelectedValue back to GradeFormat.
             List<NamedObject<Enum>> slopeUnits = new List<NamedObject<Enum>>(4);
-            slopeUnits.Add(new NamedObject<Enum>(GradeFormat.HorizontalOverVertical, Viewer.FrmGraSettingSlopeHV));
-            slopeUnits.Add(new NamedObject<Enum>(GradeFormat.VerticalOverHorizontal, Viewer.FrmGraSettingSlopeVH));
-            slopeUnits.Add(new NamedObject<Enum>(GradeFormat.Percent, Viewer.FrmGraSettingSlopePeercent));
+            slopeUnits.Add(new NamedObject<Enum>(GradeFormat.RatioHV, Viewer.FrmGraSettingSlopeHV));
+            slopeUnits.Add(new NamedObject<Enum>(GradeFormat.RatioVH, Viewer.FrmGraSettingSlopeVH));
+            slopeUnits.Add(new NamedObject<Enum>(GradeFormat.PercentVH, Viewer.FrmGraSettingSlopePeercent));
             slopeUnits.Add(new NamedObject<Enum>(GradeFormat.Elevation, Viewer.FrmGraSettingSlopeElevation));
             uxUnitSlope.DataSource = slopeUnits;
             uxUnitSlope.ValueMember = "Object";
@@ -524,9 +524,9 @@ namespace Viewer.DrawControl
             // The linear combo only lists metric, US foot and international foot. Any other stored
             // unit leaves the selection unchanged instead of assigning a value that is not in the
             // list.
-            if (UnitConfig.DistanceUnit.LinearUnit == LinearUnit.UnitMetric ||
-                UnitConfig.DistanceUnit.LinearUnit == LinearUnit.UnitUSFoot ||
-                UnitConfig.DistanceUnit.LinearUnit == LinearUnit.UnitInternationalFoot)
+            if (UnitConfig.DistanceUnit.LinearUnit == LinearUnit.Meter ||
+                UnitConfig.DistanceUnit.LinearUnit == LinearUnit.USSurveyFoot ||
+                UnitConfig.DistanceUnit.LinearUnit == LinearUnit.Foot)
             {
                 uxUnitLinear.SelectedValue = UnitConfig.DistanceUnit.LinearUnit;
             }
@@ -590,8 +590,8 @@ namespace Viewer.DrawControl
                 DrawPropertyPoint.VisibilityFlags.Height);
             chkPntDesc.Checked =
                 ((prop.XmlDrawProperties.XmlCgPoint.Visibility &
-                DrawPropertyPoint.VisibilityFlags.Description) ==
-                DrawPropertyPoint.VisibilityFlags.Description);
+                DrawPropertyPoint.VisibilityFlags.Desc) ==
+                DrawPropertyPoint.VisibilityFlags.Desc);
 
             chkAreaName.Checked =
                 ((prop.XmlDrawProperties.XmlParcel.Visibility &
@@ -604,12 +604,12 @@ namespace Viewer.DrawControl
                 DrawPropertySegment.VisibilityFlags.Name);
             chkAlgStart.Checked =
                 ((prop.XmlDrawProperties.XmlAlignment.Visibility &
-                DrawPropertySegment.VisibilityFlags.StaStart) ==
-                DrawPropertySegment.VisibilityFlags.StaStart);
+                DrawPropertySegment.VisibilityFlags.StartSymbol) ==
+                DrawPropertySegment.VisibilityFlags.StartSymbol);
             chkAlgChText.Checked =
                 ((prop.XmlDrawProperties.XmlAlignment.Visibility &
-                DrawPropertySegment.VisibilityFlags.ChainageText) ==
-                DrawPropertySegment.VisibilityFlags.ChainageText);
+                DrawPropertySegment.VisibilityFlags.Sta) ==
+                DrawPropertySegment.VisibilityFlags.Sta);
         }
 
         private void UpdateProperties(ref GraphicalSetting prop)
@@ -637,7 +637,7 @@ namespace Viewer.DrawControl
             if (chkPntDesc.Checked)
             {
                 prop.XmlDrawProperties.XmlCgPoint.Visibility |=
-                    DrawPropertyPoint.VisibilityFlags.Description;
+                    DrawPropertyPoint.VisibilityFlags.Desc;
             }
 
             prop.XmlDrawProperties.XmlParcel.Visibility =
@@ -660,7 +660,7 @@ namespace Viewer.DrawControl
             if (chkAlgStart.Checked)
             {
                 prop.XmlDrawProperties.XmlAlignment.Visibility |=
-                    DrawPropertySegment.VisibilityFlags.StaStart;
+                    DrawPropertySegment.VisibilityFlags.StartSymbol;
                 prop.XmlDrawProperties.XmlAlignment.SymbolStart =
                     DrawPropertySegment.Default.SymbolStart;
             }
@@ -672,7 +672,7 @@ namespace Viewer.DrawControl
             if (chkAlgChText.Checked)
             {
                 prop.XmlDrawProperties.XmlAlignment.Visibility |=
-                    DrawPropertySegment.VisibilityFlags.ChainageText;
+                    DrawPropertySegment.VisibilityFlags.Sta;
             }
         }
 
@@ -882,11 +882,11 @@ namespace Viewer.DrawControl
             // maximum of 6. Any other unit leaves the current value as it is.
             switch (unit.Object)
             {
-                case AngularUnit.UnitDegree: uxDecimalPlacesAngular.Value = 4; break;
-                case AngularUnit.UnitDegMinSec: uxDecimalPlacesAngular.Value = 2; break;
-                case AngularUnit.UnitGon: uxDecimalPlacesAngular.Value = 4; break;
-                case AngularUnit.UnitMilRad: uxDecimalPlacesAngular.Value = 4; break;
-                case AngularUnit.UnitRadian: uxDecimalPlacesAngular.Value = 5; break;
+                case AngularUnit.DegreeDecimal: uxDecimalPlacesAngular.Value = 4; break;
+                case AngularUnit.DegreeMinSec: uxDecimalPlacesAngular.Value = 2; break;
+                case AngularUnit.Gon: uxDecimalPlacesAngular.Value = 4; break;
+                case AngularUnit.Mil: uxDecimalPlacesAngular.Value = 4; break;
+                case AngularUnit.Rad: uxDecimalPlacesAngular.Value = 5; break;
                 default: break;
             }
         }

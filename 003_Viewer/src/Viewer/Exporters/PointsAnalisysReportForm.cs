@@ -10,8 +10,8 @@ using ZENLARIX.Forms;
 using ZENLARIX.IO;
 
 using Viewer;
-using Viewer.Formats;
-using Viewer.Formats.Reports;
+using Formats;
+using Formats.Reports;
 
 #endregion
 

@@ -6,7 +6,6 @@ namespace Viewer.Exporters
 	using System.Windows.Forms;
 	using System.Xml;
 	using ZENLARIX.IO;
-	using ZENLARIX.Presentation;
 	
 	public class ToDbxConfigForm : Form
 	{
@@ -76,11 +75,11 @@ namespace Viewer.Exporters
 		
 		public void Localizate()
 		{
-			this.uxTolerances.Text = GARTARIO.Viewer.FrmExportDbxTolerances;
-			this.lblCurveTolHz.Text = GARTARIO.Viewer.FrmExportDbxToleranceHz;
-			this.lblCurveTolV.Text = GARTARIO.Viewer.FrmExportDbxToleranceVt;
+			this.uxTolerances.Text = D2F.Viewer.FrmExportDbxTolerances;
+			this.lblCurveTolHz.Text = D2F.Viewer.FrmExportDbxToleranceHz;
+			this.lblCurveTolV.Text = D2F.Viewer.FrmExportDbxToleranceVt;
 			
-			lblUnit1.Text = GARTARIO.Common.UnitMeter;
+			lblUnit1.Text = D2F.Common.UnitMeter;
 			lblUnit2.Text = lblUnit1.Text;
 		}
 		

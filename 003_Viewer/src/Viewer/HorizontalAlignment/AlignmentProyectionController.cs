@@ -87,7 +87,7 @@ namespace Viewer.HorizontalAlignment
 				throw new ArgumentNullException();
 			
 			_DrawCtrl = drawControl;
-			_InformationFormat = GARTARIO.Viewer.MsgProjectedPointOnAlignment;
+			_InformationFormat = D2F.Viewer.MsgProjectedPointOnAlignment;
 		}
 		
 		private void DrawCtrl_MouseMove(object sender, MouseEventArgs e)
@@ -123,7 +123,7 @@ namespace Viewer.HorizontalAlignment
 				Point3D proyection = default(Point3D);
 				// Fills the projected point and writes chainage and offset straight into the
 				// fields.
-				seg.ProjectPoint(ref proyection, ref _Chainage, ref _Offset, t);
+				seg.ProjectPoint(out proyection, out _Chainage, out _Offset, t);
 				
 				if (Double.IsNaN(proyection.X) || Double.IsInfinity(proyection.X))
 					return;

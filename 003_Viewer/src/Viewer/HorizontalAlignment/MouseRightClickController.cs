@@ -5,11 +5,7 @@ using System.Windows.Forms;
 using D2F;
 using ZENLARIX;
 using ZENLARIX.LandXml;
-using ZENLARIX.LandXml.Intf;
 using Viewer.DrawControl;
-using Viewer.ViewerGeneric;
-using Formats.Base;
-using D2F.Formats.Generic;
 using Resources = D2F;
 
 
