@@ -17,7 +17,7 @@ namespace Editor
   {
     #region Class-Level Declarations
 
-    private const int c_Border = 12;
+    private const int c_Border = 40;
 
     private CrChainage[] m_CrChainages = new CrChainage[3];
     private ChangeSelectedVertexEventArgs[] m_Selected = new ChangeSelectedVertexEventArgs[]
