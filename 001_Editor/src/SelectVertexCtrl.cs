@@ -182,6 +182,25 @@ namespace Editor
     /// </summary>
     public void ChangeSelectedVertex(object sender, ChangeSelectedVertexEventArgs e)
     {
+      if (e != null && e.CrLayer != null && e.CrLayer.CrVertexCollection == m_CrVertexCollection)
+      {
+        // Same layer: only the marked vertex moves, so a pick made in the list keeps its items.
+        m_CrChainage = e.CrChainage;
+        m_CrVertex = e.CrVertex;
+        m_Updating = true;
+        try
+        {
+          foreach (ListViewItem item in m_VertexList.Items)
+          {
+            item.Selected = item.Tag == m_CrVertex;
+          }
+        }
+        finally
+        {
+          m_Updating = false;
+        }
+        return;
+      }
       if (e != null && e.CrLayer != null)
       {
         m_CrLayer = e.CrLayer;
