@@ -549,7 +549,7 @@ namespace Viewer
             switch (e.FormEventRaised)
             {
                 case VisibleEnableEventArgs.FormEvent.Hide:
-                    this.Invalidate();
+                    this.Invalidate(true);
                     break;
 
                 case VisibleEnableEventArgs.FormEvent.FocusLost:

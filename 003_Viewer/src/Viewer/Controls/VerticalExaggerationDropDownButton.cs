@@ -28,6 +28,8 @@ namespace Viewer.Controls
             // Without a stored setting, 3:1 is the default.
             if (oVtEx == null) { this.Text = VtEx3_1; }
             else {this.Text = oVtEx.ToString(); }
+            // Mono gives no OwnerItem to items added in CreateDefaultDropDown, so their clicks never reach OnDropDownItemClicked.
+            this.DropDown.ItemClicked += delegate(object sender, ToolStripItemClickedEventArgs e) { if (e.ClickedItem.OwnerItem == null) OnDropDownItemClicked(e); };
             //cheking
             try { ((ToolStripMenuItem)this.DropDown.Items[this.Text]).Checked = true; }
             catch { }
