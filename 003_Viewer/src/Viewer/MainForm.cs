@@ -549,7 +549,7 @@ namespace Viewer
             switch (e.FormEventRaised)
             {
                 case VisibleEnableEventArgs.FormEvent.Hide:
-                    this.Invalidate(true);
+                    uxPanelDraw.Invalidate();
                     break;
 
                 case VisibleEnableEventArgs.FormEvent.FocusLost:
