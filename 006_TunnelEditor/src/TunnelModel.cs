@@ -114,16 +114,16 @@ namespace TunnelEditor
                 switch (_linearUnit)
                 {
                     case LinearUnits.Foot:
-                        _linearUnitFactor = ZENLARIX.Units.GetFactor(DesignModel.LinearUnit,
-                            ZENLARIX.Units.LinearUnit.Foot);
+                        _linearUnitFactor = ZENLARIX.Units.GetFactor(ZENLARIX.Units.LinearUnit.Foot,
+                            DesignModel.LinearUnit);
                         break;
                     case LinearUnits.USFoot:
-                        _linearUnitFactor = ZENLARIX.Units.GetFactor(DesignModel.LinearUnit,
-                            ZENLARIX.Units.LinearUnit.USSurveyFoot);
+                        _linearUnitFactor = ZENLARIX.Units.GetFactor(ZENLARIX.Units.LinearUnit.USSurveyFoot,
+                            DesignModel.LinearUnit);
                         break;
                     case LinearUnits.Meter:
-                        _linearUnitFactor = ZENLARIX.Units.GetFactor(DesignModel.LinearUnit,
-                            ZENLARIX.Units.LinearUnit.Meter);
+                        _linearUnitFactor = ZENLARIX.Units.GetFactor(ZENLARIX.Units.LinearUnit.Meter,
+                            DesignModel.LinearUnit);
                         break;
                 }
             }

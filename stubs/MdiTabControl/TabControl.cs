@@ -6,6 +6,7 @@
 using System;
 using System.Drawing;
 using System.Drawing.Drawing2D;
+using System.Reflection;
 using System.Windows.Forms;
 
 namespace MdiTabControl
@@ -29,7 +30,7 @@ namespace MdiTabControl
             _tabs.Dock = DockStyle.Fill;
             _tabs.SelectedIndexChanged += (s, e) => FocusSelectedForm();
             _closeButton = new Button();
-            _closeButton.Text = "x";
+            _closeButton.Image = CloseGlyph();
             _closeButton.FlatStyle = FlatStyle.Flat;
             _closeButton.Size = new Size(18, 18);
             _closeButton.Visible = false;
@@ -43,6 +44,18 @@ namespace MdiTabControl
             Controls.Add(_closeButton);
             Controls.Add(_tabs);
             _pages = new TabPageCollection(this);
+        }
+
+        /// <summary>A small cross for the close button.</summary>
+        private static Bitmap CloseGlyph()
+        {
+            Bitmap bitmap = new Bitmap(8, 8);
+            using (Graphics g = Graphics.FromImage(bitmap))
+            {
+                g.DrawLine(Pens.Black, 0, 0, 7, 7);
+                g.DrawLine(Pens.Black, 0, 7, 7, 0);
+            }
+            return bitmap;
         }
 
         public TabPageCollection TabPages
@@ -132,12 +145,22 @@ namespace MdiTabControl
             FocusSelectedForm();
         }
 
-        /// <summary>Moves the focus into the selected form, so that its Enter event runs.</summary>
+        /// <summary>
+        /// Moves the focus into the selected form, so that its Enter event runs. Mono raises no Enter
+        /// event for a form, so the stand-in raises it then.
+        /// </summary>
         private void FocusSelectedForm()
         {
             Form form = SelectedForm;
-            if (form != null && !form.IsDisposed && !form.ContainsFocus)
-                form.Select();
+            if (form == null || form.IsDisposed)
+                return;
+            bool entered = false;
+            EventHandler onEnter = (s, e) => entered = true;
+            form.Enter += onEnter;
+            form.Select();
+            form.Enter -= onEnter;
+            if (!entered)
+                typeof(Control).GetMethod("OnEnter", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { EventArgs.Empty });
         }
     }
 }

@@ -180,6 +180,8 @@ namespace ZENLARIX.Forms
             {
                  
                 base.OnItemClicked(e);
+                // Closed before the action, which may show a message box; Mono would leave the menu open.
+                this.Close(ToolStripDropDownCloseReason.ItemClicked);
                 BindingSource bs = _RowManager.BindingSource;
                 if (bs == null) return;
                 // Position and current row are captured before EndEdit commits any pending edit,

@@ -252,7 +252,8 @@ namespace TunnelEditor.GUI
             column.AutoSizeMode = DataGridViewAutoSizeColumnMode.None;
             // The font size is truncated to whole points before multiplying, so a 8.25 pt font and
             // 10 characters give 80 pixels.
-            column.Width = ((int)column.InheritedStyle.Font.SizeInPoints * numChar);
+            // Mono leaves the grid's font out of the column's InheritedStyle.
+            column.Width = ((int)(column.InheritedStyle.Font ?? column.DataGridView.DefaultCellStyle.Font).SizeInPoints * numChar);
 
             var _column = column as DataGridViewTextBoxColumn;
             if (_column != null)
@@ -261,6 +262,37 @@ namespace TunnelEditor.GUI
                 // width but have no input limit.
                 _column.MaxInputLength = numChar;
             }
+        }
+
+        /// <summary>
+        /// Binds a BindingSource to a list property of the current item of another one. Mono's
+        /// BindingSource drops a DataMember set on a BindingSource data source, so the child is given
+        /// the member's list of the parent's current item whenever that item changes, and follows the
+        /// parent's resets.
+        /// </summary>
+        /// <param name="child">BindingSource that shows the list.</param>
+        /// <param name="parent">BindingSource whose current item owns the list.</param>
+        /// <param name="member">Name of the list property.</param>
+        public static void BindToCurrentMember(BindingSource child, BindingSource parent, string member)
+        {
+            EventHandler update = (sender, e) =>
+                {
+                    object current = parent.Count > 0 && parent.Position >= 0 ? parent.Current : null;
+                    object list = current == null ? null : System.ComponentModel.TypeDescriptor.GetProperties(current)[member].GetValue(current);
+                    if (!Object.ReferenceEquals(child.DataSource, list))
+                    {
+                        child.DataMember = String.Empty;
+                        child.DataSource = list;
+                    }
+                };
+            parent.CurrentChanged += update;
+            // A reset of the parent re-reads the child's rows too.
+            parent.ListChanged += (sender, e) =>
+                {
+                    if (e.ListChangedType == System.ComponentModel.ListChangedType.Reset)
+                        child.ResetBindings(false);
+                };
+            update(parent, EventArgs.Empty);
         }
 
         /// <summary>

@@ -130,8 +130,6 @@ namespace TunnelEditor.GUI
 			// _profileBindingSource
 			// 
 			this._profileBindingSource.AllowNew = true;
-			this._profileBindingSource.DataMember = "ProfileCollection";
-			this._profileBindingSource.DataSource = this._layerBindingSource;
 			this._profileBindingSource.AddingNew += new AddingNewEventHandler(this.ProfileBindingSource_AddingNew);
 			this._profileBindingSource.CurrentChanged += new EventHandler(this.ProfileBindingSource_CurrentChanged);
 			this._profileBindingSource.ListChanged += new ListChangedEventHandler(this.ProfileBindingSource_ListChanged);
@@ -164,6 +162,7 @@ namespace TunnelEditor.GUI
 			this.Icon = GUI.Resources.Icons.Layer16;
 			SetupTable(controller);
 			BindingSource = this._layerBindingSource;
+			CommondFunctions.BindToCurrentMember(_profileBindingSource, _layerBindingSource, "ProfileCollection");
 			CanvasControl.BindingSource = this._profileBindingSource;
 
 			ContextMenuRowBinding cmenu = new ContextMenuRowBinding();

@@ -34,6 +34,7 @@ namespace TunnelEditor.GUI
       // The base form binds to the table list while the canvas follows the rotations of the
       // selected table.
       BindingSource = _rotationTableBindingSource;
+      CommondFunctions.BindToCurrentMember(_rotationBindingSource, _rotationTableBindingSource, "RotationCollection");
       CanvasControl.BindingSource = _rotationBindingSource;
 
       ContextMenuRowBinding cMenu = new ContextMenuRowBinding();

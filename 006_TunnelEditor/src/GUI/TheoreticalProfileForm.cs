@@ -35,6 +35,7 @@ namespace TunnelEditor.GUI
             // The base form receives the profile source and the canvas receives the segment
             // source, so the drawing and the grid share one list and one current position.
             BindingSource = _theoreticalProfileBindingSource;
+            CommondFunctions.BindToCurrentMember(_segmentCollectionBindingSource, _theoreticalProfileBindingSource, "SegmentCollection");
             CanvasControl.BindingSource = _segmentCollectionBindingSource;
             uxSegments.ContextMenuStrip = new ContextMenuRowBinding()
             {
