@@ -228,9 +228,8 @@ namespace TunnelEditor.GUI
 
 		private void ProfileBindingSource_ListChanged(object sender, ListChangedEventArgs e)
 		{
-			// A changed profile name in the current row shows the other theoretical profile.
-			if (e.ListChangedType == ListChangedType.ItemChanged && e.NewIndex == _profileBindingSource.Position)
-				ProfileBindingSource_CurrentChanged(sender, EventArgs.Empty);
+			// An added row or a changed profile name shows the theoretical profile of the current row.
+			ProfileBindingSource_CurrentChanged(sender, EventArgs.Empty);
 		}
 
 		private void uxProfiles_CellFormatting(object sender, DataGridViewCellFormattingEventArgs e)
