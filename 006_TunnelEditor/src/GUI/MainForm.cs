@@ -580,7 +580,8 @@ namespace TunnelEditor.GUI
             {
                 ((System.Windows.Forms.ToolStripMenuItem)item).Enabled = false;
             }
-            this.uxLinealUnits.DropDown = null;
+            // An empty drop-down, as .NET gives after null (Mono's setter does not take null).
+            this.uxLinealUnits.DropDown = new ToolStripDropDown();
             this.uxLinealUnits.ShowDropDownArrow = false;
         }
 
