@@ -268,6 +268,8 @@ namespace Viewer
                     // alignments element.
                     meta.HeAlignments = new HexagonLandXMLAlignments();
                     meta.HeAlignments.name = meta.Name;
+                    // Joined to the extension, which is what the save serializes.
+                    this.HexagonExt.Alignments = new List<HexagonLandXMLAlignments>(this.HexagonExt.Alignments ?? new HexagonLandXMLAlignments[0]) { meta.HeAlignments }.ToArray();
                 }
 
                 meta.HeAlignments.RRStringLineLayers = this.GetLayersHexagon<T>(method).ToArray();
