@@ -234,6 +234,8 @@ namespace Viewer.Exporters
 			if (configurationForm != null)
 			{
 				configurationForm.TopLevel = false;
+				// Mono centres a hosted form on the screen (CenterScreen), out of the panel.
+				configurationForm.StartPosition = FormStartPosition.Manual;
 				configurationForm.FormBorderStyle = FormBorderStyle.None;
 				if (configurationForm.Width < uxSettings.Width) { configurationForm.Left += (uxSettings.Width - configurationForm.Width) / 2; }
 				uxExporterSetttingsPanel.Controls.Clear();
@@ -975,7 +977,7 @@ namespace Viewer.Exporters
 			// 
 			this.uxExporterSetttingsPanel.AutoSize = true;
 			this.uxExporterSetttingsPanel.AutoSizeMode = System.Windows.Forms.AutoSizeMode.GrowAndShrink;
-			this.uxExporterSetttingsPanel.Dock = System.Windows.Forms.DockStyle.Fill;
+			this.uxExporterSetttingsPanel.Dock = System.Windows.Forms.DockStyle.Top;
 			this.uxExporterSetttingsPanel.Location = new System.Drawing.Point(3, 16);
 			this.uxExporterSetttingsPanel.Name = "uxExporterSetttingsPanel";
 			this.uxExporterSetttingsPanel.Size = new System.Drawing.Size(333, 11);
