@@ -277,7 +277,8 @@ namespace TunnelEditor.GUI
         {
             EventHandler update = (sender, e) =>
                 {
-                    object current = parent.Count > 0 && parent.Position >= 0 ? parent.Current : null;
+                    int position = parent.Position;
+                    object current = position >= 0 && position < parent.Count ? parent[position] : null;
                     object list = current == null ? null : System.ComponentModel.TypeDescriptor.GetProperties(current)[member].GetValue(current);
                     if (!Object.ReferenceEquals(child.DataSource, list))
                     {

@@ -216,7 +216,8 @@ namespace TunnelEditor.GUI
 		private void ProfileBindingSource_CurrentChanged(object sender, EventArgs e)
 		{
 			uxProfileCanvas.ItemCollection.Clear();
-			Profile profile = _profileBindingSource.Current as Profile;
+			int position = _profileBindingSource.Position;
+			Profile profile = position >= 0 && position < _profileBindingSource.Count ? _profileBindingSource[position] as Profile : null;
 			if (profile != null)
 			{
 				TheoreticalProfile theoreticalProfile = profile.GetTheoreticalProfile();
