@@ -100,6 +100,10 @@ namespace Viewer.Tests.ViewerEdit
 
         static Control Ctrl(Form form, string name) => form.Controls[name];
 
+        /// <summary>A button's click, whatever window has the focus while the tests run.</summary>
+        static void Click(Control button) =>
+            typeof(Control).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(button, new object[] { EventArgs.Empty });
+
         /// <summary>As the right-click menu's Properties item: the dialog over the alignment.</summary>
         static void Properties(JobBase job, XmlAlignment alg, Action<XmlAligmentPropertiesForm> edit)
         {
@@ -107,7 +111,7 @@ namespace Viewer.Tests.ViewerEdit
             {
                 form.Show();
                 edit(form);
-                ((Button)Ctrl(form, "btnOK")).PerformClick();
+                Click(Ctrl(form, "btnOK"));
                 Assert.Equal(DialogResult.OK, form.DialogResult);
             }
         }
@@ -223,7 +227,7 @@ namespace Viewer.Tests.ViewerEdit
         public void ChangeDirectionReversesTheSegmentsAndTheProfile()
         {
             JobBase job = Write("--road", StringLines);
-            Properties(job, Find(job, "Axis"), form => ((Button)Ctrl(form, "btnOppositeDirection")).PerformClick());
+            Properties(job, Find(job, "Axis"), form => Click(Ctrl(form, "btnOppositeDirection")));
 
             XElement axis = Save(job).Descendants(L + "Alignment").Single(a => (string)a.Attribute("name") == "Axis");
             XElement line = axis.Descendants(L + "Line").Single();
