@@ -133,7 +133,8 @@ namespace Viewer.Tests.ViewerExport
 
             Assert.Equal(D2F.Viewer.ErrDbGenerating, report[0]);
             Assert.Contains(report, m => m.StartsWith("Cannot write the job: ") && m.EndsWith(name + ".xml"));
-            Assert.Equal(new[] { "job.xml" }, Directory.GetFiles(_Dir, "*", SearchOption.AllDirectories).Select(Path.GetFileName));
+            // The failed job's folder is removed again.
+            Assert.Equal(new[] { "job.xml" }, Directory.GetFileSystemEntries(_Dir, "*", SearchOption.AllDirectories).Select(Path.GetFileName));
         }
 
         [Fact]

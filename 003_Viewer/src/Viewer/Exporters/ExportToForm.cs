@@ -776,6 +776,7 @@ namespace Viewer.Exporters
 				}
 				if (convertError)
 				{
+					error = true;
 					if (GetLandXml2DbxLog(out string[] logMessage))
 					{
 						using (ReportForm report = new ReportForm())
