@@ -5,7 +5,6 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
-using System.Xml.Serialization;
 using Viewer;
 using Viewer.DrawControl;
 using Viewer.HorizontalAlignment;
@@ -22,11 +21,6 @@ namespace Viewer.Tests.Viewer
     /// </summary>
     public class ViewerJobTests : IDisposable
     {
-        const string Head = "<?xml version=\"1.0\" encoding=\"utf-8\"?>\n<LandXML xmlns=\"http://www.landxml.org/schema/LandXML-1.2\" version=\"1.2\">\n" +
-            "<Units><Metric linearUnit=\"meter\" areaUnit=\"squareMeter\" volumeUnit=\"cubicMeter\" angularUnit=\"decimal degrees\" directionUnit=\"decimal degrees\"/></Units>\n";
-        const string Tail = "</LandXML>\n";
-        const string He = "<HexagonLandXML xmlns=\"http://xml.hexagon.com/schema/HeXML-1.2\">";
-
         static string Line(string name, double offset, double length, string inner = "") =>
             $"<Alignment name=\"{name}\" staStart=\"0\" length=\"{length}\"><CoordGeom><Line><Start>0 {offset}</Start><End>{length} {offset}</End></Line></CoordGeom>{inner}</Alignment>";
 
@@ -49,25 +43,23 @@ namespace Viewer.Tests.Viewer
                 "<PlanFeature name=\"Kerb\"><CoordGeom><Line><Start>60 0</Start><End>60 60</End></Line></CoordGeom></PlanFeature></PlanFeatures>" +
                 "<Parcels><Parcel name=\"Lot1\"><CoordGeom><Line><Start>70 70</Start><End>70 90</End></Line><Line><Start>70 90</Start><End>90 90</End></Line>" +
                 "<Line><Start>90 90</Start><End>70 70</End></Line></CoordGeom></Parcel></Parcels>" +
-                He + "<PlanFeature name=\"Fence\"><LineCode code=\"FN\" codeGroup=\"Boundaries\"/></PlanFeature><Parcel name=\"Lot1\"><AreaCode code=\"LOT\" codeGroup=\"Areas\"/></Parcel></HexagonLandXML>",
+                ViewerJobs.He + "<PlanFeature name=\"Fence\"><LineCode code=\"FN\" codeGroup=\"Boundaries\"/></PlanFeature><Parcel name=\"Lot1\"><AreaCode code=\"LOT\" codeGroup=\"Areas\"/></Parcel></HexagonLandXML>",
             ["crsec"] = "<Alignments name=\"Road\">" + Line("Axis", 0, 100, Profile + "<CrossSects>" +
                 Section(0, "Road", "-5 9.8 0 10 5 9.8") + Section(50, "Road", "-5 10.8 0 11 5 10.8") + "</CrossSects>") + "</Alignments>",
             ["strln"] = "<Alignments name=\"Road\">" + StringLines + "</Alignments>",
-            ["hexagon"] = "<Alignments name=\"Road\">" + StringLines + "</Alignments>" + He + "<Alignments name=\"Road\"><RRStringLineLayers>" +
+            ["hexagon"] = "<Alignments name=\"Road\">" + StringLines + "</Alignments>" + ViewerJobs.He + "<Alignments name=\"Road\"><RRStringLineLayers>" +
                 "<RRStringLineLayer name=\"Carriageway\" centreLine=\"Axis\" inclStringlines=\"Left,Right\" /><RRStringLineLayer name=\"Verge\" centreLine=\"Axis\" inclStringlines=\"Left\" />" +
                 "</RRStringLineLayers></Alignments></HexagonLandXML>",
             ["feature"] = "<Alignments name=\"Road\">" + StringLines + "<Feature code=\"RR Stringline Layers\"><Feature code=\"RR Stringline Layer\">" +
                 "<Property label=\"name\" value=\"Lanes\"/><Property label=\"centerline\" value=\"Axis\"/>Axis,Left</Feature></Feature></Alignments>",
             ["rail"] = "<Alignments name=\"Track\">" + Line("CL", 0, 200, Profile + "<CrossSects>" + Section(0, "Rails", "-0.7175 50.1 0.7175 50.1") +
                 Section(200, "Rails", "-0.7175 52.1 0.7175 52.1") + "</CrossSects>") + Line("CH", 0.01, 200) + Line("R1", -0.7175, 200) + Line("R2", 0.7175, 200) +
-                "</Alignments>" + He + "<Alignments name=\"Track\"><RRStringLineLayers><RRStringLineLayer name=\"Track1\" centreLine=\"CL\" inclStringlines=\"CH,R1,R2\" excluded=\"CH\" />" +
+                "</Alignments>" + ViewerJobs.He + "<Alignments name=\"Track\"><RRStringLineLayers><RRStringLineLayer name=\"Track1\" centreLine=\"CL\" inclStringlines=\"CH,R1,R2\" excluded=\"CH\" />" +
                 "</RRStringLineLayers></Alignments></HexagonLandXML>",
             ["tunnel"] = "<Alignments name=\"Tunnel\">" + Line("TAxis", 0, 100, Profile + "<TunnelProfiles name=\"T\" profileType=\"vertical\">" +
                 "<TunnelProfile sta=\"10\"><TunnelProfSurf name=\"Lining\" state=\"proposed\"><TunnelCoordGeom name=\"Box\"><Line><Start>0 -4</Start><End>5 -4</End></Line>" +
                 "<Line><Start>5 -4</Start><End>5 4</End></Line></TunnelCoordGeom></TunnelProfSurf></TunnelProfile></TunnelProfiles>") + "</Alignments>",
         };
-
-        static readonly Type ProgramType = typeof(JobBase).Assembly.GetType("Viewer.Program");
 
         readonly string _Dir = Path.Combine(Path.GetTempPath(), "viewer_" + Guid.NewGuid().ToString("N"));
 
@@ -79,20 +71,8 @@ namespace Viewer.Tests.Viewer
         JobBase Open(string jobSwitch, string file)
         {
             string path = Path.Combine(_Dir, file + ".xml");
-            File.WriteAllText(path, Head + Files[file] + Tail);
-            var commandLine = new CommandLineManager(new[] { jobSwitch, path });
-            Assert.True(commandLine.Parse());
-            var app = new App();
-            app.CommandLine = commandLine;
-            app.HeSerializer = (XmlSerializer)ProgramType.GetMethod("GetSerializer", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { path });
-            ProgramType.GetField("_App", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, app);
-
-            var jobBase = new JobBase { Filename = commandLine.LandXmlFile };
-            Assert.True(jobBase.Parse());
-            var job = (JobBase)JobBase.Create(commandLine.JobType, jobBase);
-            job.OnParsed();
-            app.Job = job;
-            return job;
+            File.WriteAllText(path, ViewerJobs.Head + Files[file] + ViewerJobs.Tail);
+            return ViewerJobs.Open(jobSwitch, path);
         }
 
         static string Names(JobBase job) => string.Join("|", job.LayerCollection.Cast<ILayer>().Select(l => l.Name));

@@ -5,10 +5,10 @@ using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using System.Xml.Linq;
-using System.Xml.Serialization;
 using Viewer;
 using Viewer.DrawControl;
 using Viewer.HorizontalAlignment;
+using Viewer.Tests.Viewer;
 using Xunit;
 using ZENLARIX.LandXml;
 
@@ -22,9 +22,6 @@ namespace Viewer.Tests.ViewerEdit
     /// </summary>
     public class ViewerEditTests : IDisposable
     {
-        const string Head = "<?xml version=\"1.0\" encoding=\"utf-8\"?>\n<LandXML xmlns=\"http://www.landxml.org/schema/LandXML-1.2\" version=\"1.2\">\n" +
-            "<Units><Metric linearUnit=\"meter\" areaUnit=\"squareMeter\" volumeUnit=\"cubicMeter\" angularUnit=\"decimal degrees\" directionUnit=\"decimal degrees\"/></Units>\n";
-        const string He = "<HexagonLandXML xmlns=\"http://xml.hexagon.com/schema/HeXML-1.2\" xmlns:lx=\"http://www.landxml.org/schema/LandXML-1.2\">";
         static readonly XNamespace L = "http://www.landxml.org/schema/LandXML-1.2";
         static readonly XNamespace H = "http://xml.hexagon.com/schema/HeXML-1.2";
 
@@ -47,7 +44,6 @@ namespace Viewer.Tests.ViewerEdit
 
         static readonly string StringLines = "<Alignments name=\"Road\">" + Alg("Axis", 0, Profile) + Alg("Left", -5) + Alg("Right", 5) + "</Alignments>";
 
-        static readonly Type ProgramType = typeof(JobBase).Assembly.GetType("Viewer.Program");
         static readonly MethodInfo OnItemClicked = typeof(ToolStrip).GetMethod("OnItemClicked", BindingFlags.NonPublic | BindingFlags.Instance);
 
         readonly string _Dir = Path.Combine(Path.GetTempPath(), "viewedit_" + Guid.NewGuid().ToString("N"));
@@ -64,18 +60,7 @@ namespace Viewer.Tests.ViewerEdit
         /// <summary>As Program.Main and Program.ParseJob, without the dialogs.</summary>
         JobBase Open(string jobSwitch, string path)
         {
-            var commandLine = new CommandLineManager(new[] { jobSwitch, path });
-            Assert.True(commandLine.Parse());
-            var app = new App();
-            app.CommandLine = commandLine;
-            app.HeSerializer = (XmlSerializer)ProgramType.GetMethod("GetSerializer", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { path });
-            ProgramType.GetField("_App", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, app);
-
-            var jobBase = new JobBase { Filename = path };
-            Assert.True(jobBase.Parse());
-            var job = (JobBase)JobBase.Create(commandLine.JobType, jobBase);
-            job.OnParsed();
-            app.Job = job;
+            JobBase job = ViewerJobs.Open(jobSwitch, path);
             if (job.LayerCollection.Count > 0)
                 job.LayerCollection.Selected = job.LayerCollection[0];   // as the active-layer box
             return job;
@@ -84,7 +69,7 @@ namespace Viewer.Tests.ViewerEdit
         JobBase Write(string jobSwitch, string body, string name = "job.xml")
         {
             string path = Path.Combine(_Dir, name);
-            File.WriteAllText(path, Head + body + "</LandXML>\n");
+            File.WriteAllText(path, ViewerJobs.Head + body + ViewerJobs.Tail);
             return Open(jobSwitch, path);
         }
 
@@ -177,7 +162,7 @@ namespace Viewer.Tests.ViewerEdit
         public void PropertiesRenameAndNewStartChainageShiftSegmentsProfilesCrossSectionsAndHexagonData()
         {
             JobBase job = Write("--road", "<Alignments name=\"Road\">" + Alg("Axis", 0, Profile + "<CrossSects>" + Section(0) + Section(50) + "</CrossSects>") + "</Alignments>" +
-                He + "<Alignments name=\"Road\"><Alignment name=\"Axis\">" + HeSection(0) + HeSection(50) + "</Alignment></Alignments></HexagonLandXML>");
+                ViewerJobs.He + "<Alignments name=\"Road\"><Alignment name=\"Axis\">" + HeSection(0) + HeSection(50) + "</Alignment></Alignments></HexagonLandXML>");
             Assert.Equal(JobType.RoadCrSec, job.Type);
 
             Properties(job, Find(job, "Axis"), form =>
@@ -204,7 +189,7 @@ namespace Viewer.Tests.ViewerEdit
         [Fact]
         public void NewStartChainageShiftsTheTunnelDesignAndItsRotations()
         {
-            JobBase job = Write("--tunnel", "<Alignments name=\"Road\">" + Alg("C1", 0, Profile) + "</Alignments>" + He +
+            JobBase job = Write("--tunnel", "<Alignments name=\"Road\">" + Alg("C1", 0, Profile) + "</Alignments>" + ViewerJobs.He +
                 "<Alignments name=\"Road\"><Alignment name=\"C1\"><TunnelProfiles name=\"T\">" + HeTunnelProfile(10) + HeTunnelProfile(40) +
                 "<RRTunnelLayers><RRTunnelLayer name=\"L1\" profileType=\"vertical\" rotate=\"true\" rotationTable=\"R1\" show=\"true\" /></RRTunnelLayers>" +
                 "<RRTunnelRotations><RRTunnelRotationTable name=\"R1\"><RRTunnelRotation staStart=\"10\" RotateOffsetHz=\"0\" RotateOffsetVt=\"0\" Rotation=\"2\" /></RRTunnelRotationTable></RRTunnelRotations>" +
@@ -264,7 +249,7 @@ namespace Viewer.Tests.ViewerEdit
         public void StringLineLayersOfAFileWithAHexagonBlockAreWrittenToRRStringLineLayers()
         {
             // The block holds no RRStringLineLayers yet; Save adds them there, not to the feature.
-            JobBase job = Write("--road", StringLines + He + "<Point uniqueID=\"X1\"><PointCode code=\"A\" codeGroup=\"G\" /></Point></HexagonLandXML>");
+            JobBase job = Write("--road", StringLines + ViewerJobs.He + "<Point uniqueID=\"X1\"><PointCode code=\"A\" codeGroup=\"G\" /></Point></HexagonLandXML>");
             MouseRightClickController menu = Drawing(job);
             RightClick(menu, 50, -5, "_@RCL");
             RightClick(menu, 50, 5, "_RE");         // Right removed from its only layer: disabled

@@ -3,7 +3,7 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
-using System.Xml.Serialization;
+using Viewer.Tests.Viewer;
 using Xunit;
 using ZENLARIX;
 using ZENLARIX.LandXml;
@@ -17,8 +17,7 @@ namespace Viewer.Tests.ViewerEditors
     /// </summary>
     public class ViewerEditorsTests : IDisposable
     {
-        const string Head = "<?xml version=\"1.0\" encoding=\"utf-8\"?>\n<LandXML xmlns=\"http://www.landxml.org/schema/LandXML-1.2\" version=\"1.2\">\n" +
-            "<Units><Metric linearUnit=\"meter\" areaUnit=\"squareMeter\" volumeUnit=\"cubicMeter\" angularUnit=\"decimal degrees\" directionUnit=\"decimal degrees\"/></Units>\n" +
+        const string Head = ViewerJobs.Head +
             "<Alignments name=\"A\"><Alignment name=\"Axis\" staStart=\"0\" length=\"100\"><CoordGeom><Line><Start>0 0</Start><End>100 0</End></Line></CoordGeom>" +
             "<Profile><ProfAlign name=\"P\"><PVI>0 10</PVI><PVI>100 12</PVI></ProfAlign></Profile>";
 
@@ -34,13 +33,11 @@ namespace Viewer.Tests.ViewerEditors
 
         static readonly string Plain = Head + "<TunnelProfiles name=\"T\">" + Box("10") + Box("60") + "</TunnelProfiles></Alignment></Alignments></LandXML>";
 
-        static readonly string Hexagon = Head + "</Alignment></Alignments><HexagonLandXML xmlns=\"http://xml.hexagon.com/schema/HeXML-1.2\" xmlns:lx=\"http://www.landxml.org/schema/LandXML-1.2\">" +
+        static readonly string Hexagon = Head + "</Alignment></Alignments>" + ViewerJobs.He +
             "<Alignments name=\"A\"><Alignment name=\"Axis\"><TunnelProfiles>" + HexBox("10") + HexBox("60") +
             "<RRTunnelLayers><RRTunnelLayer name=\"Lining\" profileType=\"vertical\" rotate=\"false\" show=\"true\" /></RRTunnelLayers></TunnelProfiles></Alignment></Alignments></HexagonLandXML></LandXML>";
 
         static readonly string Road = Head + "<CrossSects>" + Section(0, "9") + Section(50, "10") + Section(100, "11") + "</CrossSects></Alignment></Alignments></LandXML>";
-
-        static readonly Type ProgramType = typeof(JobBase).Assembly.GetType("Viewer.Program");
 
         readonly string _Dir = Path.Combine(Path.GetTempPath(), "vieweditors_" + Guid.NewGuid().ToString("N"));
 
@@ -53,11 +50,7 @@ namespace Viewer.Tests.ViewerEditors
         {
             string path = Path.Combine(_Dir, "job.xml");
             File.WriteAllText(path, content);
-            var commandLine = new CommandLineManager(new[] { jobSwitch, path });
-            Assert.True(commandLine.Parse());
-            var app = new App { CommandLine = commandLine };
-            app.HeSerializer = (XmlSerializer)ProgramType.GetMethod("GetSerializer", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { path });
-            ProgramType.GetField("_App", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, app);
+            ViewerJobs.Start(jobSwitch, path);
             var form = new MainForm();
             form.Show();
             Application.DoEvents();

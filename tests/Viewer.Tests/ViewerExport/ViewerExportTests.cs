@@ -3,12 +3,11 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using System.Xml.Linq;
-using System.Xml.Serialization;
 using Viewer;
 using Viewer.Exporters;
+using Viewer.Tests.Viewer;
 using Xunit;
 using ZENLARIX.Forms;
 
@@ -23,14 +22,11 @@ namespace Viewer.Tests.ViewerExport
     /// </summary>
     public class ViewerExportTests : IDisposable
     {
-        const string Road = "<?xml version=\"1.0\" encoding=\"utf-8\"?>\n<LandXML xmlns=\"http://www.landxml.org/schema/LandXML-1.2\" version=\"1.2\">\n" +
-            "<Units><Metric linearUnit=\"meter\" areaUnit=\"squareMeter\" volumeUnit=\"cubicMeter\" angularUnit=\"decimal degrees\" directionUnit=\"decimal degrees\"/></Units>\n" +
+        const string Road = ViewerJobs.Head +
             "<Project name=\"RoadJob\"/><Alignments name=\"Road\"><Alignment name=\"Axis\" staStart=\"1000\" length=\"178.539816\"><CoordGeom>" +
             "<Line><Start>0 0</Start><End>100 0</End></Line><Curve rot=\"cw\" radius=\"50\"><Start>100 0</Start><Center>100 50</Center><End>150 50</End></Curve></CoordGeom>" +
             "<Profile><ProfAlign name=\"P\"><PVI>1000 10</PVI><ParaCurve length=\"40\">1080 14</ParaCurve><PVI>1178.539816 12</PVI></ProfAlign></Profile>" +
-            "</Alignment></Alignments></LandXML>\n";
-
-        static readonly Type ProgramType = typeof(JobBase).Assembly.GetType("Viewer.Program");
+            "</Alignment></Alignments>" + ViewerJobs.Tail;
 
         readonly string _Dir = Path.Combine(Path.GetTempPath(), "viewexport_" + Guid.NewGuid().ToString("N"));
 
@@ -43,18 +39,7 @@ namespace Viewer.Tests.ViewerExport
         {
             string path = Path.Combine(_Dir, "job.xml");
             File.WriteAllText(path, Road);
-            var commandLine = new CommandLineManager(args.Concat(new[] { path }).ToArray());
-            Assert.True(commandLine.Parse());
-            var app = new App();
-            app.CommandLine = commandLine;
-            app.HeSerializer = (XmlSerializer)ProgramType.GetMethod("GetSerializer", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { path });
-            ProgramType.GetField("_App", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, app);
-
-            var jobBase = new JobBase { Filename = path };
-            Assert.True(jobBase.Parse());
-            var job = (JobBase)JobBase.Create(commandLine.JobType, jobBase);
-            job.OnParsed();
-            app.Job = job;
+            JobBase job = ViewerJobs.Open(args.Concat(new[] { path }).ToArray());
             job.LayerCollection.Selected = job.LayerCollection[0];
             return job;
         }
