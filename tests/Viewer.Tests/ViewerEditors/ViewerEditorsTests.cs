@@ -163,5 +163,40 @@ namespace Viewer.Tests.ViewerEditors
                 Assert.DoesNotContain("RR Vertex Interpolate", xml);
             }
         }
+    
+
+        [Fact]
+        public void ACtrlDropOfAnXmlFileReopensTheJobFromIt()
+        {
+            using (MainForm form = Start("--road", Road))
+            {
+                string other = Path.Combine(_Dir, "other.xml");
+                File.WriteAllText(other, Head + "</Alignment></Alignments></LandXML>");
+                MethodInfo drop = typeof(MainForm).GetMethod("OnDragDrop", BindingFlags.NonPublic | BindingFlags.Instance, null, new[] { typeof(object), typeof(DragEventArgs) }, null);
+                Func<int, DragEventArgs> dropped = keys =>
+                    new DragEventArgs(new DataObject(DataFormats.FileDrop, new[] { other }), keys, 0, 0, DragDropEffects.Copy, DragDropEffects.Copy);
+
+                // Without Ctrl nothing happens.
+                JobBase first = Job(form);
+                drop.Invoke(form, new object[] { form, dropped(1) });
+                Assert.Same(first, Job(form));
+
+                // With Ctrl, after the warning is answered OK, the dropped file is the job.
+                using (var timer = new Timer { Interval = 200 })
+                {
+                    timer.Tick += delegate
+                    {
+                        foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "MessageBoxForm").ToList())
+                            f.DialogResult = DialogResult.OK;
+                    };
+                    timer.Start();
+                    drop.Invoke(form, new object[] { form, dropped(8 | 1) });
+                }
+                JobBase job = Job(form);
+                Assert.NotSame(first, job);
+                Assert.Equal(other, job.Filename);
+                Assert.IsType<RoadStrLnJob>(job);
+            }
+        }
     }
 }
