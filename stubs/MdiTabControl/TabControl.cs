@@ -133,6 +133,9 @@ namespace MdiTabControl
 
         internal void RemovePage(TabPage page)
         {
+            // Mono gives the focus of a removed page to the tab control, whose Enter then reads the removed tab.
+            if (page.Page.Contains(ActiveControl))
+                ActiveControl = _tabs;
             _tabs.TabPages.Remove(page.Page);
             page.Page.Dispose();
             PlaceCloseButton();

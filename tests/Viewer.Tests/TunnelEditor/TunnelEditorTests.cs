@@ -244,6 +244,31 @@ namespace Viewer.Tests.Tunnel
         }
 
         [Fact]
+        public void NewClosesEveryTabAndTheProjectOpensAgain()
+        {
+            MainController ctrl = Start();
+            string file = Path.Combine(_Dir, "p.tpe");
+            ctrl.Model.Save(file);
+            ctrl.ShowProfilesOverview();
+            ctrl.ShowLayersOverview();
+            ctrl.ShowRotations();
+            Application.DoEvents();
+            // The user works in the last tab's grid, so the focus is inside the tab New closes.
+            Assert.True(Field<DataGridView>(ctrl.MainForm.TabControl.SelectedForm, "uxRotations").Focus());
+
+            // File > New; the save question, if any, is answered No.
+            Answering(() => typeof(TunnelEditor.GUI.MainForm).GetMethod("newToolStripMenuItem_Click", BindingFlags.NonPublic | BindingFlags.Instance)
+                .Invoke(ctrl.MainForm, new object[] { null, EventArgs.Empty }), f => f.DialogResult = DialogResult.No);
+
+            Assert.Empty(ctrl.MainForm.TabControl.TabPages);
+            Assert.Empty(ctrl.Model.DesignModel.TheoreticalProfilesCollection);
+            ctrl.Open(file);
+            ctrl.ShowProfilesOverview();
+            var grid = Field<DataGridView>(ctrl.MainForm.TabControl.SelectedForm, "uxTheoreticalProfiles");
+            Assert.Equal("P1", grid[1, 0].Value);
+        }
+
+        [Fact]
         public void ProfileAndTableUsedByALayerAreNotDeletedAndRenamesReachTheLayer()
         {
             MainController ctrl = Start();
