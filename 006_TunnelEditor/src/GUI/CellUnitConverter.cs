@@ -31,6 +31,7 @@ namespace TunnelEditor.GUI
 				{
 					_dataGridViewToConvert.CellFormatting += CellFormatting;
 					_dataGridViewToConvert.CellParsing += CellParsing;
+					CommondFunctions.ParseCellsUnderMono(_dataGridViewToConvert);
 				}
 			}
 		}

@@ -1,5 +1,7 @@
 using System;
 using System.Collections.Generic;
+using System.ComponentModel;
+using System.Reflection;
 using System.Windows.Forms;
 
 namespace TunnelEditor.GUI
@@ -237,6 +239,35 @@ namespace TunnelEditor.GUI
                 default:
                     e.ParsingApplied = false;
                     break;
+            }
+        }
+
+        /// <summary>
+        /// Mono's DataGridView never raises CellParsing, so under Mono the text cells of the grid
+        /// raise it themselves when they parse what the user typed, before the value is stored.
+        /// </summary>
+        /// <param name="dataGridView">DataGridView whose CellParsing handlers convert typed values.</param>
+        public static void ParseCellsUnderMono(DataGridView dataGridView)
+        {
+            if (Type.GetType("Mono.Runtime") == null)
+                return;
+            foreach (DataGridViewColumn column in dataGridView.Columns)
+                if (column is DataGridViewTextBoxColumn)
+                    column.CellTemplate = new CellParsingTextBoxCell();
+        }
+
+        /// <summary>
+        /// Text cell that raises its grid's CellParsing event when the typed value is parsed.
+        /// </summary>
+        private class CellParsingTextBoxCell : DataGridViewTextBoxCell
+        {
+            public override object ParseFormattedValue(object formattedValue, DataGridViewCellStyle cellStyle,
+                TypeConverter formattedValueTypeConverter, TypeConverter valueTypeConverter)
+            {
+                var e = new DataGridViewCellParsingEventArgs(RowIndex, ColumnIndex, formattedValue, ValueType, cellStyle);
+                typeof(DataGridView).GetMethod("OnCellParsing", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(DataGridView, new object[] { e });
+                return e.ParsingApplied ? e.Value
+                    : base.ParseFormattedValue(e.Value, e.InheritedCellStyle, formattedValueTypeConverter, valueTypeConverter);
             }
         }
 

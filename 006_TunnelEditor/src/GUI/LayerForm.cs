@@ -179,6 +179,7 @@ namespace TunnelEditor.GUI
 			_colProfile.DisplayMember = "Name";
 			_colProfile.ValueMember = "Name";
 			CommondFunctions.SelectRowWithAnyMouseClick(this.uxProfiles, _profileBindingSource);
+			CommondFunctions.ParseCellsUnderMono(this.uxProfiles);
 			List<DataGridViewColumn> columns = new List<DataGridViewColumn>();
 			columns.Add(_colProfile);
 			CommondFunctions.EndEditWhenValueChange(this.uxProfiles, columns);

@@ -67,6 +67,7 @@ namespace TunnelEditor.GUI
 
       CommondFunctions.SelectRowWithAnyMouseClick(uxRotationTables, _rotationTableBindingSource);
       CommondFunctions.SelectRowWithAnyMouseClick(uxRotations, _rotationBindingSource);
+      CommondFunctions.ParseCellsUnderMono(uxRotations);
 
       _uniqueTableNameValidator = new UniqueElementValidator<string>(uxRotationTables);
       _uniqueTableNameValidator.Cancel = false;

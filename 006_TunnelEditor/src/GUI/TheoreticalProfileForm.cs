@@ -75,6 +75,7 @@ namespace TunnelEditor.GUI
 
 
             CommondFunctions.SelectRowWithAnyMouseClick(uxSegments, _segmentCollectionBindingSource);
+            CommondFunctions.ParseCellsUnderMono(uxSegments);
 
             List<DataGridViewColumn> columns = new List<DataGridViewColumn>();
             columns.Add(_ColType);

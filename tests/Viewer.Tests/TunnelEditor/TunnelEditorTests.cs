@@ -347,6 +347,21 @@ namespace Viewer.Tests.Tunnel
             Assert.Equal("-9.843", segments[0, 0].FormattedValue);
             Assert.Equal("328.084", rotations[0, 0].FormattedValue);
             Assert.Equal("1.1459", rotations[1, 0].FormattedValue);
+
+            // What is typed is taken in the display units: 10 ft is stored as 3.048 m, 2 % as atan(0.02) rad.
+            ctrl.Model.RotationUnit = TunnelModel.AngularUnits.Percent;
+            TypeInto(segments, 0, 0, "10");
+            TypeInto(rotations, 1, 0, "2");
+            Assert.Equal(3.048, ctrl.Model.DesignModel.TheoreticalProfilesCollection[0].SegmentCollection[0].X, 9);
+            Assert.Equal(Math.Atan(0.02), ctrl.Model.DesignModel.RotationTableCollection[0].RotationCollection[0].RotationValue, 9);
+        }
+
+        static void TypeInto(DataGridView grid, int column, int row, string text)
+        {
+            grid.CurrentCell = grid[column, row];
+            grid.BeginEdit(true);
+            grid.EditingControl.Text = text;
+            grid.EndEdit();
         }
 
         [Fact]
