@@ -253,7 +253,13 @@ namespace ZENLARIX.LandXml
                   if (modElm.LineNumber > line ||
                       (modElm.LineNumber == line &&
                        modElm.LinePosition > position))
-                    break;
+                  {
+                    // After a skip, the entries inside the skipped element lie before the reader's
+                    // position; the element's new content already holds them.
+                    if (!skiped || modElm.LineNumber > reader.LineNumber ||
+                        (modElm.LineNumber == reader.LineNumber && modElm.LinePosition >= reader.LinePosition))
+                      break;
+                  }
                 }
                 while (emunerator.MoveNext());
                 if (emunerator.Current == null)

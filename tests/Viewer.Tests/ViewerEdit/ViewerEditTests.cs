@@ -221,6 +221,25 @@ namespace Viewer.Tests.ViewerEdit
         }
 
         [Fact]
+        public void EditsAfterAReplacedAlignmentAreSavedToo()
+        {
+            // The reversed Axis is written whole; its segment headers, rewritten for the new start, lie inside it.
+            JobBase job = Write("--road", StringLines);
+            Properties(job, Find(job, "Axis"), form =>
+            {
+                Click(Ctrl(form, "btnOppositeDirection"));
+                Ctrl(form, "uxStaStart").Text = "500";
+            });
+            Properties(job, Find(job, "Right"), form => Ctrl(form, "uxName").Text = "RightEdge");
+
+            XDocument saved = Save(job);
+            Assert.Equal(new[] { "Axis", "Left", "RightEdge" }, saved.Descendants(L + "Alignment").Select(a => (string)a.Attribute("name")));
+            XElement axis = saved.Descendants(L + "Alignment").First();
+            Assert.Equal(new[] { "500", "500", "0 100" }, new[] { (string)axis.Attribute("staStart"), (string)axis.Descendants(L + "Line").Single().Attribute("staStart"),
+                axis.Descendants(L + "Start").Single().Value });
+        }
+
+        [Fact]
         public void StringLineMenuChangesAreWrittenToTheStringlineLayersFeatureAndReadBack()
         {
             JobBase job = Write("--road", StringLines);
