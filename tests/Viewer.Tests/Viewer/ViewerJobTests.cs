@@ -47,6 +47,7 @@ namespace Viewer.Tests.Viewer
             ["crsec"] = "<Alignments name=\"Road\">" + Line("Axis", 0, 100, Profile + "<CrossSects>" +
                 Section(0, "Road", "-5 9.8 0 10 5 9.8") + Section(50, "Road", "-5 10.8 0 11 5 10.8") + "</CrossSects>") + "</Alignments>",
             ["strln"] = "<Alignments name=\"Road\">" + StringLines + "</Alignments>",
+            ["wide"] = "<Alignments name=\"Road\">" + Line("West", 0, 350) + Line("East", 400, 350) + "</Alignments>",
             ["hexagon"] = "<Alignments name=\"Road\">" + StringLines + "</Alignments>" + ViewerJobs.He + "<Alignments name=\"Road\"><RRStringLineLayers>" +
                 "<RRStringLineLayer name=\"Carriageway\" centreLine=\"Axis\" inclStringlines=\"Left,Right\" /><RRStringLineLayer name=\"Verge\" centreLine=\"Axis\" inclStringlines=\"Left\" />" +
                 "</RRStringLineLayers></Alignments></HexagonLandXML>",
@@ -189,6 +190,23 @@ namespace Viewer.Tests.Viewer
             Assert.Equal("Axis", alignment.Name);
             Assert.Equal("100.000", table[XmlPropertiesExtractor.GeometryLength].ToString().Replace(",", "."));
             Assert.Equal("0.000", table[XmlPropertiesExtractor.StaStart].ToString().Replace(",", "."));
+        }
+
+        [Fact]
+        public void ZoomAllShowsTheWholeJobInAPanelWiderThanTheJob()
+        {
+            // 400 m east-west by 350 m north-south, in a panel about twice as wide as tall.
+            JobBase job = Open("--road", "wide");
+            using (var form = new Form { Width = 800, Height = 400 })
+            using (var panel = new PanelControl { Dock = DockStyle.Fill })
+            {
+                form.Controls.Add(panel);
+                form.Show();
+                panel.ItemCollection.Add(job);
+                panel.ZoomAll();
+                Axis x = panel.Canvas.AxisX, y = panel.Canvas.AxisY;
+                Assert.True(x.Min <= 0 && x.Max >= 400 && y.Min <= 0 && y.Max >= 350, $"x {x.Min}..{x.Max} y {y.Min}..{y.Max}");
+            }
         }
 
         [Fact]

@@ -160,7 +160,7 @@ namespace Viewer.DrawControl
 			//1. Post real world BBOX
 			//2. Looking like the pix ratio
 			//m_RatioWorld must be same as m_RatioPix
-			if (rect.Width > rect.Height)
+			if (rect.Width / rect.Height > RatioPix)
 			{
 				Double inNeedPanelH = rect.Width / RatioPix;
 				
