@@ -81,6 +81,8 @@ namespace Viewer
                 // an 800 by 600 window.
                 mainForm.Width = commandLine.PointRightBottom.X - commandLine.PointLeftUpperPt.X;
                 mainForm.Height = commandLine.PointRightBottom.Y - commandLine.PointLeftUpperPt.Y;
+                // Mono rescales the form from AutoScaleBaseSize to its own font before Load, which changes this size.
+                mainForm.AutoScale = false;
             }
 
             Application.Run(mainForm);
