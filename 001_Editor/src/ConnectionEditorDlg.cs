@@ -290,8 +290,8 @@ namespace Editor
     }
 
     /// <summary>
-    /// The names of the checked layers are cleared and given again by the connection rules, which
-    /// name each vertex they connect after the vertex it comes from
+    /// The names and connections of the checked layers are cleared and given again by the connection
+    /// rules, which name each vertex they connect after the vertex it comes from
     /// </summary>
     private void OnRenameByRulesClick(object sender, EventArgs e)
     {
@@ -301,6 +301,7 @@ namespace Editor
         foreach (int idx in m_LayersCtrl.CheckedIndices)
         {
           m_XmlAlignment.CrossSects.Helper.DeleteVertexNames(m_LayersCtrl.Items[idx].ToString());
+          m_XmlAlignment.CrossSects.Helper.Disconnect(m_LayersCtrl.Items[idx].ToString());
         }
         m_MainCtrl.AutoConnectAll();
         m_MainCtrl.UpdateControls();

@@ -292,6 +292,35 @@ namespace Viewer.Tests.ConnectionEditor
         }
 
         [Fact]
+        public void RenameByRulesOnAConnectedJobKeepsEachPairOnce()
+        {
+            SetLayerChecked("Sub", false);
+            _Main.EnableRule(MainCtrl.ConnectionRules.ByOffset);
+            _Main.AutoConnectAll();
+            CrLayer top20 = Layer(20, "Top");
+            Assert.True(top20.HasConnections);
+
+            // Autorename > By Rules, its question answered Yes.
+            using (var timer = new Timer { Interval = 100 })
+            {
+                timer.Tick += delegate
+                {
+                    foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "MessageBoxForm").ToList())
+                        f.DialogResult = DialogResult.Yes;
+                };
+                timer.Start();
+                typeof(ConnectionEditorDlg).GetMethod("OnRenameByRulesClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(_Dlg, new object[] { null, EventArgs.Empty });
+            }
+
+            // The five vertices of station 0 linked by offset to those of station 20, each pair once, and named after them.
+            var pairs = new[] { top20.CrConnections.InterpolateCollection, top20.CrConnections.LinkCollection, top20.CrConnections.ContinueCollection }
+                .Where(l => l != null).SelectMany(l => l).Select(c => Tuple.Create(c.CrVertexFront, c.CrVertexBack)).ToList();
+            Assert.Equal(5, pairs.Count);
+            Assert.Equal(5, pairs.Distinct().Count());
+            Assert.Equal(Layer(0, "Top").VertexNamesToString(), top20.VertexNamesToString());
+        }
+
+        [Fact]
         public void ARuleTurnedOffNoLongerLinks()
         {
             _Main.EnableRule(MainCtrl.ConnectionRules.ByName);
