@@ -166,6 +166,32 @@ namespace Viewer.Tests.ViewerEditors
     
 
         [Fact]
+        public void AClickOnTheDrawingGivesItTheKeyboardAgain()
+        {
+            using (MainForm form = Start("--road", Road))
+            {
+                var panel = (global::Viewer.DrawControl.PanelControl)Field(form, "uxPanelDraw");
+                panel.ZoomAll();
+                panel.Refresh();
+                // Another control has the focus, as after a dialog.
+                var other = new TextBox();
+                form.Controls.Add(other);
+                Assert.True(other.Focus());
+
+                MethodInfo mouse(string name) => typeof(Control).GetMethod(name, BindingFlags.NonPublic | BindingFlags.Instance);
+                int x = (int)panel.Canvas.AxisX.World2Screen(2), y = (int)panel.Canvas.AxisY.World2Screen(40);
+                mouse("OnMouseDown").Invoke(panel, new object[] { new MouseEventArgs(MouseButtons.Left, 1, x, y, 0) });
+                mouse("OnMouseUp").Invoke(panel, new object[] { new MouseEventArgs(MouseButtons.Left, 1, x, y, 0) });
+                mouse("OnMouseMove").Invoke(panel, new object[] { new MouseEventArgs(MouseButtons.None, 0, x, y, 0) });
+
+                Assert.True(panel.Focused);
+                // The status bar's chainage follows the mouse (the axis runs north along E 0).
+                var controller = (global::Viewer.HorizontalAlignment.AlignmentProyectionController)Field(form, "_CtrlAlgProyection");
+                Assert.Equal(40, controller.Chainage, 0);
+            }
+        }
+
+        [Fact]
         public void ACtrlDropOfAnXmlFileReopensTheJobFromIt()
         {
             using (MainForm form = Start("--road", Road))

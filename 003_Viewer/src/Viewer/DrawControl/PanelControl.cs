@@ -510,6 +510,8 @@ namespace Viewer.DrawControl
 
         protected override void OnMouseDown(System.Windows.Forms.MouseEventArgs e)
         {
+            // Mono does not move the focus to a clicked UserControl, as Windows does.
+            Focus();
             if (e.Clicks == 1)
             {
                 // The drag origin is kept in screen coordinates because DrawReversibleFrame draws
