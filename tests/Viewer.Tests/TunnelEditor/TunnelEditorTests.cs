@@ -287,10 +287,7 @@ namespace Viewer.Tests.Tunnel
 
             ctrl.ShowProfilesOverview();
             var grid = Field<DataGridView>(ctrl.MainForm.TabControl.TabPages[0].Form, "uxTheoreticalProfiles");
-            grid.CurrentCell = grid[1, 0];
-            grid.BeginEdit(true);
-            grid.EditingControl.Text = "PX";
-            grid.EndEdit();
+            TypeInto(grid, 1, 0, "PX");
             Assert.Equal("PX", design.TheoreticalProfilesCollection[0].Name);
             Assert.All(design.LayerCollection[0].ProfileCollection, p => Assert.Equal("PX", p.TheoreticalProfileName));
         }
