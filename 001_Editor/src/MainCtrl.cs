@@ -169,9 +169,9 @@ namespace Editor
         {
           m_ChainageIdx++;
         }
-        // Skips stations without data in any checked layer, but stops at the last station even if
-        // it has none, so the loop always ends.
-        while (m_ChainageIdx < m_XmlAlignment.CrossSects.ChainageCollection.Count - 1
+        // Skips stations without data in any checked layer, but stops at the last valid start index
+        // even if it has none, so the loop always ends.
+        while (m_ChainageIdx < m_XmlAlignment.CrossSects.ChainageCollection.Count - 2
             && false == HasDataSelectedLayersIn(m_ChainageIdx));
 
         UpdateControls();
@@ -748,7 +748,8 @@ namespace Editor
         CrLayer layerCheck = chainageNext.GetLayer(choosenOne.CrLayer.Name);
         // The button state depends on whether the selected vertex is already the back end of a
         // continue link in the next station's layer.
-        if (layerCheck != null && layerCheck.CrConnections.ContinueCollection != null)
+        if (layerCheck != null && layerCheck.CrConnections != null
+            && layerCheck.CrConnections.ContinueCollection != null)
         {
           foreach (CrVertexConnection c in layerCheck.CrConnections.ContinueCollection)
           {
@@ -984,7 +985,7 @@ namespace Editor
 
       // The current index may sit at or past the end of the collection (an empty alignment leaves
       // it at 0), so the first section is null rather than read out of range.
-      CrChainage chainage = m_ChainageIdx
+      CrChainage chainage = m_ChainageIdx >= 0 && m_ChainageIdx
           < m_XmlAlignment.CrossSects.ChainageCollection.Count
           ? m_XmlAlignment.CrossSects.ChainageCollection[m_ChainageIdx]
           : null;
@@ -1086,9 +1087,10 @@ namespace Editor
       m_DrawXYCtrl.CrChainage2 = chainage2;
       m_DrawXYCtrl.CrChainage3 = chainage3;
 
-      // The scroller maximum is Count - 2, so this assignment relies on the index staying within
-      // that range.
-      m_ChainageScroller.Value = m_ChainageIdx;
+      // The scroller maximum is Count - 2, below 0 with fewer than two stations, where the index
+      // 0 an opening leaves would be out of range; the value is therefore kept within the range.
+      m_ChainageScroller.Value = Math.Max(m_ChainageScroller.Minimum,
+          Math.Min(m_ChainageIdx, m_ChainageScroller.Maximum));
     }
 
     /// <summary>
