@@ -133,11 +133,11 @@ using System; using System.IO; using System.Xml; using D2F; using ZENLARIX; usin
 			Point3D pt1 = clothoid.PointStart;
 			var staStart = double.IsNaN(xmlSpiral.StaStart) ? StaStart : xmlSpiral.StaStart;
 			var dirStart = clothoid.CalcDirectionAtDist(0);
-			var radius = (clothoid.IsClockwise ? 1d : -1d) * Convert(double.IsPositiveInfinity(clothoid.RadiusStart) ? 0.001 : clothoid.RadiusStart);
+			var radius = (clothoid.IsClockwise ? 1d : -1d) * (double.IsPositiveInfinity(clothoid.RadiusStart) ? 0.001 : clothoid.RadiusStart);
 			var param = Math.Abs(clothoid.Parameter);
 			WriteLastHzElement(staStart);
 			_LastSegment = new HzSegment(Convert(staStart), Convert(pt1.X), Convert(pt1.Y),
-				dirStart, double.NaN, Convert(radius), param);
+				dirStart, double.NaN, Convert(radius), Convert(param));
 		}
 		/// <summary>
 		/// Convierte una línea irregular del alineamiento.
@@ -149,6 +149,8 @@ using System; using System.IO; using System.Xml; using D2F; using ZENLARIX; usin
 			MultipointLine line = xmlIrrLine.GetGeometry() as MultipointLine;
 			double chainage = double.IsNaN(xmlIrrLine.StaStart) ? StaStart : xmlIrrLine.StaStart,
 				distance;
+			WriteLastHzElement(chainage);
+			_LastSegment = null;
 			for (int i = 0; i < line.List.Count - 1; i++) {
 				distance = line[i].ClosestDistance(line[i + 1], true);
 				new HzSegment(Convert(chainage), Convert(line[i].X), Convert(line[i].Y),
@@ -163,7 +165,7 @@ using System; using System.IO; using System.Xml; using D2F; using ZENLARIX; usin
 			if (_HzWriter == null) return;
 			if (_LastSegment != null) {
 				var length = chainage - this._LastChainage;
-				_LastSegment.Length = length;
+				_LastSegment.Length = Convert(length);
 				_LastSegment.ToStream(_HzWriter, ++_HzElementCount);
 			}
 			this._LastChainage = chainage;
