@@ -86,9 +86,9 @@ namespace Formats
 
       if (string.IsNullOrEmpty(message))
       {
-        // Only the bare file name is stored; DeleteAll combines it again with whatever Folder
-        // holds at that time.
+        // Only the bare file name is listed in FilesCreated; the full path is kept for DeleteAll.
         _Files.Add(Path.GetFileName(path));
+        _Paths.Add(path);
       }
       else
       {
@@ -150,6 +150,7 @@ namespace Formats
       if (string.IsNullOrEmpty(message))
       {
         _Files.Add(Path.GetFileName(path));
+        _Paths.Add(path);
       }
       else
       {
@@ -165,11 +166,11 @@ namespace Formats
     /// </summary>
     public void DeleteAll()
     {
-      foreach (string name in _Files)
+      foreach (string name in _Paths)
       {
         try
         {
-          string fullPath = (string.IsNullOrEmpty(_Folder)) ? name : Path.Combine(_Folder, name);
+          string fullPath = name;
           // An IOException is logged and deletion continues with the next file; other exceptions
           // propagate.
           File.Delete(fullPath);
@@ -205,5 +206,6 @@ namespace Formats
 
     private string _Folder = string.Empty;
     private List<string> _Files = new List<String>();
+    private List<string> _Paths = new List<String>();
   }
 }

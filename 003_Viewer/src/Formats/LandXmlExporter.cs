@@ -31,6 +31,12 @@ namespace Formats {
         public System.Collections.ObjectModel.ReadOnlyCollection<string> FileCollection {
             get { return _Files.FilesCreated; }
         }
+        /// <summary>
+        /// deletes the files created, at the paths they were created at
+        /// </summary>
+        public void DeleteFiles() {
+            _Files.DeleteAll();
+        }
         #endregion
         #region Properties exposed to the inherited class
         /// <summary>

@@ -617,17 +617,9 @@ namespace Viewer.Exporters
 
 		private void DeleteFiles()
 		{
-			foreach (string file in _Exporter.FileCollection)
-			{
-				try
-				{
-					File.Delete(Path.Combine(_Exporter.Folder, file));
-				}
-				catch (IOException ex)
-				{
-					Log.Error(ex, "DeleteFiles");
-				}
-			}
+			// The exporter deletes the files by the paths they were created at, which may lie
+			// outside Folder when an overwrite prompt chose another name.
+			_Exporter.DeleteFiles();
 		}
 
 		/// <summary>
