@@ -262,7 +262,7 @@ namespace Formats.GSI
       radius2.Information = "....";
       radius2.Data = double.NaN;
 
-      TextGSI crossSection = new TextGSI( 73, string.Empty );
+      TextGSI crossSection = new TextGSI( 73, CrossSection ?? string.Empty );
 
       NumericGSI easting = new NumericGSI( 81, _Units, Easting );
       easting.InputMode = NumericGSI.ImputMode.Manual;
