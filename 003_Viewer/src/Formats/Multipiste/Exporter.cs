@@ -75,6 +75,10 @@ namespace Formats.Multipiste
         _VtWriter.Close();
       }
 
+      _Line = string.Empty;
+      _LastChainage = double.NaN;
+      _ProfAlign = null;
+
       // create horizontal file
       if (alignment.CoordGeomCollection.Count > 0)
       {
@@ -250,7 +254,7 @@ namespace Formats.Multipiste
         Convert(start.Y),
         Units.RadToGra(direction),
         Convert(radius),
-        parameter);
+        Convert(parameter));
     }
 
     /// <summary>
@@ -268,6 +272,10 @@ namespace Formats.Multipiste
 
       MultipointLine line = xmlIrrLine.GetGeometry() as MultipointLine;
       double chainage = double.IsNaN(xmlIrrLine.StaStart) ? StaStart : xmlIrrLine.StaStart;
+
+      WriteLastHzElement(chainage);
+      _Line = string.Empty;
+      _LastChainage = double.NaN;
 
       // Each pair of consecutive vertices becomes its own straight line with a known length, so
       // these lines are written directly and not buffered. N vertices give N-1 lines.
@@ -307,7 +315,7 @@ namespace Formats.Multipiste
       {
         // For example, a previous chainage of 120 and a current chainage of 185.5 give L=65.5000.
         double length = chainage - _LastChainage;
-        string lastLine = _Line.Replace(LengthMark, length.ToString("F4", NumberFormatInfo.InvariantInfo));
+        string lastLine = _Line.Replace(LengthMark, Convert(length).ToString("F4", NumberFormatInfo.InvariantInfo));
         _HzWriter.WriteLine(lastLine);
       }
 
@@ -321,13 +329,13 @@ namespace Formats.Multipiste
     /// <param name="profAlign">XmlProfAlign instance.</param>
     protected override void onProfAlign(XmlProfAlign profAlign)
     {
+      // Stored so that WriteChainage can look up profile heights at each cross-section chainage.
+      _ProfAlign = profAlign;
+
       if (_VtWriter == null)
       {
         return;
       }
-
-      // Stored so that WriteChainage can look up profile heights at each cross-section chainage.
-      _ProfAlign = profAlign;
 
       foreach (XmlProfAlign.Segment segment in profAlign)
       {
@@ -348,10 +356,10 @@ namespace Formats.Multipiste
           case XmlProfAlign.Segment.Kind.Parabolic:
             double chainage = Convert(segment.Chainage);
             double height = Convert(segment.Height);
-            // Parameter is written unconverted. SJ/ZJ give the parabola vertex: for a parameter of
+            // Parameter is converted like chainage and height. SJ/ZJ give the parabola vertex: for a parameter of
             // 1000 and a slope of 0.02, SJ is 20 before the chainage, and ZJ is 0.2 below the
             // height.
-            double parameter = segment.Parameter;
+            double parameter = Convert(segment.Parameter);
 
             str = string.Format(
               NumberFormatInfo.InvariantInfo,
@@ -461,8 +469,8 @@ namespace Formats.Multipiste
 
     private void WriteChainage(CrossSectionLayers.ChainageInfo chainage, IList<string> lines, out int countLeft, out int countRight)
     {
-      double profileHeight = _ProfAlign.GetHeightAtChainage(chainage.Chainage);
       double layerHeight = LayerHeight(chainage);
+      double profileHeight = (_ProfAlign != null) ? _ProfAlign.GetHeightAtChainage(chainage.Chainage) : layerHeight;
 
       bool addCenter = false;
 
