@@ -317,7 +317,7 @@ namespace Viewer
                 case "HexagonLandXML":
                     // The Hexagon extension subtree is skipped here and is not read by this
                     // parser.
-                    _Reader.Skip();
+                    _Reader.ReadSubtree().Close();
                     break;
             }
         }
