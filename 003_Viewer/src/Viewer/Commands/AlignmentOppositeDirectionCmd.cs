@@ -38,10 +38,11 @@ namespace Viewer.Commands
             //tambien se debe cambiar el orden de las cgs!!
             for (int iCg = numCgs-1; iCg > 0; iCg--) {
                 ChangeSegments((XmlCoordGeom)_Alg.CoordGeomCollection[iCg],chStart);
-                chStart += gapsDistances[iCg - 1];
+                chStart = GetLastStation((XmlCoordGeom)_Alg.CoordGeomCollection[iCg]) + gapsDistances[iCg - 1];
             }
             // The first geometry is handled outside the loop because no gap follows it.
             ChangeSegments((XmlCoordGeom)_Alg.CoordGeomCollection[0], chStart);
+            Lists.Reverse(_Alg.CoordGeomCollection);
             _Alg.SetDirty();
 
             foreach(XmlProfile p in _Alg.ProfileCollection){
