@@ -61,7 +61,7 @@ namespace Viewer.Controls
       // 
       // uxSeg
       // 
-      this.uxSeg.DecimalPlaces = 0;
+      this.uxSeg.DecimalPlaces = 2;
       this.uxSeg.Location = new System.Drawing.Point(69, 0);
       this.uxSeg.MaxLength = 5;
       this.uxSeg.Name = "uxSeg";
