@@ -57,7 +57,7 @@ namespace Viewer.Controls
     public override string Text
     {
       get { return _Unit.ToStringWithAbbreviation(_ValueStd); }
-      set { _ValueStd = UnitAngle.FromString(value); }
+      set { ValueStd = UnitAngle.FromString(value); }
     }
 
     protected override void OnValidating(CancelEventArgs e)
