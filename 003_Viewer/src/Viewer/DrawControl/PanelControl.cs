@@ -512,10 +512,10 @@ namespace Viewer.DrawControl
         {
             // Mono does not move the focus to a clicked UserControl, as Windows does.
             Focus();
-            if (e.Clicks == 1)
+            if (e.Clicks == 1 || _DragRect.IsEmpty)
             {
                 // The drag origin is kept in screen coordinates because DrawReversibleFrame draws
-                // in screen space. A double click keeps the existing origin.
+                // in screen space. A double click keeps the existing origin when one is still set.
                 _DragRect = new System.Drawing.Rectangle( this.PointToScreen(new System.Drawing.Point(e.X,e.Y)), new System.Drawing.Size(0,0) );
             }
             
