@@ -288,9 +288,9 @@ namespace Viewer.Exporters
 			if (job.Type == JobType.RoadStrLn) {
 				alignments = new List<XmlAlignment>();
 				foreach (ILayer lyr in job.LayerCollection) {
-					// The loop stops at the first layer that is not a RoadLayer. Later road layers
-					// are not collected.
-					if ((lyr as RoadLayer) == null) break;
+					// Layers that are not a RoadLayer are skipped. Later road layers
+					// are still collected.
+					if ((lyr as RoadLayer) == null) continue;
 
 					if ((lyr as RoadLayer).Centerline != null) {
 						RoadLayer rlyr = job.LayerCollection[lyr.Name] as RoadLayer;

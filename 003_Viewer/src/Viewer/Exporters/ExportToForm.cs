@@ -521,9 +521,9 @@ namespace Viewer.Exporters
 						foreach (ILayer layer in _Job.LayerCollection)
 						{
 							RoadLayer rl = layer as RoadLayer;
-							// Iteration stops at the first layer that is not a RoadLayer, so later
-							// layers are not exported.
-							if (rl == null) { break; }
+							// Layers that are not a RoadLayer are skipped; later road layers are
+							// still exported.
+							if (rl == null) { continue; }
 							if (rl.Centerline is not null)
 							{
 								if (job.LayerCollection.Contains(rl.Name))
