@@ -562,6 +562,8 @@ namespace Viewer.Exporters
 			catch (IOException ex)
 			{
 				Log.Error(ex, "uxOK_Click");
+				report.Items.AddError(D2F.Viewer.ErrExportFormat(ex.Message));
+				DeleteFiles();
 			}
 			catch (NoConvertibleGeometryException ex)
 			{
