@@ -66,10 +66,10 @@ namespace Viewer.Exporters
 			if (job.Project != null && ! String.IsNullOrEmpty(job.Project.Name))
 			{
 				if (job.Project.Name.Length > 32)
-					job.Project.Name = job.Project.Name.Trim().Substring(0, 32);
+					job.Project.Name = job.Project.Name.Trim().Substring(0, Math.Min(32, job.Project.Name.Trim().Length));
 				
 				if (! String.IsNullOrEmpty(job.Project.Desc) && job.Project.Desc.Length > 64)
-					job.Project.Desc = job.Project.Desc.Trim().Substring(0, 64);
+					job.Project.Desc = job.Project.Desc.Trim().Substring(0, Math.Min(64, job.Project.Desc.Trim().Length));
 			}
 		}
 		
@@ -131,8 +131,17 @@ namespace Viewer.Exporters
 			if (msk != null)
 			{
 				// Rejects zero and negative tolerances by keeping focus in the box; text that does
-				// not parse throws here instead of cancelling.
-				Double t = XmlConvert.ToDouble(msk.Text);
+				// not parse is rejected the same way.
+				Double t;
+				try
+				{
+					t = XmlConvert.ToDouble(msk.Text);
+				}
+				catch (FormatException)
+				{
+					e.Cancel = true;
+					return;
+				}
 				
 				if (t <= 0.0)
 				{
