@@ -73,7 +73,7 @@ namespace Viewer.HorizontalAlignment
 			set
 			{
 				_AlignmentLock = value;
-				if (!_AlignmentLock) SelectCenterline();
+				if (!_AlignmentLock && _Job != null) SelectCenterline();
 			}
 		}
 		
