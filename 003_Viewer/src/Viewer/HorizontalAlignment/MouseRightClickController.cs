@@ -539,7 +539,7 @@ namespace Viewer.HorizontalAlignment
 		private void ItemClickedRail(ToolStripItemClickedEventArgs e)
 		{
 			ToolStripMenuItem item = (e.ClickedItem as ToolStripMenuItem);
-			if (item == null) {
+			if (item == null || item.Name == ItemAlignmentProp) {
 				return;
 			}
 
