@@ -41,6 +41,7 @@ namespace Viewer.HorizontalAlignment
         private XmlAlignment _Alg;
         private IJob _Job;
         private PropertyTable _Properties;
+        private double _StaStartShown;
 
         /// <summary>
         /// Clean up any resources being used.
@@ -392,6 +393,7 @@ namespace Viewer.HorizontalAlignment
 
                 this.SetupControl(lblName, uxName, XmlPropertiesExtractor.Name, XmlPropertiesExtractor.NameDesc);
                 this.SetupControl(lblStaStart, uxStaStart, XmlPropertiesExtractor.StaStart, XmlPropertiesExtractor.StaStartDesc);
+                _StaStartShown = uxStaStart.GetDouble();
                 this.SetupControl(lblStaEnd, uxStaEnd, XmlPropertiesExtractor.StaEnd, XmlPropertiesExtractor.StaEndDesc);
                 this.SetupControl(lblSegments, uxSegments, XmlPropertiesExtractor.SegmentCount, XmlPropertiesExtractor.SegmentCountDesc);
                 this.SetupControl(lblDirection, uxDirection, XmlPropertiesExtractor.SegmentDirection, XmlPropertiesExtractor.SegmentDirectionDesc);
@@ -467,9 +469,9 @@ namespace Viewer.HorizontalAlignment
                     listCmd.Add(new AlignmentNameCmd(_Job, _Alg, uxName.Text));
                 }
 
-                // Start chainage counts as changed only when it differs by more than 1e-6, so a
-                // value that the 3-decimal display rounded does not trigger a command.
-                if (Math.Abs(_Alg.StaStart - uxStaStart.GetDouble()) > 0.000001)
+                // Start chainage counts as changed only when it differs by more than 1e-6 from the
+                // value the field showed when filled, so a rounded display does not trigger a command.
+                if (Math.Abs(_StaStartShown - uxStaStart.GetDouble()) > 0.000001)
                 {
                     listCmd.Add(new AlignmentStaStartCmd(_Job, _Alg, uxStaStart.GetDouble()));
                 }
