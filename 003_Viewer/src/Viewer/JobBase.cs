@@ -414,7 +414,12 @@ namespace Viewer
                 if (alignmentLastIdx.ContainsKey(alignment.Name))
                 {
                     string old = alignment.Name;
-                    string ner = string.Format("{0}_{1}", alignment.Name, alignmentLastIdx[alignment.Name]++);
+                    string ner;
+                    do
+                    {
+                        ner = string.Format("{0}_{1}", alignment.Name, alignmentLastIdx[alignment.Name]++);
+                    }
+                    while (alignmentLastIdx.ContainsKey(ner));
                     ReportCollection.AddInfo(D2F.Viewer.MsgAlignmentRenamedFormat(alignment.Name, ner));
                     alignment.Name = ner;
                     isChanged = true;
