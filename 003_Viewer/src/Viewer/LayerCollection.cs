@@ -40,24 +40,22 @@ namespace Viewer
         {
             get
             {
-                // The index is kept rather than a reference, so after a removal it can point at a
-                // different layer or run past the end. The range check turns the past-the-end case
+                // The index is kept rather than a reference. Removing an earlier layer shifts it
+                // down with the layer; after the selected layer itself is removed it can point at
+                // the next layer or run past the end. The range check turns the past-the-end case
                 // into null.
                 return (_SelectedIdx >= 0 && _SelectedIdx < Items.Count) ? Items[_SelectedIdx] : null;
             }
             set
             {
-                // A layer that is not in the list is appended and then selected. It goes through
-                // the inner Items list, so InsertItem is skipped: there is no empty-name check, no
-                // key entry, no Parent assignment and no ListChanged event.
+                // A layer that is not in the list is added through Add and then selected. When a
+                // layer with the same name already exists, that layer is selected instead.
                 int idx = Items.IndexOf(value);
-                if (idx < 0)
+                if (idx < 0 && value != null)
                 {
-                    Items.Add(value);
-                    _SelectedIdx = Items.Count - 1;
-                    OnSelectedChanged();
+                    idx = Items.IndexOf(Add(value));
                 }
-                else if (idx != _SelectedIdx)
+                if (idx != _SelectedIdx)
                 {
                     _SelectedIdx = idx;
                     OnSelectedChanged();
@@ -352,8 +350,12 @@ namespace Viewer
         protected override void RemoveItem(int index)
         {
             base.RemoveItem(index);
-            // The event carries the index the layer had before removal. _SelectedIdx is not
-            // adjusted here.
+            // Keep the selection on the same layer when an earlier layer is removed.
+            if (index < _SelectedIdx)
+            {
+                _SelectedIdx--;
+            }
+            // The event carries the index the layer had before removal.
             OnListChanged(new ListChangedEventArgs(ListChangedType.ItemDeleted, index));
         }
 
