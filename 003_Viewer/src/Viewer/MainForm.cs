@@ -808,13 +808,14 @@ namespace Viewer
 
                     JobHandler.LayerCollection.Add(layer);
 
-                    // The indexer throws KeyNotFoundException when the editor produced a layer
-                    // name that was not among the removed layers. The tunnel path catches this
-                    // case and the cross-section path does not.
-                    int nStatus = layerStatuses[item];
-
-                    layer.IsVisible = (nStatus & 0x1) == 0x1;
-                    layer.IsEnable = (nStatus & 0x2) == 0x2;
+                    // A layer name that was not among the removed layers keeps the defaults that
+                    // LayerBase gives it, as in the tunnel path.
+                    int nStatus;
+                    if (layerStatuses.TryGetValue(item, out nStatus))
+                    {
+                        layer.IsVisible = (nStatus & 0x1) == 0x1;
+                        layer.IsEnable = (nStatus & 0x2) == 0x2;
+                    }
                 }
                 layerStatuses.Clear();
 
