@@ -183,8 +183,9 @@ namespace Viewer
                             bool firstRead = false;
                             // When firstRead is set, the loop skips Read, because WriteNode in the
                             // default branch has already moved the reader past the node it copied.
-                            while (firstRead || xrLocalLand.Read())
+                            while ((firstRead && !xrLocalLand.EOF) || xrLocalLand.Read())
                             {
+                                firstRead = false;
                                 switch (xrLocalLand.NodeType)
                                 {
                                     case XmlNodeType.Element:
@@ -229,10 +230,12 @@ namespace Viewer
                         catch (XmlException)
                         {
                             Log.Message(string.Format("Reader: {0}", xrLocalLand.ToString()));
+                            throw;
                         }
                         catch (Exception)
                         {
                             Log.Message(string.Format("Reader: {0}", xrLocalLand.ToString()));
+                            throw;
                         }
                         finally
                         {
