@@ -124,9 +124,13 @@ namespace Viewer
                 ExcludedCollection.Add(_ChainageCenterline);
             }
             // Without a centerline the rails are not written and the base export is returned as
-            // is. Change events stay suspended on this path.
+            // is.
             if (Centerline == null)
-                return base.ToXmlFeature();
+            {
+                XmlFeature baseFeature = base.ToXmlFeature();
+                ResumeLayerChanged();
+                return baseFeature;
+            }
 
             if (!GeometryCollection.Contains(Centerline))
                 GeometryCollection.Add(Centerline);
@@ -170,9 +174,8 @@ namespace Viewer
                 if (IsUnwantedRailStringline(xmlAlignment))
                 {
                     var name = xmlAlignment.Name;
-                    // This is a plain substring search, so a name contained in a longer name
-                    // matches the first occurrence. Matching uses the current culture.
-                    var index = text.IndexOf(name);
+                    // Only a whole comma-separated entry matches, compared ordinally.
+                    var index = IndexOfStringline(text, name);
                     if (index >= 0)
                     {
                         var length = name.Length;
@@ -213,7 +216,11 @@ namespace Viewer
                 ExcludedCollection.Add(_ChainageCenterline);
             }
             if (Centerline == null)
-                return base.ToHexagon();
+            {
+                HexagonLandXMLAlignmentsRRStringLineLayer baseLayer = base.ToHexagon();
+                ResumeLayerChanged();
+                return baseLayer;
+            }
 
             if (!GeometryCollection.Contains(Centerline))
                 GeometryCollection.Add(Centerline);
@@ -252,7 +259,7 @@ namespace Viewer
                 if (IsUnwantedRailStringline(xmlAlignment))
                 {
                     var name = xmlAlignment.Name;
-                    var index = text.IndexOf(name);
+                    var index = IndexOfStringline(text, name);
                     if (index >= 0)
                     {
                         var length = name.Length;
@@ -271,6 +278,21 @@ namespace Viewer
             layer.inclStringlines = text;
             ResumeLayerChanged();
             return layer;
+        }
+
+        private static int IndexOfStringline(string text, string name)
+        {
+            int index = text.IndexOf(name, StringComparison.Ordinal);
+            while (index >= 0)
+            {
+                int end = index + name.Length;
+                bool start = index == 0 || text[index - 1] == ',';
+                bool stop = end == text.Length || text[end] == ',';
+                if (start && stop)
+                    return index;
+                index = index < text.Length ? text.IndexOf(name, index + 1, StringComparison.Ordinal) : -1;
+            }
+            return -1;
         }
 
         private XmlAlignment SearchChainageCenterline()
