@@ -58,6 +58,9 @@ namespace Viewer {
 			if (_Centerline == null)
 				return false;
 
+			if (_Centerline.CrossSects == null)
+				return true;
+
 			// The export list is rebuilt from the enabled layers every time. The cross-sections
 			// element is replaced only when some layer was left out.
 			_Centerline.CrossSects.LayersToExportCollection.Clear();
@@ -75,6 +78,9 @@ namespace Viewer {
 		protected override bool OnSaving(ModificationsBag modifications) {
 			if (_Centerline == null)
 				return false;
+
+			if (_Centerline.CrossSects == null)
+				return true;
 
 			// Saving lists every cross-section layer, whether it is enabled or not.
 			_Centerline.CrossSects.LayersToExportCollection.Clear();
@@ -118,9 +124,8 @@ namespace Viewer {
 		}
 
 		private void LayerCollection_LayerNameChanged(object sender, ItemChangedEventArgs<ILayer, string> e) {
-			if (_Centerline != null) {
-				// Keeps the cross-section layer names in step with renamed view layers. This
-				// assumes CrossSects is not null, because only _Centerline is checked here.
+			if (_Centerline != null && _Centerline.CrossSects != null) {
+				// Keeps the cross-section layer names in step with renamed view layers.
 				_Centerline.CrossSects.RenameLayerName(e.OldValue, e.NewValue);
 				Modifications.ReplaceElement(_Centerline.CrossSects);
 			}
@@ -228,6 +233,7 @@ namespace Viewer {
 				if (MyMath.Equal(maxStation - chainage.Chainage, 0, 2)) {
 					report.AddInfo(D2F.Viewer.MsgCrSecMovedFormat(chainage.Chainage, maxStation));
 					chainage.Chainage = maxStation;
+					ok = false;
 				} else if (relativePosition < 0) {
 					report.AddError(D2F.Viewer.ErrCrSecSmallFormat(chainage.Chainage, minStation));
 					ok = false;
