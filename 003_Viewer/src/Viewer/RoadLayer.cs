@@ -559,6 +559,7 @@ namespace Viewer
 			if (IsSorted)
 			{
 				l.sorted = true;
+				l.sortedSpecified = true;
 			}
 
 			return l;
