@@ -596,8 +596,8 @@ namespace Viewer
 
 		/// <summary>
 		/// Dispatches on the element's Tag text to the most specific overload. An "Alignment" tag
-		/// uses the segment overload, not the XmlAlignment one, so no direction or count rows
-		/// appear. Any unknown tag gets only the Name row.
+		/// uses the XmlAlignment overload, which adds the direction and count rows.
+		/// Any unknown tag gets only the Name row.
 		/// </summary>
 		public PropertyTable TopExtract(XmlGeometry element)
 		{
@@ -614,7 +614,7 @@ namespace Viewer
 				case "IrregularLine":
 					return Extract( (XmlIrregularLine)element ); 
 				case "Alignment":
-					return Extract( (XmlSegment)element ); 
+					return Extract( (XmlAlignment)element ); 
 				default:
 					return Extract( element );
 			}
