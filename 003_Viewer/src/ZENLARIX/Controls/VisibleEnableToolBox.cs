@@ -309,7 +309,7 @@ namespace ZENLARIX.Controls {
             }
         }
         private void StoreLastStatus() {
-            if ( lastStatus==null) {
+            if ( lastStatus==null || lastStatus.Length != m_Collection.Count) {
                 lastStatus = new int[m_Collection.Count];
             }
             int i = 0;
