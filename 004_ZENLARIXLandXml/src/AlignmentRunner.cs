@@ -317,7 +317,7 @@ namespace ZENLARIX.LandXml
 
                     // Ensures chEnd itself is emitted when the interval steps miss it, except at a
                     // segment start, which is covered by the tangent point.
-                    if (chainage < chEnd && !point.Chainage.Equal(chEnd, 4) && !xmlSeg.StaStart.Equal(chEnd, 3))
+                    if (chainage < chEnd && chEnd > xmlSeg.StaStart && !point.Chainage.Equal(chEnd, 4) && !xmlSeg.StaStart.Equal(chEnd, 3))
                     {
                         point = PointIn(ref chOfs, xmlSeg, chEnd);
                         yield return point;
