@@ -641,7 +641,7 @@ namespace ZENLARIX.LandXml
 			if(other.Geometry != null)
 			{
 				m_Geometry = (Clothoid)other.Geometry.Clone();
-				m_PointPI = (Point3D)other.PointPI.Clone();
+				m_PointPI = other.PointPI != null ? (Point3D)other.PointPI.Clone() : null;
 				m_SpiType = other.SpiType;
 			}
 		}
@@ -719,8 +719,10 @@ namespace ZENLARIX.LandXml
 		public override void Write(XmlWriter writer, XmlElement.WriteMethod method) {
 			WriteHeader(writer, method);
 			writer.WriteElementString(StartTag, XmlUtils.GetPoint(Geometry.PointStart));
-			// The PI written is the one read; a spiral built without reading keeps a null PI.
-			writer.WriteElementString(PiTag, XmlUtils.GetPoint(m_PointPI));
+			// The PI written is the one read; a spiral built without reading keeps a null PI and
+			// writes none.
+			if(m_PointPI != null)
+				writer.WriteElementString(PiTag, XmlUtils.GetPoint(m_PointPI));
 			writer.WriteElementString(EndTag, XmlUtils.GetPoint(Geometry.PointEnd));
 			writer.WriteEndElement();
 		}
