@@ -220,21 +220,31 @@ namespace ZENLARIX.LandXml
                     break;
                   case Modification.Action.Add:
                     Queue<XmlElement> q;
-                    // Inserts are keyed by element name and written at the first end tag with that
-                    // name. For nested elements of the same name, that is the inner end tag.
-                    if (nodeInserts.TryGetValue(reader.Name, out q) == false)
+                    // Inserts are keyed by element depth and name and written at the matching end
+                    // tag, so a nested element of the same name does not receive them.
+                    string key = reader.Depth + ":" + reader.Name;
+                    if (nodeInserts.TryGetValue(key, out q) == false)
                     {
                       q = new Queue<XmlElement>();
-                      nodeInserts.Add(reader.Name, q);
+                      nodeInserts.Add(key, q);
                     }
                     q.Enqueue(modElm.XmlElement);
                     // The parent's start tag is copied here; its end tag is written later in the
-                    // EndElement case.
+                    // EndElement case, or at once for an empty element.
                     writer.WriteStartElement(reader.LocalName);
                     if (reader.HasAttributes)
                       writer.WriteAttributes(reader, false);
                     if (reader.HasValue)
                       writer.WriteString(reader.Value);
+                    if (reader.IsEmptyElement)
+                    {
+                      foreach (XmlElement e in q)
+                      {
+                        e.Write(writer, method);
+                      }
+                      nodeInserts.Remove(key);
+                      writer.WriteEndElement();
+                    }
                     break;
                   case Modification.Action.Delete:
                     if (!reader.IsEmptyElement)
@@ -275,13 +285,14 @@ namespace ZENLARIX.LandXml
               if (nodeInserts.Count > 0)
               {
                 Queue<XmlElement> q;
-                if (nodeInserts.TryGetValue(reader.Name, out q))
+                string key = reader.Depth + ":" + reader.Name;
+                if (nodeInserts.TryGetValue(key, out q))
                 {
                   foreach (XmlElement e in q)
                   {
                     e.Write(writer, method);
                   }
-                  nodeInserts.Remove(reader.Name);
+                  nodeInserts.Remove(key);
                 }
               }
               writer.WriteEndElement();
