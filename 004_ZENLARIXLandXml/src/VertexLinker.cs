@@ -138,6 +138,8 @@ namespace ZENLARIX.LandXml
 		public void Link(IEnumerator<XmlCrossSects.Layer> iterator)
 		{
 			if (iterator == null) { throw new ArgumentNullException(); }
+			// A gap crossed at the end of an earlier walk does not carry over to this one.
+			_LinkingGap = false;
 			// A fresh enumerator has no current item, so it is advanced once. An empty sequence
 			// returns without linking.
 			if (iterator.Current == null && !iterator.MoveNext()) { return; }
@@ -157,7 +159,7 @@ namespace ZENLARIX.LandXml
 				if (front.CrLayer == null)
 				{
 					// Marks that a missing layer was crossed. The flag stays set until the next
-					// successful Link call clears it.
+					// successful Link call, or rear moving past the missing layer, clears it.
 					_LinkingGap = true;
 
 					// branch when discontinuous and visiting the discontinuous layer
@@ -177,6 +179,11 @@ namespace ZENLARIX.LandXml
 					Link(rear, front);
 
 					// clear flags
+					_LinkingGap = false;
+				}
+				else if (front.CrLayer != null)
+				{
+					// rear moves past the missing layer without linking
 					_LinkingGap = false;
 				}
 
