@@ -119,6 +119,8 @@ namespace ZENLARIX.LandXml
         public XmlAlignment(XmlAlignment other)
             : base(other)
         {
+            _Length = other._Length;
+
             if (other.CoordGeomCollection != null)
                 _CoordGeomCollection = (XmlGeometryCollection)other.CoordGeomCollection.Clone();
 
@@ -331,10 +333,10 @@ namespace ZENLARIX.LandXml
                 prop.Pen.Color = oColorSave;
             }
 
-            if (prop.XmlAlignment.Visibility != 0)
+            if (prop.XmlAlignment.Visibility != 0 && _CoordGeomCollection.Count > 0)
             {
-                // Only the first CoordGeom places the name; this assumes at least one CoordGeom
-                // exists whenever any visibility flag is set.
+                // Only the first CoordGeom places the name; nothing is drawn here when no CoordGeom
+                // exists.
                 XmlCoordGeom cog = (XmlCoordGeom)_CoordGeomCollection[0];
                 Polyline pl = (Polyline)cog.GetGeometry();
 
