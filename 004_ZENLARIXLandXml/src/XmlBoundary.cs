@@ -113,6 +113,8 @@ namespace ZENLARIX.LandXml
         {
             if (other.Geometry != null)
                 m_Geometry = (MultipointLine)other.Geometry.Clone();
+            _BoundaryType = other._BoundaryType;
+            _EdgeTrim = other._EdgeTrim;
         }
 
         /// <summary>
@@ -151,15 +153,16 @@ namespace ZENLARIX.LandXml
                 switch (oNode.Name)
                 {
                     case "PntList2D":
-                        while (oNode.Read() == true && oNode.NodeType != XmlNodeType.Text) ;
-
-                        XmlUtils.GetPointCollection2D((Point3DCollection)Geometry.List, oNode.Value);
+                        // An empty list reads no points and leaves the reader on its own tag.
+                        string text2D = XmlUtils.ReadText(oNode);
+                        if (text2D == null) break;
+                        XmlUtils.GetPointCollection2D((Point3DCollection)Geometry.List, text2D);
                         oNode.Read();    //to "/PntList2D"
                         break;
                     case "PntList3D":
-                        while (oNode.Read() == true && oNode.NodeType != XmlNodeType.Text) ;
-
-                        XmlUtils.GetPointCollection3D((Point3DCollection)Geometry.List, oNode.Value);
+                        string text3D = XmlUtils.ReadText(oNode);
+                        if (text3D == null) break;
+                        XmlUtils.GetPointCollection3D((Point3DCollection)Geometry.List, text3D);
                         oNode.Read();    //to "/PntList3D"
                         break;
                 }
@@ -182,6 +185,9 @@ namespace ZENLARIX.LandXml
                 list[num].Y = (int)properties.TransformY(pnt.Y);
                 num++;
             }
+
+            // FillPolygon needs at least one point.
+            if (list.Length == 0) return;
 
             // Each boundary type gets its own fill colour; drawing the list in sorted order lets
             // islands paint over voids, and voids over outer areas.
