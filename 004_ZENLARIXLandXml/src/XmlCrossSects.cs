@@ -503,7 +503,7 @@ namespace ZENLARIX.LandXml
 				return false;
 
 			IEnumerator<CrChainage> chainagesIte = this.ChainagesIterator().GetEnumerator();
-			chainagesIte.MoveNext();
+			bool hasCurrent = chainagesIte.MoveNext();
 			CrChainage chainage = null;
 			string txtInterpolate;
 			string txtLink;
@@ -513,12 +513,12 @@ namespace ZENLARIX.LandXml
 			// Hexagon cross sections must therefore come in the same order as the stations.
 			foreach (HexagonLandXMLAlignmentsAlignmentCrossSect cSect in cSects)
 			{
-				while (chainagesIte.Current != null && Math.Abs(chainagesIte.Current.Chainage - cSect.sta) > 1e-05)
+				while (hasCurrent && chainagesIte.Current != null && Math.Abs(chainagesIte.Current.Chainage - cSect.sta) > 1e-05)
 				{
-					chainagesIte.MoveNext();
+					hasCurrent = chainagesIte.MoveNext();
 				}
-				chainage = chainagesIte.Current;
-				if (chainage != null)
+				chainage = hasCurrent ? chainagesIte.Current : null;
+				if (chainage != null && cSect.CrossSectSurf != null)
 				{
 					foreach (HexagonLandXMLAlignmentsAlignmentCrossSectCrossSectSurf cSectSurf in cSect.CrossSectSurf)
 					{

@@ -194,17 +194,17 @@ public sealed class HeXmlParser {
                 // The index starts at -1 so that after the first advance it points at the first
                 // chainage; it counts only skipped stations, not matched ones.
                 int hexCrossIndex = -1;
-                enumChainage.MoveNext();
+                bool hasChainage = enumChainage.MoveNext();
                 CrChainage CrCurrentChainage = null;
                 foreach (var c in alg.HexAlignment.CrossSect) {
                     // Stations match when they differ by at most 1e-05, for example 120.000004
                     // against 120.0.
-                    while (enumChainage.Current != null && Math.Abs(enumChainage.Current.Chainage - c.sta) > TOLERANCE_POSITION_EQUALS) {
-                        enumChainage.MoveNext();
+                    while (hasChainage && Math.Abs(enumChainage.Current.Chainage - c.sta) > TOLERANCE_POSITION_EQUALS) {
+                        hasChainage = enumChainage.MoveNext();
                         hexCrossIndex++;
                     }
-                    CrCurrentChainage = enumChainage.Current;
-                    if (CrCurrentChainage == null) { continue; }
+                    CrCurrentChainage = hasChainage ? enumChainage.Current : null;
+                    if (CrCurrentChainage == null || c.CrossSectSurf == null) { continue; }
                     Predicate<CrLayer> match = null;
                     HexagonLandXMLAlignmentsAlignmentCrossSectCrossSectSurf surfCurrent = null;
                     foreach (HexagonLandXMLAlignmentsAlignmentCrossSectCrossSectSurf surf in c.CrossSectSurf) {
