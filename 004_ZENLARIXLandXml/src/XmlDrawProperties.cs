@@ -407,9 +407,9 @@ namespace ZENLARIX.LandXml
       int R = (int)((colorRGB) & 0xff);
       int G = (int)((colorRGB >> 8) & 0xff);
       int B = (int)((colorRGB >> 16) & 0xff);
-      int rR = RoundColorX20(R);
+      int rR = RoundColorX20(B);
       int rG = RoundColorX20(G);
-      int rB = RoundColorX20(B);
+      int rB = RoundColorX20(R);
       // grayscale
       if (rR == rG && rR == rB)
         return (rR == 255 ? 1 : 0) + rR / 32;
@@ -441,7 +441,7 @@ namespace ZENLARIX.LandXml
         if (rG == 0)
         {
           // rött - blått
-          return 41 + (rB == 255 ? 1 : 0) + rB / 32;
+          return 40 + (rB == 255 ? 1 : 0) + rB / 32;
         }
       }
       return 0;
