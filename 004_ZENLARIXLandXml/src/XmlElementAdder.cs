@@ -64,6 +64,7 @@ namespace ZENLARIX.LandXml
                 // writing, then dump the contents of the NewTagCollection into
                 // the reader stream before reading the EndElementTag.
                 bool bStartElement = false;
+                int markerDepth = -1;
                 while (tr.Read())
                 {
                     switch (tr.NodeType)
@@ -75,16 +76,27 @@ namespace ZENLARIX.LandXml
                                 if (tr.LineNumber == _element.LineNumber &&
                                     tr.LinePosition == _element.LinePosition)
                                 {
+                                    if (tr.IsEmptyElement)
+                                    {
+                                        tw.WriteStartElement(tr.Prefix, tr.LocalName, tr.NamespaceURI);
+                                        tw.WriteAttributes(tr, false);
+                                        foreach (XmlElement xmlElement in _newTagCollection)
+                                        {
+                                            xmlElement.Write(tw, XmlElement.WriteMethod.SaveXml);
+                                        }
+                                        tw.WriteEndElement();
+                                        break;
+                                    }
                                     bStartElement = true;
+                                    markerDepth = tr.Depth;
                                 }
                             XmlUtils.WriteTag(tw, tr);
                             break;
                         case XmlNodeType.EndElement:
                                 // Only an end tag whose name equals the marker's tag can flush,
-                                // and bStartElement limits this to the first close after the
-                                // marker. A nested child with the same tag name would close first
-                                // and receive the new tags.
-                                if (tr.Name == _element.Tag)
+                                // and bStartElement with markerDepth limits this to the marker's
+                                // own close, so a nested child with the same tag name is skipped.
+                                if (tr.Name == _element.Tag && tr.Depth == markerDepth)
                                 {
                                     if (bStartElement)
                                     {
