@@ -234,8 +234,8 @@ namespace ZENLARIX.LandXml
 		///
 		protected XmlGeometry(XmlGeometry other): base(other)
 		{
-			// The cached geometry and the colour are not copied, so a clone rebuilds its geometry
-			// on demand and starts from the default field value for the colour.
+			// The cached geometry is not copied, so a clone rebuilds its geometry on demand.
+			m_LGOColor = other.m_LGOColor;
 			if (other.Name != null)
 				m_Name = (string)other.Name.Clone();
 			if(other.OfficialId != null)
@@ -333,27 +333,28 @@ namespace ZENLARIX.LandXml
 		internal static string ParseLayer(IList<XmlFeature> features)
 		{
 			XmlFeature fea = XmlUtils.SearchFeature(features, DisplayAttributesFeature);
+			XmlProperty prop = null;
 			if (fea != null)
 			{
-				XmlProperty prop = fea.GetProperty(LayerProperty);
+				prop = fea.GetProperty(LayerProperty);
 				if (prop != null && prop.Value.Length > 0)
 				{
 					return prop.Value;
 				}
+			}
 
-				// for support landxml 1.1
-				fea = XmlUtils.SearchFeature(features,LineCodeFeature);
-				if (fea == null)
+			// for support landxml 1.1
+			fea = XmlUtils.SearchFeature(features,LineCodeFeature);
+			if (fea == null)
+			{
+				fea	= XmlUtils.SearchFeature(features,AreaCodeFeature);
+			}
+			if (fea != null)
+			{
+				prop = fea.GetProperty(CodeGroupProperty);
+				if (prop != null && prop.Value.Length > 0)
 				{
-					fea	= XmlUtils.SearchFeature(features,AreaCodeFeature);
-				}
-				if (fea != null)
-				{
-					prop = fea.GetProperty(CodeGroupProperty);
-					if (prop != null && prop.Value.Length > 0)
-					{
-						return prop.Value;
-					}
+					return prop.Value;
 				}
 			}
 			return string.Empty;
