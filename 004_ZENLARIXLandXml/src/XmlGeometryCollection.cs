@@ -51,9 +51,9 @@ namespace ZENLARIX.LandXml
 		///
 		///Make a copy of the specific instance.
 		///
-		public XmlGeometryCollection(XmlGeometryCollection rOther)
+		public XmlGeometryCollection(XmlGeometryCollection rOther) : this()
 		{
-			// This constructor does not seed the rectangle, but Add still merges each clone's
+			// The default constructor seeds the rectangle, and Add merges each clone's
 			// bounds into it.
 			foreach(XmlGeometry geo in rOther)
 				Add((XmlGeometry)geo.Clone());
