@@ -106,16 +106,19 @@ namespace ZENLARIX.LandXml
                         break;
 
                     case PntList2DTag:
-                        while (oNode.Read() && XmlNodeType.Text != oNode.NodeType) ;
-                        XmlUtils.GetPointCollection2D((Point3DCollection)Geometry.List, oNode.Value);
+                        // An empty list reads no points and leaves the reader on its own tag.
+                        string text2D = XmlUtils.ReadText(oNode);
+                        if (text2D == null) break;
+                        XmlUtils.GetPointCollection2D((Point3DCollection)Geometry.List, text2D);
                         // Steps onto the list's end tag so the outer loop does not reread the
                         // coordinate text.
                         oNode.Read();
                         break;
 
                     case PntList3DTag:
-                        while (oNode.Read() && XmlNodeType.Text != oNode.NodeType) ;
-                        XmlUtils.GetPointCollection3D((Point3DCollection)Geometry.List, oNode.Value);
+                        string text3D = XmlUtils.ReadText(oNode);
+                        if (text3D == null) break;
+                        XmlUtils.GetPointCollection3D((Point3DCollection)Geometry.List, text3D);
                         oNode.Read();
                         break;
                 }
@@ -203,7 +206,8 @@ namespace ZENLARIX.LandXml
             }
 
             System.Drawing.Pen pen = properties.GetPen(LGOColor);
-            g.DrawLines(pen, points);
+            if (points.Length > 1)
+                g.DrawLines(pen, points);
 
             base.Draw(g, properties);
         }
