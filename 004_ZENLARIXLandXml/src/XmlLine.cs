@@ -66,6 +66,7 @@ namespace ZENLARIX.LandXml {
 						break;
 				}
 			} while (oNode.Read() && oNode.Name != LineTag);
+			m_BoundRect = m_Geometry.BoundRect;
 		}
 
 		public override void Write(XmlWriter writer, WriteMethod method)
