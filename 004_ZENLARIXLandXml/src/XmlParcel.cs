@@ -58,8 +58,13 @@ namespace ZENLARIX.LandXml
     /// <param name="other"></param>
     public XmlParcel(XmlParcel other) : base(other)
     {
-      // Only the curve collection is copied here; _AreaCode and the feature list are not set by
-      // this constructor.
+      // The curve collection is copied and the clone gets its own area code with the same code
+      // group; the feature list is not set by this constructor.
+      if (other.AreaCode != null)
+      {
+        _AreaCode = new HexagonLandXMLParcelAreaCode();
+        _AreaCode.codeGroup = other.AreaCode.codeGroup;
+      }
       if (other.CoordGeomCollection != null)
       {
         m_CoordGeomCollection = (XmlGeometryCollection)other.CoordGeomCollection.Clone();
@@ -143,11 +148,12 @@ namespace ZENLARIX.LandXml
       {
         geom.Draw(g, prop);
       }
-      if (prop.XmlParcel.Visibility != DrawPropertySegment.VisibilityFlags.None &&
+      if (m_CoordGeomCollection.Count > 0 &&
+          prop.XmlParcel.Visibility != DrawPropertySegment.VisibilityFlags.None &&
           (prop.XmlParcel.Visibility & DrawPropertySegment.VisibilityFlags.Name) == DrawPropertySegment.VisibilityFlags.Name)
       {
         // The name is drawn 5 pixels right of and below the top-left corner of the first
-        // CoordGeom's bounds. This throws if the parcel has no CoordGeom.
+        // CoordGeom's bounds. No name is drawn if the parcel has no CoordGeom.
         XmlCoordGeom geom = (XmlCoordGeom)m_CoordGeomCollection[0];
         int x = (int)prop.TransformX(geom.GeometryCollection.BoundRect.Left);
         int y = (int)prop.TransformY(geom.GeometryCollection.BoundRect.Top);
