@@ -50,6 +50,10 @@ namespace ZENLARIX.LandXml
    {
     this.m_CoordGeomCollection = (XmlGeometryCollection)other.CoordGeomCollection.Clone();
    }
+   if (other._LineCode != null)
+   {
+    this._LineCode.codeGroup = other._LineCode.codeGroup;
+   }
   } //XmlPlanFeature
 
   public override object Clone()
