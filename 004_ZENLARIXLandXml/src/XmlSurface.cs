@@ -72,6 +72,8 @@ namespace ZENLARIX.LandXml
 		public XmlSurface(XmlSurface other) : base(other)
 		{
 			if (other.Definition != null) m_Definition = (XmlDefinition)other.Definition.Clone();
+			if (other._Boundaries != null) _Boundaries = new List<XmlBoundary>(other._Boundaries);
+			if (other._BreakLines != null) _BreakLines = new List<XmlIrregularLine>(other._BreakLines);
 		}
 
 		public override object Clone()
@@ -125,13 +127,17 @@ namespace ZENLARIX.LandXml
 						switch (oNode.Name)
 						{
 							case "PntList2D":
-								while (oNode.NodeType != XmlNodeType.Text) oNode.Read();
-								XmlUtils.GetPointCollection2D(xpl.Geometry, oNode.Value);
+								// ReadText stops at the list's own end tag, so an empty list reads no
+								// points and leaves later elements alone.
+								string text2D = XmlUtils.ReadText(oNode);
+								if (text2D == null) break;
+								XmlUtils.GetPointCollection2D(xpl.Geometry, text2D);
 								oNode.Read();
 								break;
 							case "PntList3D":
-								while (oNode.NodeType != XmlNodeType.Text) oNode.Read();
-								XmlUtils.GetPointCollection3D(xpl.Geometry, oNode.Value);
+								string text3D = XmlUtils.ReadText(oNode);
+								if (text3D == null) break;
+								XmlUtils.GetPointCollection3D(xpl.Geometry, text3D);
 								oNode.Read();
 								break;
 						}
