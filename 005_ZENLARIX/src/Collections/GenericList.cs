@@ -415,8 +415,8 @@ namespace ZENLARIX.Collections
         }
 
         /// <summary>
-        /// The return value only says the remove was not cancelled. It is true even when the item
-        /// was absent and list.Remove changed nothing, and ItemRemoved still fires in that case.
+        /// The return value is true only when the remove was not cancelled and the item was found
+        /// and removed. ItemRemoved fires only in that case.
         /// </summary>
         public virtual bool Remove(T item)
         {
@@ -424,7 +424,8 @@ namespace ZENLARIX.Collections
             {
                 if (!OnBeforeRemove(item))
                 {
-                    list.Remove(item);
+                    if (!list.Remove(item))
+                        return false;
                     OnItemRemoved(item);
                     return true;
                 }
