@@ -135,6 +135,8 @@ namespace ZENLARIX.Forms
 			//Initialize the m_ItemsCollection
 			this._itemsCollection = new List<ICanvasItem>();
 			this._bindingSource = new BindingSource();
+			this._bindingSource.ListChanged += this.BindingSource_ListChanged;
+			this._bindingSource.PositionChanged += this.BindingSource_PositionChanged;
 		}
 
 		#region Private methods
@@ -447,12 +449,12 @@ namespace ZENLARIX.Forms
 		{
 			set
 			{
-				// Scaling by minus the old value and then by the new value replaces the previous
-				// axis scale; these are matrix multiplications, so the net factor is -old*new.
+				// Scaling by the ratio of the new value to the old one replaces the previous
+				// axis scale, and the device-to-world matrix is rebuilt from the result.
 				if (_world2DeviceMatrix != null)
 				{
-					_world2DeviceMatrix.Scale(-1 * _scaleX, 1);
-					_world2DeviceMatrix.Scale(value, 1);
+					_world2DeviceMatrix.Scale(value / _scaleX, 1);
+					UpdateWorld2DeviceMatrix(_world2DeviceMatrix);
 				}
 				_scaleX = value;
 			}
@@ -469,8 +471,8 @@ namespace ZENLARIX.Forms
 			{
 				if (_world2DeviceMatrix != null)
 				{
-					_world2DeviceMatrix.Scale(1, -1 * _scaleY);
-					_world2DeviceMatrix.Scale(1, value);
+					_world2DeviceMatrix.Scale(1, value / _scaleY);
+					UpdateWorld2DeviceMatrix(_world2DeviceMatrix);
 				}
 				_scaleY = value;
 			}
@@ -616,6 +618,7 @@ namespace ZENLARIX.Forms
 			// Clearing the matrix makes UpdateWorld2DeviceMatrix apply ScaleX and ScaleY to the
 			// new fit again; with no items the view is left cleared, so nothing is drawn.
 			_world2DeviceMatrix = null;
+			_device2WorldMatrix = null;
 			RectangleF rect;
 			rect = ComputeWordRectangle();
 			if (!rect.IsEmpty)
