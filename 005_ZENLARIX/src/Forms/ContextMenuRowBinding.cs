@@ -132,8 +132,8 @@ namespace ZENLARIX.Forms
                     tsmi = new ToolStripMenuItem(this._itemsNames[BindingMenuItems.Copy], Icons.Copy.ToBitmap());
                     tsmi.Tag = BindingMenuItems.Copy;
                     // Enables Copy when the data source's own type implements ICloneable, whatever
-                    // the type of its rows. DataSource must be non-null at this point.
-                    Type t = bs.DataSource.GetType().GetInterface("ICloneable");
+                    // the type of its rows. Copy stays disabled while DataSource is not set.
+                    Type t = bs.DataSource == null ? null : bs.DataSource.GetType().GetInterface("ICloneable");
                     tsmi.Enabled = t != null;
                     this.Items.Add(tsmi);
                 }
