@@ -85,7 +85,8 @@ namespace ZENLARIX.Forms
                 // The old key is removed only after its value has been copied, because removing it
                 // first would lose the value. OnGetValue looks up by the spec's Name, which now
                 // holds the new name.
-                propValues.Remove(key);
+                if(name != key)
+                    propValues.Remove(key);
             }
         }
 
