@@ -27,7 +27,7 @@ namespace ZENLARIX.Forms {
 				_IndentLevel = value;
 				// -- Compute an indentation.
 				//
-				StringBuilder   strb = new StringBuilder(_IndentLevel);
+				StringBuilder   strb = new StringBuilder(Math.Max(0, _IndentLevel));
 				// Each level adds four spaces; level 2 gives eight, and zero or negative levels
 				// give no indentation.
 				for (int i=0; i<_IndentLevel; ++i) {
@@ -194,7 +194,7 @@ namespace ZENLARIX.Forms {
 				// Items keep their own indentation and gain this collection's prefix as well; at
 				// level 1, "    x" becomes "        x".
 				item.Message = _IndentStr + item.Message;
-				Items.Add(item);
+				Add(item);
 			}
 		} // ReportCollection::Add
         #endregion
