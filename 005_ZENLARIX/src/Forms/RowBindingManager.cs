@@ -70,7 +70,7 @@ namespace ZENLARIX.Forms
         public void Copy(int idx, object obj)
         {
             // Rows that are not ICloneable are not copied, even when a replacement item is given.
-            if (_bindingSource[idx] is ICloneable)
+            if (idx > -1 && idx < _bindingSource.Count && _bindingSource[idx] is ICloneable)
             {
                 if (obj == null)
                 {
