@@ -100,7 +100,7 @@ namespace ZENLARIX.Forms {
                 item.Tag = BindingMenuItems.Copy;
                 // Copy is enabled from the DataSource type, not from the row type;
                 // RowBindingManager.Copy still checks each row for ICloneable.
-                Type d = source.DataSource.GetType().GetInterface("ICloneable");
+                Type d = (source.DataSource != null) ? source.DataSource.GetType().GetInterface("ICloneable") : null;
                 item.Enabled = (d != null) ? true : false;
                 Items.Add(item);
             }
