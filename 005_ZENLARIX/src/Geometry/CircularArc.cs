@@ -105,9 +105,9 @@ namespace ZENLARIX.Geometry
 			m_Center.Y=0.5*(u1*r2-u2*r1)/det;
 			m_Radius=Math.Sqrt(Math.Pow(point1.X-m_Center.X,2)+Math.Pow(point1.Y-m_Center.Y,2));
 			ComputeAngles();
-			// Direction comes only from whether the end angle exceeds the start angle; point2
-			// takes no part in it.
-			m_IsClockwise=m_AngleEnd>m_AngleStart?false:true;
+			// Direction comes from the turn point1 -> point2 -> point3: a positive det means the
+			// points run counterclockwise.
+			m_IsClockwise=det>0?false:true;
 
 		}
 
