@@ -481,9 +481,9 @@ namespace ZENLARIX.Geometry
                 double xigema = Pow(Length, 2) / (2 * Pow(Parameter, 2));
                 double directionA;
                 if (IsClockwise)
-                    directionA = m_Direction + Sign(RadiusStart) * xigema;
+                    directionA = m_Direction + xigema;
                 else
-                    directionA = m_Direction - Sign(RadiusStart) * xigema;
+                    directionA = m_Direction - xigema;
 
                 directionA = MyMath.AngleFrom0To2Pi(directionA);
                 Point3D temp = pointToProject - start;
