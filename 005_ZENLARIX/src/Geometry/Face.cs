@@ -247,9 +247,10 @@ namespace ZENLARIX.Geometry {
 
         public void SetEmpty()
         {
-            // Unlike Clear, this leaves the edge table untouched.
+            // Like Clear, this also empties the edge table.
             m_FaceCollection.Clear();
             m_VertexCollection.Clear();
+            m_LineHash.Clear();
             // An inverted extent (Left above Right, Bottom above Top) marks no geometry yet;
             // AddVertex grows it with each point.
             m_BoundRect.Left   = double.MaxValue;
@@ -361,7 +362,7 @@ namespace ZENLARIX.Geometry {
         {
             m_VertexCollection.Clear();
             m_FaceCollection.Clear();
-            // Unlike SetEmpty, this also empties the edge table.
+            // Like SetEmpty, this also empties the edge table.
             m_LineHash.Clear();
             m_BoundRect.Left = double.MaxValue;
             m_BoundRect.Right = double.MinValue;
