@@ -71,7 +71,7 @@ namespace ZENLARIX.Geometry
         public IGeometry this[int index]
         {
             get { return (IGeometry)List[index]; }
-            set { List[index] = value; }
+            set { List[index] = value; m_BoundRect += value.BoundRect; }
         }
 
         /// <summary>
@@ -99,7 +99,7 @@ namespace ZENLARIX.Geometry
         /// </summary>
         public void Remove(IGeometry geometry)
         {
-            // Only Add changes the bound; Remove, Insert and the indexer setter leave it as it
+            // Add, Insert and the indexer setter grow the bound; Remove leaves it as it
             // was.
             List.Remove(geometry);
         }
@@ -112,6 +112,7 @@ namespace ZENLARIX.Geometry
         public void Insert(int index, IGeometry geometry)
         {
             List.Insert(index, geometry);
+            m_BoundRect += geometry.BoundRect;
         }
 
         /// <summary>
