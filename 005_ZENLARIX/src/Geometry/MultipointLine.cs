@@ -110,6 +110,7 @@ namespace ZENLARIX.Geometry {
 		/// <summary>Set empty.</summary>
 		public void SetEmpty() {
 			List.Clear();
+			m_Length = 0;
 		}
 
 		/// <remarks>Get 3D point at the distance along polyline.</remarks>
