@@ -257,6 +257,8 @@ namespace ZENLARIX.Geometry
         /// Compute symmetric point against reference.
         public Point3D Symmetric(Vector reference)
         {
+            if (reference.X == 0.0)
+                return (new Point3D(-m_X, m_Y));
             double k = reference.Y / reference.X;
             double d = (-reference.Y / reference.X * reference.X) + reference.Y;
 
