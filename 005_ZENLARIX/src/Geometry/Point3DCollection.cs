@@ -109,15 +109,18 @@ namespace ZENLARIX.Geometry
 
         /// <summary>Get index of a vertex in the collecton.</summary>
 		public int GetVertexIndex(int id) {
-			// This guess assumes Ids roughly follow positions, then walks toward the Id; the walk
-			// casts every element to Vertex.
+			// This guess assumes Ids roughly follow positions, then walks toward the Id; an element
+			// that is not a Vertex ends the walk, and the linear scan below takes over.
 			int index = id;
 			if (index > List.Count - 1) {
 				index = List.Count - 1;
 			}
 			int steps = 0;
 			do {
-				Vertex vertex = (Vertex)List[index];
+				Vertex vertex = List[index] as Vertex;
+				if (vertex == null) {
+					break;
+				}
 				if (vertex.Id == id) {
 					return index;
 				}
@@ -191,6 +194,7 @@ namespace ZENLARIX.Geometry
 						}
 					}
 				}
+				quadInitial = quad;
 				vPrevPt = vPt;
 			}
 
