@@ -120,10 +120,10 @@ namespace ZENLARIX.Geometry
             {
                 // Si la dist est égale à la distance parcourue, 
                 // on doit pouvoir déterminer la direction du dernier segment. 
-                if (MyMath.Equal(dist, distance, 3))
+                if (!IsEmpty && MyMath.Equal(dist, distance, 3))
                 {
-                    // This branch is only reached when the polyline is empty, since
-                    // GetSegmentAtDist already handles the end point with the same tolerance.
+                    // This branch is normally not reached, since GetSegmentAtDist
+                    // already handles the end point with the same tolerance.
                     return ((ISegment)List[List.Count - 1]).CalcDirectionAtDist(distance - dist);
                 }
                 else
