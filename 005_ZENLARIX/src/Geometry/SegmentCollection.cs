@@ -74,6 +74,7 @@ namespace ZENLARIX.Geometry
 
 		public void Insert(int index, ISegment segment) {
             List.Insert(index, segment);
+            m_BoundRect += segment.BoundRect;
 		}
 
 		public new void Clear() {
