@@ -256,8 +256,8 @@ namespace ZENLARIX.Geometry
         {
             // Mutates this vector and returns it for chaining; the length and Z are kept, and a
             // zero vector stays zero.
-            double norm     = Norm();
-            double newAngle = Angle() + angle;
+            double norm     = Math.Sqrt(m_X * m_X + m_Y * m_Y);
+            double newAngle = new Vector(m_X, m_Y).Angle() + angle;
             m_X = norm * Math.Cos(newAngle);
             m_Y = norm * Math.Sin(newAngle);
             return(this);
@@ -326,12 +326,12 @@ namespace ZENLARIX.Geometry
 
         public static bool operator==(Vector vector1, Vector vector2)
         {
-            return(vector1.X == vector2.X && vector1.Y == vector2.Y && vector1.Z == vector2.Z);
+            return(vector1.X == vector2.X && vector1.Y == vector2.Y && vector1.Z.Equals(vector2.Z));
         }
 
         public static bool operator!=(Vector vector1, Vector vector2)
         {
-            return(vector1.X != vector2.X || vector1.Y != vector2.Y || vector1.Z != vector2.Z);
+            return(vector1.X != vector2.X || vector1.Y != vector2.Y || !vector1.Z.Equals(vector2.Z));
         }
 
         /// <summary>
@@ -345,7 +345,7 @@ namespace ZENLARIX.Geometry
             // Casting to object avoids calling the overloaded == on a null operand.
             if ((object)vector == null)
                 return(false);
-            return(vector.X == X && vector.Y == Y && vector.Z == Z);
+            return(vector.X == X && vector.Y == Y && vector.Z.Equals(Z));
         }
         #endregion
     } // Vector
