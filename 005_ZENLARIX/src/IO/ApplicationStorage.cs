@@ -107,8 +107,8 @@ namespace ZENLARIX.IO {
             try {
                 IsolatedStorageFile storeFile = IsolatedStorageFile.GetStore(
                     IsolatedStorageScope.User | IsolatedStorageScope.Assembly, null, null);
-                // Create truncates any old file, so the whole table replaces what was stored.
-                stream = new IsolatedStorageFileStream(this.FileName, FileMode.Create, storeFile);
+                // The old file is emptied only after the whole table has been serialized, so the whole table replaces what was stored.
+                stream = new IsolatedStorageFileStream(this.FileName, FileMode.OpenOrCreate, storeFile);
             }
             catch (ArgumentException error) {
                 Diagnostic.Log.Error(error, "ApplicationStorage.Save()");
@@ -124,7 +124,10 @@ namespace ZENLARIX.IO {
                 try {
                     // Serializes the hashtable.
                     IFormatter formatter = new BinaryFormatter();
-                    formatter.Serialize(stream, this);
+                    MemoryStream buffer = new MemoryStream();
+                    formatter.Serialize(buffer, this);
+                    stream.SetLength(0);
+                    buffer.WriteTo(stream);
                 }
                 catch (SerializationException error) {
                     Diagnostic.Log.Error(error, "ApplicationStorage.Save");
