@@ -72,7 +72,7 @@ namespace ZENLARIX
 				if ( strSource.Substring( 0, pos ) == strToCount ) {
 					count++;
 				}
-				strSource = strSource.Substring( pos + 1 );
+				strSource = strSource.Substring( pos + strWordSep.Length );
 				pos = strSource.IndexOf( strWordSep );
 			}
 
