@@ -660,7 +660,7 @@ namespace ZENLARIX
                 case Units.GradeFormat.Elevation:
                     // The raw zenith is passed on. Going through ConvertStdTo as well would
                     // convert zenith to elevation twice.
-                    return base.ToString(Units.Zenith2Elevation(stdAngle));
+                    return base.ToString(stdAngle);
 
                 default:
                     return string.Empty;
