@@ -529,13 +529,13 @@ namespace ZENLARIX{
                         case LinearUnit.Kilometer:
                             return 0.0003048006096012192;
                         case LinearUnit.Inch:
-                            return 11.999976000048;
+                            return Units.USFoot2Meters / Units.Inch2Meters;
                         case LinearUnit.Foot:
                             return Units.USFoot2IntFoot;
                         case LinearUnit.USSurveyFoot:
                             return 1.0;
                         case LinearUnit.Mile:
-                            return 0.00018939356121287757;
+                            return Units.USFoot2Meters / Units.Miles2Meters;
                         default:
                             System.Diagnostics.Trace.TraceError("Conversion is not implemented.");
                             return 1D;
