@@ -101,11 +101,29 @@ namespace TunnelEditor
                 Convert(other, factor);
             }
 
+            // Incoming layers are pointed at this model, and the profiles and tables they use are
+            // noted so their references follow any renaming.
+            List<KeyValuePair<Profile, TheoreticalProfile>> profileLinks = new List<KeyValuePair<Profile, TheoreticalProfile>>();
+            List<KeyValuePair<Layer, RotationTable>> tableLinks = new List<KeyValuePair<Layer, RotationTable>>();
+            foreach (Layer l in other.LayerCollection)
+            {
+                l.Parent = this;
+                int ri = string.IsNullOrEmpty(l.RotationTableName) ? -1 : other.RotationTableCollection.FindIndex(delegate(RotationTable r) { return string.Equals(r.Name, l.RotationTableName, StringComparison.Ordinal); });
+                if (ri >= 0) { tableLinks.Add(new KeyValuePair<Layer, RotationTable>(l, other.RotationTableCollection[ri])); }
+                foreach (Profile p in l.ProfileCollection)
+                {
+                    int pi = other.TheoreticalProfilesCollection.FindIndex(delegate(TheoreticalProfile t) { return string.Equals(t.Name, p.TheoreticalProfileName, StringComparison.Ordinal); });
+                    if (pi >= 0) { profileLinks.Add(new KeyValuePair<Profile, TheoreticalProfile>(p, other.TheoreticalProfilesCollection[pi])); }
+                }
+            }
+
             // The incoming items are added to this model and are not copied here. Renaming by
             // BeforeAdd applies to those same objects.
             TheoreticalProfilesCollection.AddRange(other.TheoreticalProfilesCollection);
             RotationTableCollection.AddRange(other.RotationTableCollection);
             LayerCollection.AddRange(other.LayerCollection);
+            foreach (KeyValuePair<Profile, TheoreticalProfile> link in profileLinks) { link.Key.TheoreticalProfileName = link.Value.Name; }
+            foreach (KeyValuePair<Layer, RotationTable> link in tableLinks) { link.Key.RotationTableName = link.Value.Name; }
             // Raised once more after the three AddRange calls, so listeners are told even when the
             // incoming model is empty.
             OnCollectionModified();
@@ -1110,7 +1128,8 @@ namespace TunnelEditor
                 foreach (MutatableSegment sg in tp.SegmentCollection)
                 {
                     // This scales X and Y of the start and center points and the radius. A factor
-                    // of 0.5 turns a radius of 4 into 2.
+                    // of 0.5 turns a radius of 4 into 2. Each end point is the next segment's start
+                    // point (SegmentCollection links them), so it is scaled through that start.
                     sg.StartPoint.X *= factor;
                     sg.StartPoint.Y *= factor;
                     sg.CenterPoint.X *= factor;
