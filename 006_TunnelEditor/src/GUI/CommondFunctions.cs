@@ -342,9 +342,9 @@ namespace TunnelEditor.GUI
                     // for other buttons, such as a right click before a context menu opens.
                     if (e.Button != MouseButtons.Left)
                     {
-                        // A negative RowIndex means a header click. The upper check lets RowIndex
-                        // equal Count, which is the new-row line when the grid shows one.
-                        if ((e.RowIndex < 0) || (e.RowIndex > bindingSource.Count))
+                        // A negative RowIndex means a header click. The upper check skips RowIndex
+                        // equal to Count, which is the new-row line when the grid shows one.
+                        if ((e.RowIndex < 0) || (e.RowIndex >= bindingSource.Count))
                         {
                             return;
                         }
