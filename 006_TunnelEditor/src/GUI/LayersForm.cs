@@ -176,6 +176,7 @@ namespace TunnelEditor.GUI
 			// Rotation table cells are chosen from the model's live collection by name.
 			_colRotationTable.DataSource = controller.Model.DesignModel.RotationTableCollection;
 			_colRotationTable.DisplayMember = "Name";
+			_colRotationTable.ValueMember = "Name";
 
 			CommondFunctions.SetupSizeColumn(_colRotationTable, 16);
 			CommondFunctions.SetupSizeColumn(_colName, 16);
