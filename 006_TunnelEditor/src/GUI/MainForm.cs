@@ -384,6 +384,7 @@ namespace TunnelEditor.GUI
                         break;
                     case DialogResult.Yes:
                         this.saveToolStripMenuItem_Click(null,null);
+                        if (string.IsNullOrEmpty(_Controller.Model.FileName)) { return; }
                         break;
                     default:
                         //canceled
@@ -412,6 +413,7 @@ namespace TunnelEditor.GUI
                     // Goes through the New handler so the user gets the save-changes prompt before
                     // the project is replaced.
                     this.newToolStripMenuItem_Click(null, null);
+                    if (_Controller.Model.IsModified) { return; }
                     _Controller.Open(dialog.FileName);
                 }
             }
@@ -470,7 +472,10 @@ namespace TunnelEditor.GUI
                 {
                     dialog.DefaultExt = "tpe";
                     dialog.Filter = string.Format("{0} (*.{1})|*.{1}", Tunnel.AppName, "tpe");
-                    dialog.ShowDialog();
+                    if (dialog.ShowDialog() != DialogResult.OK)
+                    {
+                        return;
+                    }
 
                     this._Controller.Model.FileName = dialog.FileName;
                 }
@@ -642,13 +647,15 @@ namespace TunnelEditor.GUI
                     message = Tunnel.MsgSaveDatas;
                 }
 
-                // Yes saves and then lets the close continue; No closes without saving.
+                // Yes saves and then lets the close continue unless no file was chosen; No closes
+                // without saving.
                 switch (MessageBox.Show(message, Tunnel.AppName, MessageBoxButtons.YesNoCancel, MessageBoxIcon.Exclamation))
                 {
                     case DialogResult.No:
                         break;
                     case DialogResult.Yes:
                         this.saveToolStripMenuItem_Click(null, null);
+                        if (string.IsNullOrEmpty(this._Controller.Model.FileName)) { e.Cancel = true; }
                         break;
                     // Cancel or dismissing the box sets e.Cancel, which keeps the form open.
                     default:
