@@ -12,6 +12,8 @@ namespace TunnelEditor.GUI
       {
         components.Dispose();
       }
+      if (disposing)
+        Controller.Model.DesignModel.RotationTableCollection.BeforeRemoveAt -= new System.EventHandler<ZENLARIX.Collections.BeforeRemoveAtEventArgs>(RotationTableCollection_BeforeRemoveAt);
       base.Dispose(disposing);
     }
 

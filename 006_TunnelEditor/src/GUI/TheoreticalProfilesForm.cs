@@ -160,6 +160,8 @@ namespace TunnelEditor.GUI
 			{
 				components.Dispose();
 			}
+			if (disposing)
+				Controller.Model.DesignModel.TheoreticalProfilesCollection.BeforeRemoveAt -= new EventHandler<ZENLARIX.Collections.BeforeRemoveAtEventArgs>(TheoreticalProfilesCollection_BeforeRemoveAt);
 			base.Dispose(disposing);
 		}
 
