@@ -135,16 +135,26 @@ namespace TunnelEditor.GUI
             {
                 if (e.ColumnIndex != col.Index) { continue; }
 
-                // Throws if the text cannot be converted to T; the change is made with the current
+                // Text that cannot be converted to T is rejected; the change is made with the current
                 // culture.
-                newElement = (T)Convert.ChangeType(e.FormattedValue, typeof(T));
+                try
+                {
+                    newElement = (T)Convert.ChangeType(e.FormattedValue, typeof(T));
+                }
+                catch (Exception ex)
+                {
+                    if (!(ex is FormatException || ex is InvalidCastException || ex is OverflowException)) { throw; }
+                    DataGridViewToValidate[e.ColumnIndex, e.RowIndex].ErrorText = ex.Message;
+                    MessageBox.Show(ex.Message, Tunnel.AppName, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    e.Cancel = Cancel;
+                    return;
+                }
                 foreach (DataGridViewRow row in DataGridViewToValidate.Rows)
                 {
-                    // The current row's old value is converted as well, before the row is skipped
-                    // below.
-                    oldElement = (T)Convert.ChangeType(row.Cells[col.Index].FormattedValue, typeof(T));
-
+                    // The current row is skipped before its old value is converted.
                     if (e.RowIndex == row.Index) { continue; }
+
+                    oldElement = (T)Convert.ChangeType(row.Cells[col.Index].FormattedValue, typeof(T));
 
                     if (newElement.CompareTo(oldElement) == 0)
                     {
