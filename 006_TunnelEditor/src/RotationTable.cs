@@ -106,8 +106,8 @@ namespace TunnelEditor
 
         public override string ToString()
         {
-            // Throws NullReferenceException when Name is null.
-            return Name.ToString();
+            // Returns an empty string when Name is null.
+            return Name ?? string.Empty;
         }
 
         public override bool Equals(object obj)
@@ -120,7 +120,7 @@ namespace TunnelEditor
                 return false;
             }
 
-            return this.Name.Equals(other.Name);
+            return string.Equals(this.Name, other.Name);
         }
 
         #region ICloneable Members
@@ -136,8 +136,8 @@ namespace TunnelEditor
 
         public int CompareTo(RotationTable other)
         {
-            // Sorts by name with the current culture; a null Name here throws.
-            return Name.CompareTo(other.Name);
+            // Sorts by name with the current culture; a null Name sorts before any other name.
+            return string.Compare(Name, other.Name);
         }
 
         #endregion
