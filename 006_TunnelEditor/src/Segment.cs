@@ -275,14 +275,16 @@ namespace TunnelEditor
                 if (xn1stZero != xn2ndZero)
                 {
                     PointF p = ConvertToPointF(CenterPoint);
-                    if (yn1stZero || yn2ndZero) p.Y += -1.0f * radius;
+                    double yChord = StartPoint.Y + (CenterPoint.X - StartPoint.X) / (EndPoint.X - StartPoint.X) * (EndPoint.Y - StartPoint.Y);
+                    if (yChord < CenterPoint.Y) p.Y += -1.0f * radius;
                     else p.Y += radius;
                     ps.Add(p);
                 }
                 if (yn1stZero != yn2ndZero)
                 {
                     PointF p = ConvertToPointF(CenterPoint);
-                    if (xn1stZero || xn2ndZero) p.X += -1.0f * radius;
+                    double xChord = StartPoint.X + (CenterPoint.Y - StartPoint.Y) / (EndPoint.Y - StartPoint.Y) * (EndPoint.X - StartPoint.X);
+                    if (xChord < CenterPoint.X) p.X += -1.0f * radius;
                     else p.X += radius;
                     ps.Add(p);
                 }
