@@ -10,8 +10,8 @@ using static TunnelEditor.Xml.Types.Features;
 namespace TunnelEditor
 {
     /// <summary>
-    /// Layers are sorted and displayed by Name, so Name must be set before CompareTo or ToString
-    /// are called.
+    /// Layers are sorted and displayed by Name; a layer without a Name sorts first and shows as
+    /// empty text.
     /// </summary>
     [Serializable]
     public class Layer : ICanvasItem, TunnelEditor.Model.IName, System.ICloneable, IComparable<Layer>
@@ -273,15 +273,15 @@ namespace TunnelEditor
 
         public int CompareTo(Layer other)
         {
-            // This throws if this layer has a null Name; a null other.Name sorts first.
-            return this.Name.CompareTo(other.Name);
+            // A null Name sorts before any other name.
+            return string.Compare(this.Name, other.Name);
         }
 
         public override string ToString()
         {
-            // This throws when Name is null, for example on a layer built by the serializer
-            // without a name.
-            return Name.ToString();
+            // A null name, for example on a layer built by the serializer without a name, gives
+            // an empty string.
+            return Name ?? string.Empty;
         }
         #endregion
     }

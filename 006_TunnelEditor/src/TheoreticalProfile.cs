@@ -162,8 +162,8 @@ namespace TunnelEditor
 
         public override string ToString()
         {
-            // Throws NullReferenceException when the name is null.
-            return _name.ToString();
+            // A null name gives an empty string.
+            return _name ?? string.Empty;
         }
 
         public RectangleF BoundingBox()
@@ -174,9 +174,11 @@ namespace TunnelEditor
             // rectangle at the origin.
             if (Show && SegmentCollection.Count > 0)
             {
+                bool first = true;
                 foreach (MutatableSegment segment in SegmentCollection)
                 {
-                    boundingBox = RectangleF.Union(boundingBox, segment.BoundingBox());
+                    boundingBox = first ? segment.BoundingBox() : RectangleF.Union(boundingBox, segment.BoundingBox());
+                    first = false;
                 }
             }
 
@@ -207,8 +209,8 @@ namespace TunnelEditor
 
         public int CompareTo(TheoreticalProfile other)
         {
-            // A null Name here throws.
-            return this.Name.CompareTo(other.Name);
+            // A null Name sorts before any other name.
+            return string.Compare(this.Name, other.Name);
         }
 
         #endregion
