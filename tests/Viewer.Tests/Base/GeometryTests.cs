@@ -64,5 +64,25 @@ namespace Viewer.Tests.Base
             Assert.Equal(30, along, 2);
             Assert.Equal(2, Math.Abs(offset), 2);
         }
+
+        [Fact]
+        public void ClothoidToAStraightProjectsBackWithALeftRadius()
+        {
+            // Counterclockwise spiral from radius 100 to a straight, its radius signed left.
+            var spiral = new Clothoid
+            {
+                PointStart = new Point3D(0, 0, 0),
+                Direction = Math.PI / 2,
+                RadiusStart = -100,
+                RadiusEnd = double.PositiveInfinity,
+                Length = 50,
+                IsClockwise = false,
+            };
+            spiral.PointEnd = spiral.ComputePointAlong(50);
+
+            spiral.ProjectPoint(out Point3D projected, out double along, out double offset, spiral.ComputePointAlong(30, 2));
+            Assert.Equal(30, along, 2);
+            Assert.Equal(2, Math.Abs(offset), 2);
+        }
     }
 }

@@ -15,6 +15,22 @@ namespace Viewer.Tests.Base
         }
 
         [Fact]
+        public void UsSurveyFeetConvertToInchesAndMilesThroughMeters()
+        {
+            // 1 US survey foot = 0.3048006096 m, a little longer than 12 inches.
+            Assert.Equal(Units.USFoot2Meters / 0.0254, Units.GetFactor(Units.LinearUnit.USSurveyFoot, Units.LinearUnit.Inch), 9);
+            Assert.Equal(Units.USFoot2Meters, Units.GetFactor(Units.LinearUnit.USSurveyFoot, Units.LinearUnit.Mile) * 1609.344, 9);
+        }
+
+        [Fact]
+        public void ElevationGradeShowsTheAngleAboveTheHorizon()
+        {
+            // A zenith of 80 degrees is 10 degrees above the horizon.
+            var grade = new UnitGrade(Units.GradeFormat.Elevation, Units.AngularUnit.DegreeDecimal);
+            Assert.Equal("10.0000", grade.ToString(Units.DegToRad(80)));
+        }
+
+        [Fact]
         public void DistanceFormatsInTheChosenUnit()
         {
             var feet = new UnitDistance(Units.LinearUnit.Foot) { DecimalPlaces = UnitDistance.DefaultDecimalPlaces };

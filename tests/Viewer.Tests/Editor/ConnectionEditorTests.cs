@@ -185,6 +185,18 @@ namespace Viewer.Tests.ConnectionEditor
         }
 
         [Fact]
+        public void SteppingWithNoDataAheadStopsAtTheLastStartStation()
+        {
+            SetLayerChecked("Top", false);
+            SetLayerChecked("Sub", false);
+
+            Assert.True(_Main.ChainageNext());
+
+            Assert.Equal(3, _Main.ChainageIdx);
+            Assert.Equal(40, View(1).CrChainage.Chainage);
+        }
+
+        [Fact]
         public void OpensAtTheGivenStationAndGoesToATypedOne()
         {
             Open(30);

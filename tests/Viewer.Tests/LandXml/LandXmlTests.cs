@@ -118,6 +118,22 @@ namespace Viewer.Tests.LandXml
         }
 
         [Fact]
+        public void AlignmentRunnerWalkingBackwardsGivesTheEndStationOnItsOwnSegment()
+        {
+            XmlAlignment alg = ReadAlignment(Write("road.xml", RoadXml));
+            var runner = new AlignmentRunner(alg);
+            // Stations are set as JobBase does on opening; the backward walk needs them.
+            runner.Segments(0, 1e9).ToList();
+            // The step from 115 passes both the spiral start (100) and the end station 95.
+            var end = runner.Chainages(140, 95, 25, false).Last();
+
+            Assert.Equal(95.0, end.Chainage, 6);
+            Assert.IsType<XmlLine>(end.Segment);
+            Assert.Equal(0.0, end.Point.X, 6);
+            Assert.Equal(95.0, end.Point.Y, 6);
+        }
+
+        [Fact]
         public void CrossSectionsArePlacedBesideTheAxisAndAutoConnectLinksByOffsetEndAndProximity()
         {
             XmlAlignment alg = ReadAlignment(Write("cross.xml", CrossXml(
@@ -170,6 +186,51 @@ namespace Viewer.Tests.LandXml
         }
 
         [Fact]
+        public void OffsetLinkerConnectsALayerThatFirstAppearsAfterTwoStationsWithoutIt()
+        {
+            XmlAlignment alg = ReadAlignment(Write("late.xml", CrossXml(
+                "<CrossSect sta=\"0\"><CrossSectSurf name=\"Ditch\"><PntList2D>-1 0 1 0</PntList2D></CrossSectSurf></CrossSect>" +
+                "<CrossSect sta=\"10\"><CrossSectSurf name=\"Ditch\"><PntList2D>-1 0 1 0</PntList2D></CrossSectSurf></CrossSect>" +
+                "<CrossSect sta=\"20\"><CrossSectSurf name=\"Road\"><PntList2D>-4 1 4 1</PntList2D></CrossSectSurf></CrossSect>" +
+                "<CrossSect sta=\"30\"><CrossSectSurf name=\"Road\"><PntList2D>-4 1 4 1</PntList2D></CrossSectSurf></CrossSect>")));
+
+            var helper = alg.CrossSects.Helper;
+            helper.AutoConnectRules.Add(new OffsetVertexLinker());
+            helper.VertexNaming("Road");
+            helper.AutoConnect("Road");
+
+            CrLayer road30 = alg.CrossSects.ChainageCollection[3].GetLayer("Road");
+            Assert.True(road30.HasConnections);
+            Assert.Equal(new List<(double, double)> { (-4, -4), (4, 4) }, Pairs(road30.CrConnections.InterpolateCollection));
+        }
+
+        [Fact]
+        public void SavingCrossSectionsEndsWhenAHexagonSectionMatchesNoStation()
+        {
+            string path = Write("hex.xml", CrossXml(
+                "<CrossSect sta=\"0\"><CrossSectSurf name=\"Road\"><PntList2D>-5 1 5 1</PntList2D></CrossSectSurf></CrossSect>" +
+                "<CrossSect sta=\"10\"><CrossSectSurf name=\"Road\"><PntList2D>-5 2 5 2</PntList2D></CrossSectSurf></CrossSect>"));
+            XmlAlignment alg = ReadAlignment(path);
+            // As HeXmlParser: the extension holds a section at 5, where the file has no station.
+            alg.HexAlignment = new ZENLARIX.Hexagon.HexagonLandXMLAlignmentsAlignment
+            {
+                CrossSect = new[] { new ZENLARIX.Hexagon.HexagonLandXMLAlignmentsAlignmentCrossSect { sta = 5 } }
+            };
+            var bag = new ModificationsBag();
+            bag.ReplaceElement(alg.CrossSects);
+
+            string saved = Path.Combine(_Dir, "saved.xml");
+            var save = System.Threading.Tasks.Task.Run(() =>
+            {
+                using (var writer = new StreamWriter(saved))
+                    return bag.Apply(new XmlTextReader(path), writer, ZENLARIX.LandXml.XmlElement.WriteMethod.SaveXml);
+            });
+            Assert.True(save.Wait(TimeSpan.FromSeconds(20)), "the save does not end");
+            Assert.True(save.Result);
+            Assert.Equal(2, ReadAlignment(saved).CrossSects.ChainageCollection.Count);
+        }
+
+        [Fact]
         public void SurfaceReadsIntoItsTinAndBoundary()
         {
             string path = Write("dtm.xml", Head +
@@ -205,6 +266,38 @@ namespace Viewer.Tests.LandXml
             Assert.Equal(XmlBoundary.BoundaryType.Outer, edge.BndType);
             Assert.Equal(5, edge.Geometry.Count);
             Assert.Equal(40.0, edge.Geometry.Length, 6);
+        }
+
+        [Theory]
+        [InlineData("<PntList2D/>")]
+        [InlineData("<PntList2D></PntList2D>")]
+        public void AnEmptyBreaklinePointListLeavesTheNextBreaklineItsPoints(string empty)
+        {
+            string path = Write("breaklines.xml", Head +
+@" <Surfaces name=""S"">
+  <Surface name=""Ground"">
+   <Breakline>" + empty + @"</Breakline>
+   <Breakline><PntList2D>0 0 10 10</PntList2D></Breakline>
+  </Surface>
+ </Surfaces>
+" + Tail);
+            var surface = (XmlSurface)((XmlSurfaces)Parse(path).Single()).SurfaceCollection[0];
+            Assert.Equal(new[] { 0, 2 }, surface.BreakLines.Select(l => l.Geometry.Count));
+        }
+
+        [Fact]
+        public void ASurfaceWithAOnePointBreaklineIsDrawn()
+        {
+            string path = Write("breakline.xml", Head +
+@" <Surfaces name=""S"">
+  <Surface name=""Ground""><Breakline><PntList2D>5 5</PntList2D></Breakline></Surface>
+ </Surfaces>
+" + Tail);
+            var surface = (XmlSurface)((XmlSurfaces)Parse(path).Single()).SurfaceCollection[0];
+            using (var bitmap = new Bitmap(20, 20))
+            using (Graphics g = Graphics.FromImage(bitmap))
+            using (var prop = new XmlDrawProperties { TransformX = x => (float)x, TransformY = y => (float)y })
+                surface.Draw(g, prop);
         }
 
         [Fact]

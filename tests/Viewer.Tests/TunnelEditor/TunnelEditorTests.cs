@@ -244,6 +244,28 @@ namespace Viewer.Tests.Tunnel
         }
 
         [Fact]
+        public void ALayerWithoutProfilesKeepsItsProfileCanvasWhenTheWindowIsResized()
+        {
+            MainController ctrl = Start();
+            ctrl.ShowLayer("L1");
+            Application.DoEvents();
+            var layerForm = (TunnelEditor.GUI.LayerForm)ctrl.MainForm.TabControl.SelectedForm;
+            var profiles = Field<BindingSource>(layerForm, "_profileBindingSource");
+            // Every profile row is deleted, so the profile canvas is zoomed onto nothing.
+            while (profiles.Count > 0)
+                profiles.RemoveCurrent();
+            Assert.Empty(layerForm.ProfileCanvasControl.ItemCollection);
+
+            // The window is widened; an exception in the canvas's resize would end the program.
+            Exception thrown = null;
+            System.Threading.ThreadExceptionEventHandler record = (s, e) => thrown = e.Exception;
+            Application.ThreadException += record;
+            try { ctrl.MainForm.Width += 40; }
+            finally { Application.ThreadException -= record; }
+            Assert.Null(thrown);
+        }
+
+        [Fact]
         public void NewClosesEveryTabAndTheProjectOpensAgain()
         {
             MainController ctrl = Start();
@@ -371,6 +393,36 @@ namespace Viewer.Tests.Tunnel
 
             Assert.Equal(0.1, design.LayerCollection[0].ProfileCollection[0].Chainage, 9);
             Assert.Equal(-0.003, design.TheoreticalProfilesCollection[0].SegmentCollection[0].StartPoint.X, 9);
+            // An end point is the next segment's start, so it is scaled once, not twice.
+            Assert.Equal(0.003, design.TheoreticalProfilesCollection[0].SegmentCollection[0].EndPoint.X, 9);
+        }
+
+        [Fact]
+        public void MergingTheSameDesignTwiceKeepsEachLayerOnItsOwnProfileAndTable()
+        {
+            var design = new DesignModel();
+            design.AddModel(DesignModel.ImportFromLandXml(Write("plain.xml", Plain)));
+            design.AddModel(DesignModel.ImportFromLandXml(Write("plain.xml", Plain)));
+
+            // The second copies are renamed on merge, and the second layer follows the renames.
+            Layer second = design.FindLayer("L11");
+            Assert.Equal("R11", second.RotationTableName);
+            Assert.All(second.ProfileCollection, p => Assert.Equal("P11", p.TheoreticalProfileName));
+            Assert.Same(design, second.Parent);
+        }
+
+        [Fact]
+        public void NewKeepsTheProjectWhenItsSaveIsCancelled()
+        {
+            MainController ctrl = Start();
+
+            // File > New: the save question is answered Yes, and the save dialog is cancelled.
+            Answering(() => typeof(TunnelEditor.GUI.MainForm).GetMethod("newToolStripMenuItem_Click", BindingFlags.NonPublic | BindingFlags.Instance)
+                .Invoke(ctrl.MainForm, new object[] { null, EventArgs.Empty }),
+                f => f.DialogResult = f.GetType().Name.Contains("MessageBox") ? DialogResult.Yes : DialogResult.Cancel);
+
+            Assert.True(ctrl.Model.IsModified);
+            Assert.Single(ctrl.Model.DesignModel.LayerCollection);
         }
 
         [Fact]

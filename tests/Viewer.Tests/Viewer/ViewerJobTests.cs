@@ -44,6 +44,8 @@ namespace Viewer.Tests.Viewer
                 "<Parcels><Parcel name=\"Lot1\"><CoordGeom><Line><Start>70 70</Start><End>70 90</End></Line><Line><Start>70 90</Start><End>90 90</End></Line>" +
                 "<Line><Start>90 90</Start><End>70 70</End></Line></CoordGeom></Parcel></Parcels>" +
                 ViewerJobs.He + "<PlanFeature name=\"Fence\"><LineCode code=\"FN\" codeGroup=\"Boundaries\"/></PlanFeature><Parcel name=\"Lot1\"><AreaCode code=\"LOT\" codeGroup=\"Areas\"/></Parcel></HexagonLandXML>",
+            ["pla11"] = "<PlanFeatures name=\"PF\"><PlanFeature name=\"Fence\"><CoordGeom><Line><Start>0 0</Start><End>0 60</End></Line></CoordGeom>" +
+                "<Feature code=\"lineCode\"><Property label=\"codeGroup\" value=\"Fences\"/></Feature></PlanFeature></PlanFeatures>",
             ["crsec"] = "<Alignments name=\"Road\">" + Line("Axis", 0, 100, Profile + "<CrossSects>" +
                 Section(0, "Road", "-5 9.8 0 10 5 9.8") + Section(50, "Road", "-5 10.8 0 11 5 10.8") + "</CrossSects>") + "</Alignments>",
             ["strln"] = "<Alignments name=\"Road\">" + StringLines + "</Alignments>",
@@ -81,6 +83,7 @@ namespace Viewer.Tests.Viewer
         [Theory]
         [InlineData("--dtm", "dtm", JobType.Dtm, "Ground|Design")]
         [InlineData("--pla", "pla", JobType.Pla, "TREE|POLE|0|Boundaries|Areas")]
+        [InlineData("--pla", "pla11", JobType.Pla, "Fences")]
         [InlineData("--road", "crsec", JobType.RoadCrSec, "<Alignment>_Axis|Road")]
         [InlineData("--road", "hexagon", JobType.RoadStrLn, "Carriageway|Verge")]
         [InlineData("--road", "feature", JobType.RoadStrLn, "Lanes")]
@@ -92,6 +95,26 @@ namespace Viewer.Tests.Viewer
             JobBase job = Open(jobSwitch, file);
             Assert.Equal(type, job.Type);
             Assert.Equal(layers, Names(job).Replace(D2F.Common.Alignment, "<Alignment>"));
+        }
+
+        [Fact]
+        public void TheAlignmentsAfterAHexagonBlockAreRead()
+        {
+            string path = Path.Combine(_Dir, "hefirst.xml");
+            File.WriteAllText(path, ViewerJobs.Head + ViewerJobs.He + "</HexagonLandXML>" + Files["strln"] + ViewerJobs.Tail);
+            JobBase job = ViewerJobs.Open("--road", path);
+            Assert.Equal("Road", Names(job));
+            Assert.Equal(3, job.GeometryCollection.Gets<XmlAlignment>().Count());
+        }
+
+        [Fact]
+        public void AProcessingInstructionInTheFileDoesNotCutTheFileShort()
+        {
+            // Without a HexagonLandXML 1.2 block Program.GetSerializer rewrites the file in place.
+            string path = Path.Combine(_Dir, "pi.xml");
+            File.WriteAllText(path, ViewerJobs.Head.Replace("</Units>", "<?note x?></Units>") + Files["strln"] + ViewerJobs.Tail);
+            Assert.Equal("Road", Names(ViewerJobs.Open("--road", path)));
+            Assert.Contains("name=\"Right\"", File.ReadAllText(path));
         }
 
         [Fact]

@@ -221,6 +221,20 @@ namespace Viewer.Tests.ViewerEdit
         }
 
         [Fact]
+        public void ChangeDirectionReversesTheCoordGeomsAndKeepsTheGapBetweenThem()
+        {
+            // Two pieces, 0..50 and 60..100 east, with a gap of 10.
+            JobBase job = Write("--road", "<Alignments name=\"Road\"><Alignment name=\"Axis\" staStart=\"0\" length=\"90\">" +
+                "<CoordGeom><Line staStart=\"0\"><Start>0 0</Start><End>0 50</End></Line></CoordGeom>" +
+                "<CoordGeom><Line staStart=\"60\"><Start>0 60</Start><End>0 100</End></Line></CoordGeom></Alignment></Alignments>");
+            Properties(job, Find(job, "Axis"), form => Click(Ctrl(form, "btnOppositeDirection")));
+
+            XElement[] lines = Save(job).Descendants(L + "Line").ToArray();
+            Assert.Equal(new[] { "0", "50" }, lines.Select(l => (string)l.Attribute("staStart")));
+            Assert.Equal(new[] { "0 100", "0 50" }, lines.Select(l => l.Element(L + "Start").Value));
+        }
+
+        [Fact]
         public void EditsAfterAReplacedAlignmentAreSavedToo()
         {
             // The reversed Axis is written whole; its segment headers, rewritten for the new start, lie inside it.
@@ -282,6 +296,25 @@ namespace Viewer.Tests.ViewerEdit
 
             JobBase again = Open("--road", Path.Combine(_Dir, "saved.xml"));
             Assert.Equal("Left", ((RoadLayer)again.LayerCollection["Road"]).Centerline.Name);
+        }
+
+        [Fact]
+        public void ARoadWhoseFirstAlignmentHasNoCrossSectionsIsSaved()
+        {
+            JobBase job = Write("--road", "<Alignments name=\"Road\">" + Alg("Left", -5) + Alg("Axis", 0, Profile + "<CrossSects>" + Section(0) + Section(50) + "</CrossSects>") + "</Alignments>");
+            Assert.Equal(JobType.RoadCrSec, job.Type);
+            Assert.Equal(new[] { "Left", "Axis" }, Save(job).Descendants(L + "Alignment").Select(a => (string)a.Attribute("name")));
+        }
+
+        [Fact]
+        public void ARailLayerKeepsItsRailsWhenAnotherAlignmentNameIsPartOfThem()
+        {
+            // "R" has no role, so it is cut from the stringlines; "R1" must stay whole.
+            JobBase job = Write("--rail", "<Alignments name=\"Track\">" + Alg("CL", 0, Profile) + Alg("R1", -10) + Alg("R2", 10) + Alg("R", 40) + "</Alignments>");
+            MouseRightClickController menu = Drawing(job);
+            RightClick(menu, 50, -10, "_@TR1");
+            RightClick(menu, 50, 10, "_@TR2");
+            Assert.Equal("CL,R1,R2", Layer(Save(job), "Track").Nodes().OfType<XText>().Single().Value);
         }
 
         [Fact]
