@@ -99,9 +99,9 @@ namespace Viewer
                         alignment.ComputeCrossSection();
                         foreach (string layerName in alignment.CrossSects.LayerNameCollection)
                         {
-                            // A new layer is added for each cross-section layer name, and all of
-                            // them share the name "<layer>_Rails", so one rail layer can produce
-                            // several layers with the same name.
+                            // A new layer is added for each cross-section layer name, all based on
+                            // the name "<layer>_Rails"; AddNew numbers the later ones
+                            // ("<layer>_Rails1", ...), so the names stay unique.
                             ILayer newLayer = this.LayerCollection.AddNew(new LayerBase(layer.Name + "_Rails"));
                             foreach (XmlGeometry geo in alignment.CrossSects.GenerateCrossSections(layerName))
                             {
