@@ -307,6 +307,15 @@ namespace Viewer.Tests.ViewerEdit
         }
 
         [Fact]
+        public void AJobWhoseHexagonBlockHasASectionAtNoStationOpensAndSaves()
+        {
+            var open = System.Threading.Tasks.Task.Run(() => Write("--road", "<Alignments name=\"Road\">" + Alg("Axis", 0, Profile + "<CrossSects>" + Section(0) + Section(50) + "</CrossSects>") + "</Alignments>" +
+                ViewerJobs.He + "<Alignments name=\"Road\"><Alignment name=\"Axis\">" + HeSection(0) + HeSection(20) + "</Alignment></Alignments></HexagonLandXML>"));
+            Assert.True(open.Wait(TimeSpan.FromSeconds(20)), "the job does not open");
+            Assert.Equal(2, Save(open.Result).Descendants(L + "CrossSect").Count());
+        }
+
+        [Fact]
         public void ARailLayerKeepsItsRailsWhenAnotherAlignmentNameIsPartOfThem()
         {
             // "R" has no role, so it is cut from the stringlines; "R1" must stay whole.
