@@ -197,11 +197,11 @@ namespace ZENLARIX{
             // Measures counter-clockwise from angle1 to angle2. Equal angles give 2π, which is
             // then turned into 0.
             if (angle1 >= angle2)
-                angle2 += 2 * Math.PI;
+                angle2 += PI2;
 
             double dAngle = angle2 - angle1;
 
-            if (dAngle >= 2 * Math.PI)
+            if (dAngle >= PI2)
                 dAngle = 0;
 
             return dAngle;
