@@ -337,18 +337,18 @@ namespace ZENLARIX.Geometry {
             edgekey2 = face.Pt2.ToString() + "-" + face.Pt1.ToString();
             edge = new LineDict(face.Pt1, face.Pt2);
             if (!m_LineHash.ContainsKey(edgekey) && !m_LineHash.ContainsKey(edgekey2))
-                m_LineHash.Add((string)edgekey, (LineDict)edge);
+                m_LineHash.Add(edgekey, edge);
 
             edgekey = face.Pt1.ToString() + "-" + face.Pt3.ToString();
             edgekey2 = face.Pt3.ToString() + "-" + face.Pt1.ToString();
             edge    = new LineDict(face.Pt1, face.Pt3);
             if (!m_LineHash.ContainsKey(edgekey) && !m_LineHash.ContainsKey(edgekey2))
-                m_LineHash.Add((string)edgekey, (LineDict)edge);
+                m_LineHash.Add(edgekey, edge);
             edgekey = face.Pt2.ToString() + "-" + face.Pt3.ToString();
             edgekey2 = face.Pt3.ToString() + "-" + face.Pt2.ToString();
             edge = new LineDict(face.Pt2, face.Pt3);
             if (!m_LineHash.ContainsKey(edgekey) && !m_LineHash.ContainsKey(edgekey2))
-                m_LineHash.Add((string)edgekey, (LineDict)edge);
+                m_LineHash.Add(edgekey, edge);
         }
 
         #endregion
