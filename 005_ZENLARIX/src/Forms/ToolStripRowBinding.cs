@@ -137,7 +137,7 @@ namespace ZENLARIX.Forms {
 
             // Captured before EndEdit so handlers see the row that was current when the button was
             // clicked; they may change Index, Item or set Cancel.
-            RowBindingEventArgs kea = new RowBindingEventArgs(source.Position, source.Current);
+            RowBindingEventArgs rowArgs = new RowBindingEventArgs(source.Position, source.Current);
 
             // Commits any pending edit before the list is changed, so the edited row is not lost
             // or moved half-edited.
@@ -150,31 +150,31 @@ namespace ZENLARIX.Forms {
                     this._RowManager.Add();
                     break;
                 case BindingMenuItems.Insert:
-                    this.OnBeforeItemInsert(kea);
-                    if (kea.Cancel) {
+                    this.OnBeforeItemInsert(rowArgs);
+                    if (rowArgs.Cancel) {
                         break;
                     }
-                    idx = kea.Index;
-                    this._RowManager.Insert(idx, kea.Item);
+                    idx = rowArgs.Index;
+                    this._RowManager.Insert(idx, rowArgs.Item);
                     break;
                 case BindingMenuItems.Delete:
                     // Delete and Copy are skipped on an empty list, so no handler runs without a
                     // current row.
                     if (source.List.Count > 0) {
-                        this.OnBeforeItemDelete(kea);
-                        if (kea.Cancel) {
+                        this.OnBeforeItemDelete(rowArgs);
+                        if (rowArgs.Cancel) {
                             break;
                         }
-                        idx = kea.Index;
+                        idx = rowArgs.Index;
                         this._RowManager.Delete(idx);
                     }
                     break;
                 case BindingMenuItems.Copy:
                     if (source.List.Count > 0) {
-                        this.OnBeforeItemCopy(kea);
-                        if (!kea.Cancel) {                            
-                            idx = kea.Index;
-                            this._RowManager.Copy(idx, kea.Item);
+                        this.OnBeforeItemCopy(rowArgs);
+                        if (!rowArgs.Cancel) {                            
+                            idx = rowArgs.Index;
+                            this._RowManager.Copy(idx, rowArgs.Item);
                         }
                     }
                     break;
