@@ -87,9 +87,9 @@ namespace TunnelEditor.Xml
     /// </summary>
     private double ComputeRadius()
     {
-      double arg1 = CenterPoint.ClosestDistance(StartPoint, true);
+      double distance = CenterPoint.ClosestDistance(StartPoint, true);
       ZENLARIX.Geometry.Line datum = new ZENLARIX.Geometry.Line(StartPoint, EndPoint);
-      return arg1 * ( datum.PointPosition(CenterPoint) >= 0 ? 1 : -1);
+      return distance * ( datum.PointPosition(CenterPoint) >= 0 ? 1 : -1);
     }
   }
 }
