@@ -399,14 +399,14 @@ namespace Viewer
                 // yet present. Later ones get AlignmentNoNamed_1, AlignmentNoNamed_2 and so on.
                 if (string.IsNullOrEmpty(alignment.Name))
                 {
-                    string ner;
-                    if (alignmentLastIdx.ContainsKey(ner = string.Empty))
+                    string newName;
+                    if (alignmentLastIdx.ContainsKey(newName = string.Empty))
                     {
-                        ner = string.Format("{0}_{1}", D2F.Viewer.AlignmentNoNamed, alignmentLastIdx[string.Empty]++);
+                        newName = string.Format("{0}_{1}", D2F.Viewer.AlignmentNoNamed, alignmentLastIdx[string.Empty]++);
                     }
-                    alignment.Name = ner;
+                    alignment.Name = newName;
                     isChanged = true;
-                    ReportCollection.AddInfo(D2F.Viewer.MsgAlignmentRenamedFormat(string.Empty, ner));
+                    ReportCollection.AddInfo(D2F.Viewer.MsgAlignmentRenamedFormat(string.Empty, newName));
                 }
 
                 // This runs after the empty-name step, so a generated name is also checked against
@@ -414,14 +414,14 @@ namespace Viewer
                 if (alignmentLastIdx.ContainsKey(alignment.Name))
                 {
                     string old = alignment.Name;
-                    string ner;
+                    string newName;
                     do
                     {
-                        ner = string.Format("{0}_{1}", alignment.Name, alignmentLastIdx[alignment.Name]++);
+                        newName = string.Format("{0}_{1}", alignment.Name, alignmentLastIdx[alignment.Name]++);
                     }
-                    while (alignmentLastIdx.ContainsKey(ner));
-                    ReportCollection.AddInfo(D2F.Viewer.MsgAlignmentRenamedFormat(alignment.Name, ner));
-                    alignment.Name = ner;
+                    while (alignmentLastIdx.ContainsKey(newName));
+                    ReportCollection.AddInfo(D2F.Viewer.MsgAlignmentRenamedFormat(alignment.Name, newName));
+                    alignment.Name = newName;
                     isChanged = true;
                     // Only duplicates renamed here are collected. Alignments given a name because
                     // theirs was empty are not moved to the extra layer.
