@@ -155,16 +155,16 @@ namespace Viewer {
 			List<string> layerWithUnnamedVertex = new List<string>();
 			List<string> layerWithoutConnections = new List<string>();
 
-			int countCount;
+			int sampledCount;
 			CrLayer crLayer;
 			foreach (var layerName in alg.CrossSects.LayerNameCollection) {
-				countCount = 0;
+				sampledCount = 0;
 				foreach (var chainage in alg.CrossSects.ChainagesIterator(layerName)) {
 					crLayer = chainage.CrLayer;
 					if (crLayer == null)
 						continue;
 
-					countCount++;
+					sampledCount++;
 					// Only the first vertex name is tested. A layer counts as unnamed if any
 					// sampled station has an unnamed first vertex.
 					if (crLayer.CrVertexCollection.Count > 0 && string.IsNullOrEmpty(crLayer.CrVertexCollection[0].Name)) {
@@ -181,7 +181,7 @@ namespace Viewer {
 					}
 
 					// At most six stations per layer are sampled, which keeps the check cheap.
-					if (countCount > 5)
+					if (sampledCount > 5)
 						break;
 				}
 			}
