@@ -139,7 +139,7 @@ namespace Viewer.HorizontalAlignment
 			double x = drawControl.Canvas.AxisX.Screen2World(e.X);
 			double y = drawControl.Canvas.AxisY.Screen2World(e.Y);
 			double min = double.MaxValue;
-			XmlGeometry geometryName = null;
+			XmlGeometry nearest = null;
 			double distance;
 			// Each visible layer reports its nearest candidate; a layer replaces the current pick
 			// only if its distance is strictly smaller, so on a tie the earlier layer wins.
@@ -154,23 +154,23 @@ namespace Viewer.HorizontalAlignment
 						case JobType.RoadStrLn:
 						case JobType.Rail:
 						case JobType.Tunnel:
-							geometryName = layer.GeometryCollection.FindNearest<XmlAlignment>(out distance, x, y);
+							nearest = layer.GeometryCollection.FindNearest<XmlAlignment>(out distance, x, y);
 							break;
 						case JobType.RoadCrSec:
 							// In cross-section jobs a layer holding exactly one geometry is
 							// searched for an alignment; otherwise the pick is the nearest section
 							// line.
 							if (layer.GeometryCollection.Count == 1) {
-								geometryName = layer.GeometryCollection.FindNearest<XmlAlignment>(out distance, x, y);
+								nearest = layer.GeometryCollection.FindNearest<XmlAlignment>(out distance, x, y);
 							} else {
-								geometryName = layer.GeometryCollection.FindNearest<XmlLine>(out distance, x, y);
+								nearest = layer.GeometryCollection.FindNearest<XmlLine>(out distance, x, y);
 							}
 							break;
 					}
 
-					if (geometryName != null && min > distance) {
+					if (nearest != null && min > distance) {
 						min = distance;
-						_GeometrySelected = geometryName;
+						_GeometrySelected = nearest;
 						_LayerGeometrySelected = layer;
 					}
 				}
