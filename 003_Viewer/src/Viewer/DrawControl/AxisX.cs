@@ -59,7 +59,7 @@ namespace Viewer.DrawControl
 				// Four alternating hollow and filled blocks; integer division drops up to 3 pixels
 				// of the bar.
 				int itemw = inTabs / 4;
-				int w5 = inTabs / 3;
+				int labelOffset = inTabs / 3;
 				
 				float scaleBottom = setting.PanelDraw.PanelPix.Height - iScaleBottom;
 				
@@ -77,7 +77,7 @@ namespace Viewer.DrawControl
 					
 					g.DrawString(String.Format("{0:#0.00} {1}", width, strUnit),
 					             font, Brushes.Black,
-					             ScaleLeft + w5,
+					             ScaleLeft + labelOffset,
 					             //这么排版保证了,标尺线在刻度的正上方
 					             scaleBottom - ScaleHeight - 10);
 				}
