@@ -273,7 +273,7 @@ namespace Viewer {
 						}
 						if (oVertexs.Count > 0) {
 							ok = false;
-							report.AddWarning(string.Format(D2F.Viewer.MsgDuplicateVertexDeletedFormat((string) layer.Name, (double) cr.Chainage)));
+							report.AddWarning(string.Format(D2F.Viewer.MsgDuplicateVertexDeletedFormat(layer.Name, cr.Chainage)));
 							for (ii = oVertexs.Count - 1; ii >= 0; ii--) {
 								layer.CrVertexCollection.RemoveAt(oVertexs[ii]);
 							}
