@@ -356,9 +356,9 @@ namespace Formats.Multipiste
           case XmlProfAlign.Segment.Kind.Parabolic:
             double chainage = Convert(segment.Chainage);
             double height = Convert(segment.Height);
-            // Parameter is converted like chainage and height. SJ/ZJ give the parabola vertex: for a parameter of
-            // 1000 and a slope of 0.02, SJ is 20 before the chainage, and ZJ is 0.2 below the
-            // height.
+            // Parameter is converted like chainage and height. SJ/ZJ give the parabola vertex: for
+            // a parameter of 1000 and a slope of 0.02, SJ is 20 before the chainage, and ZJ is 0.2
+            // below the height.
             double parameter = Convert(segment.Parameter);
 
             str = string.Format(
