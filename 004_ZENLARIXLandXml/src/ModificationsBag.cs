@@ -223,12 +223,30 @@ namespace ZENLARIX.LandXml
                     // Inserts are keyed by element depth and name and written at the matching end
                     // tag, so a nested element of the same name does not receive them.
                     string key = reader.Depth + ":" + reader.Name;
+                    // Entries at one position sort Add before Replace and ReplaceHeader. A Replace
+                    // writes the whole element, its added children with it; else every child added
+                    // here is queued, and a ReplaceHeader writes the element's new start tag.
+                    Modification other = _Items.Find(m => m.LineNumber == line && m.LinePosition == position && m.ModificationType > Modification.Action.Add);
+                    if (other != null && other.ModificationType == Modification.Action.Replace)
+                    {
+                      modElm = other;
+                      goto case Modification.Action.Replace;
+                    }
                     if (nodeInserts.TryGetValue(key, out q) == false)
                     {
                       q = new Queue<XmlElement>();
                       nodeInserts.Add(key, q);
                     }
-                    q.Enqueue(modElm.XmlElement);
+                    foreach (Modification m in _Items)
+                    {
+                      if (m.LineNumber == line && m.LinePosition == position && m.ModificationType == Modification.Action.Add)
+                        q.Enqueue(m.XmlElement);
+                    }
+                    if (other != null)
+                    {
+                      modElm = other;
+                      goto case Modification.Action.ReplaceHeader;
+                    }
                     // The parent's start tag is copied here; its end tag is written later in the
                     // EndElement case, or at once for an empty element.
                     writer.WriteStartElement(reader.LocalName);
@@ -256,7 +274,8 @@ namespace ZENLARIX.LandXml
                 }
 
                 // Moves past every entry at or before the position just handled. Further entries
-                // at the same position, which sort after the first, are therefore never applied.
+                // at the same position sort after the first: an Add handled them with it, and a
+                // Delete or a Replace leaves them nothing to write.
                 do
                 {
                   modElm = emunerator.Current;

@@ -209,6 +209,15 @@ namespace Viewer.Tests.ViewerEdit
         }
 
         [Fact]
+        public void ARenameOfATunnelCentrelineWithoutTunnelProfilesIsSaved()
+        {
+            // The job records its new, empty tunnel-profiles block as added at the centreline, where the rename stands too.
+            JobBase job = Write("--tunnel", "<Alignments name=\"Road\">" + Alg("C1", 0, Profile) + "</Alignments>");
+            Properties(job, Find(job, "C1"), form => Ctrl(form, "uxName").Text = "Main");
+            Assert.Equal("Main", (string)Save(job).Descendants(L + "Alignment").Single().Attribute("name"));
+        }
+
+        [Fact]
         public void ChangeDirectionReversesTheSegmentsAndTheProfile()
         {
             JobBase job = Write("--road", StringLines);
