@@ -83,11 +83,13 @@ namespace Viewer
             set 
             {
                 // Switching vertical alignment clears the current selection first, so no segment
-                // of the old profile stays marked or shown in the grid.
-                if (null != _VerticalAlignment)
+                // of the old profile, nor a picked plan element, stays marked or shown in the grid.
+                if (null != _VerticalAlignment || null != _GeometryRaised)
                 {
                     if (null != _GeometryRaised && _GeometryRaised is XmlProfAlign)
                         ((XmlProfAlign)_GeometryRaised).Selected = null;
+                    else if (null != _GeometryRaised)
+                        _GeometryRaised.LGOColor = _SegmentColor;
 
                     this.Select(null, null);
                     

@@ -216,6 +216,34 @@ namespace Viewer.Tests.Viewer
         }
 
         [Fact]
+        public void AClickBesideTheProfileAfterAPlanPickClearsTheToolBox()
+        {
+            JobBase job = Open("--road", "strln");
+            using (var form = new Form { Width = 600, Height = 400 })
+            using (var panel = new PanelControl { Dock = DockStyle.Fill })
+            using (var toolBox = new XmlPropertiesToolBox(panel))
+            {
+                form.Controls.Add(panel);
+                form.Show();
+                panel.ItemCollection.Add(job);
+                panel.ZoomAll();
+                panel.Refresh();
+                // As MainForm's properties button, then a click beside the axis.
+                typeof(JobBase).Assembly.GetType("Viewer.IJobController").GetMethod("Start").Invoke(toolBox, new object[] { job });
+                IMouseController mouse = toolBox;
+                mouse.MouseDown(panel, new MouseEventArgs(MouseButtons.Left, 1, (int)panel.Canvas.AxisX.World2Screen(1), (int)panel.Canvas.AxisY.World2Screen(60), 0));
+                XmlGeometry picked = (XmlGeometry)Field(toolBox, "_GeometryRaised");
+                Assert.Equal(-2, picked.LGOColor);
+
+                // The vertical-alignment button, then a click left of the profile's first station.
+                toolBox.VerticalAlignment = job.GeometryCollection.Find<XmlAlignment>("Axis");
+                mouse.MouseDown(panel, new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0));
+                Assert.Equal(D2F.Viewer.XmlToolBox, toolBox.Text);
+                Assert.NotEqual(-2, picked.LGOColor);
+            }
+        }
+
+        [Fact]
         public void ZoomAllShowsTheWholeJobInAPanelWiderThanTheJob()
         {
             // 400 m east-west by 350 m north-south, in a panel about twice as wide as tall.
