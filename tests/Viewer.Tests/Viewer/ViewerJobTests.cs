@@ -257,6 +257,9 @@ namespace Viewer.Tests.Viewer
                 panel.ZoomAll();
                 Axis x = panel.Canvas.AxisX, y = panel.Canvas.AxisY;
                 Assert.True(x.Min <= 0 && x.Max >= 400 && y.Min <= 0 && y.Max >= 350, $"x {x.Min}..{x.Max} y {y.Min}..{y.Max}");
+                // Before any paint, the panel's corners give the world's corners on both axes.
+                Assert.Equal(x.Max, x.Screen2World(x.MaxPix), 6);
+                Assert.Equal(y.Max, y.Screen2World(y.MinPix), 6);
             }
         }
 

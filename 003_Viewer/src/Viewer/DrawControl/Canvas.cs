@@ -144,6 +144,9 @@ namespace Viewer.DrawControl
 				
 				Double panelPixWorldDisWidth = Math.Abs(rect.Right - rect.Left);
 			}
+			// Both scales follow the new limits at once, not only when the X axis is drawn.
+			this.AxisX.ComputeScale();
+			this.AxisY.ComputeScale();
 		}
 		
 		/// <summary>
@@ -179,6 +182,8 @@ namespace Viewer.DrawControl
 			RectangleD world = new RectangleD(this.AxisX.Min, this.AxisX.Max,//x
 			                                  this.AxisY.Max, this.AxisY.Min); //y 
 			SetPanelWorld(world);
+			this.AxisX.ComputeScale();
+			this.AxisY.ComputeScale();
 		}
 		
 		public void Draw(Graphics g, GraphicalSetting prop)
