@@ -21,13 +21,12 @@ namespace ZENLARIX.Geometry {
             }
         }
 
-        /// <summary>Gets or sets the first element; setting does nothing if the area is empty.</summary>
+        /// <summary>Gets or sets the start point of the first element; setting does nothing if the area is empty.</summary>
         public Point3D PointStart {
             get {
                 if (!IsEmpty) {
-                    // Elements are cast to Point3D, so this works only when the first element is
-                    // one.
-                    return (Point3D)List[0];
+                    // The elements are segments: the first one's start point.
+                    return ((ISegment)List[0]).PointStart;
                 }
                 else {
                     return new Point3D();
@@ -35,23 +34,23 @@ namespace ZENLARIX.Geometry {
             }
             set {
                 if (!IsEmpty) {
-                    // Setting replaces the element itself and leaves the bounds unchanged.
-                    List[0] = value;
+                    // Setting moves the first segment's start point and leaves the bounds unchanged.
+                    ((ISegment)List[0]).PointStart = value;
                 }
             }
         }
 
-        /// <summary>Gets or sets the last element; setting does nothing if the area is empty.</summary>
+        /// <summary>Gets or sets the end point of the last element; setting does nothing if the area is empty.</summary>
         public Point3D PointEnd {
             get {
                 if (!IsEmpty) {
-                    return (Point3D)List[List.Count - 1];
+                    return ((ISegment)List[List.Count - 1]).PointEnd;
                 }
                 return new Point3D();
             }
             set {
                 if (!IsEmpty) {
-                    List[List.Count - 1] = value;
+                    ((ISegment)List[List.Count - 1]).PointEnd = value;
                 }
             }
         }
