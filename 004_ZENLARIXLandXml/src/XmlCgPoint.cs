@@ -90,9 +90,16 @@ namespace ZENLARIX.LandXml
 
 		public XmlCgPoint(XmlCgPoint other) : base(other)
 		{
-			// The HePoint object is shared with the source, not copied, so a code change on the
-			// clone also changes the original.
-			if (other.HePoint != null) _HePoint = other.HePoint;
+			// The clone gets its own point code with the source's code, description and code
+			// group, so a code change on the clone leaves the original alone.
+			if (other.HePoint != null)
+			{
+				_HePoint = new HexagonLandXMLPoint();
+				_HePoint.PointCode = new HexagonLandXMLPointPointCode();
+				_HePoint.PointCode.code = other.Code;
+				_HePoint.PointCode.codeDesc = other.Desc;
+				_HePoint.PointCode.codeGroup = other.HePoint.PointCode.codeGroup;
+			}
 			if (other.Geometry != null) m_Geometry = (Point3D)other.Geometry.Clone();
 		}
 
