@@ -20,7 +20,17 @@ namespace ZENLARIX.Geometry
 		/// <summary>Conctructor for deep copy.</summary>
 		public Point3DCollection(Point3DCollection other): this() {
 			foreach (Point3D point in other) {
-				this.Add((Point3D)point.Clone());
+				// A Vertex is copied as a Vertex with its Id, so GetVertex and GetVertexIndex find
+				// it in the copy.
+				Vertex vertex = point as Vertex;
+				if (vertex != null) {
+					Vertex copy = new Vertex(vertex);
+					copy.Id = vertex.Id;
+					this.Add(copy);
+				}
+				else {
+					this.Add((Point3D)point.Clone());
+				}
 			}
 		}
 
