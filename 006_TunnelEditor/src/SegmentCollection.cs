@@ -17,6 +17,8 @@ namespace TunnelEditor
     {
         #region Fields
 
+        // The subscribers (bindings and views) are not part of the collection's data.
+        [NonSerialized]
         private ListChangedEventHandler _OnListChanged;
         /// <summary>
         /// One Reset instance is shared by every clear.
