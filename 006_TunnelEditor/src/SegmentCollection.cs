@@ -223,8 +223,8 @@ namespace TunnelEditor
                 MutatableSegment ns = (MutatableSegment)newValue;
                 os.Parent = null;
                 ns.Parent = this;
-                // Reported as ItemAdded, not ItemChanged.
-                OnListChanged(new ListChangedEventArgs(ListChangedType.ItemAdded, index));
+                // The count is unchanged, so a replaced item is reported as changed.
+                OnListChanged(new ListChangedEventArgs(ListChangedType.ItemChanged, index));
             }
         }
 

@@ -384,6 +384,22 @@ namespace Viewer.Tests.Tunnel
         }
 
         [Fact]
+        public void AReplacedSegmentKeepsTheGridsRowCount()
+        {
+            var segments = new SegmentCollection();
+            segments.Add(new MutatableSegment());
+            using (var form = new Form())
+            using (var grid = new DataGridView { DataSource = new BindingSource { DataSource = segments } })
+            {
+                form.Controls.Add(grid);
+                form.Show();
+                int rows = grid.Rows.Count;
+                segments[0] = new MutatableSegment();
+                Assert.Equal(rows, grid.Rows.Count);
+            }
+        }
+
+        [Fact]
         public void MergingAModelInOtherUnitsScalesIt()
         {
             var design = new DesignModel { LinearUnit = ZENLARIX.Units.LinearUnit.Meter };
