@@ -227,7 +227,6 @@ namespace Viewer.Tests.Viewer
                 form.Show();
                 panel.ItemCollection.Add(job);
                 panel.ZoomAll();
-                panel.Refresh();
                 // As MainForm's properties button, then a click beside the axis.
                 typeof(JobBase).Assembly.GetType("Viewer.IJobController").GetMethod("Start").Invoke(toolBox, new object[] { job });
                 IMouseController mouse = toolBox;

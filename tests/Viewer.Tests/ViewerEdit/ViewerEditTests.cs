@@ -110,7 +110,6 @@ namespace Viewer.Tests.ViewerEdit
             _Form.Show();
             panel.ItemCollection.Add(job);
             panel.ZoomAll();
-            panel.Refresh();   // the axes take their scale when painted
             var controller = new MouseRightClickController(panel);
             panel.RightClickController = controller;
             typeof(JobBase).Assembly.GetType("Viewer.IJobController").GetMethod("Start").Invoke(controller, new object[] { job });
